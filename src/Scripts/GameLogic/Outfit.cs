@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Outfit : Garment
+{
+	public Sprite sleeve;
+
+	public Outfit()
+	{
+	}
+}

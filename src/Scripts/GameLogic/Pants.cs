@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class Pants : Garment
+{
+	public Pants()
+	{
+	}
+}

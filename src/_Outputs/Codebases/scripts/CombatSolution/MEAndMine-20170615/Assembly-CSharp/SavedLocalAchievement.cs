@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class SavedLocalAchievement {
+    public string title;
+    public double timeAchieved;
+}

@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class e : MonoBehaviour {
+
+    public virtual void SelfDestruct() {
+        UnityEngine.Object.Destroy(gameObject);
+    }
+
+    public new virtual void OnDisable() { // so the object doesn't remain in memory (as disabled)
+        SelfDestruct();
+    }
+}
