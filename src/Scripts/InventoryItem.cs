@@ -85,4 +85,37 @@ public class InventoryItem : MonoBehaviour {
 		return newPanelItem;
 	}
 	#endregion
+
+	public virtual void LateUpdate() {
+		//does nothing by default.
+	}
+
+	public virtual void Vibrate(Hero h) {
+		h.vibrator.AddVibration(0.35f, 0.15f);
+	}
+
+	public virtual void Awake() {
+		//does nothing by default.
+	}
+
+	public virtual void ResetHeroArmPositions() {
+		//does nothing by default: an item that moves the hero's arms puts them back here.
+	}
+
+	public virtual void DealMeleeDamageToMonster(Monster monster, Hero hero, int damageAmount, bool isCrit) {
+		hero.stats.damageDealt += damageAmount;
+		monster.DealDamage(damageAmount, DamageImpactType.Melee, gameObject, isCrit, hero);
+	}
+
+	public virtual void MeleeWeaponHitSomethingSolid(Hero hero) {
+		Vibrate(hero);
+	}
+
+	public virtual Monster GetClosestMonster(Vector3 projectileSpawnPoint, bool requireLineOfSight) {
+		return null; //an item without auto-aim targets nothing.
+	}
+
+	public virtual BossBody GetClosestBossBody(Vector3 projectileSpawnPoint, bool requireLineOfSight) {
+		return null; //an item without auto-aim targets nothing.
+	}
 }

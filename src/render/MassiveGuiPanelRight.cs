@@ -297,7 +297,7 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 			
 			Challenge challenge = massiveGui.currentCategory.selectedItem.challenge;
 			
-			if (challenge.type != Challenge.Type.Null) {
+			if (challenge.type != ChallengeType.None) {
 				var challengeAchievementDatetTime = LocalAchievementManager.GetDateTimeFromUnixTimestamp(challenge.timeAchieved);
 				
 				var canvasText = String.Format("{0}\n\n{1}\n\n{2}\n\n{3}\n\n{4}", "<size=28><color=" + challenge.titleHexColor + ">" + challenge.title + "</color></size>", "<size=14>HIGHEST ROOM REACHED: <color=" + challenge.titleHexColor + ">" + challenge.highestRoomReached + "</color></size>", "<size=12>" + (challenge.timeAchieved < 1 ? "<color=#a47400>NOT YET COMPLETED</color>" : "<color=#0094b4>COMPLETED ON " + challengeAchievementDatetTime.ToString("dd MMMM yyyy").ToUpper() + "</color>") + "</size>", (challenge.description), "<size=14><color=#7c7570>" + "NOTE: Starting this challenge will begin a new game." + "</color></size>");

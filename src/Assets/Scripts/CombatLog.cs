@@ -121,7 +121,7 @@ public class CombatLog : MonoBehaviour {
 			// monsters
 			case "Hydra": hex = Hydra.fontColor;
 			break;
-			case "Mr Bigguns": hex = RhinoCatBoss.fontColor;
+			case "Mr Bigguns": hex = RhinoCat.fontColor;
 			break;
 			case "Archer": hex = Archer.fontColor;
 			break;

@@ -34,6 +34,8 @@ public enum BigBlackScreenOverlayState
 [Serializable]
 public enum ChallengeType
 {
+	None = 0,
+	Zen = 501,
 	ShieldChallenge = 101,
 	OneHundredHealthChallenge = 102,
 	StunnableChallenge = 103,

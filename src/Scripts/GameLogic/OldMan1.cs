@@ -68,7 +68,7 @@ public class OldMan1 : MonoBehaviour
 			if ((bool)oldVial)
 			{
 				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.hero.ui.prefabMaster.levelUpVial, oldVial.transform.position, Quaternion.identity);
-				newVial = (LevelUpVial)((UnityEngine.Component)gameObject).GetComponent(typeof(LevelUpVial));
+				newVial = (LevelUpVial)gameObject.GetComponent(typeof(LevelUpVial));
 				UnityRuntimeServices.Update(enumerator, oldVial);
 				((UnityEngine.Component)newVial).transform.parent = oldVial.transform.parent;
 				UnityRuntimeServices.Update(enumerator, oldVial);

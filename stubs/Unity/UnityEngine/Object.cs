@@ -99,10 +99,9 @@ namespace UnityEngine
 			EngineHost.ScheduleDestroy(obj, delay);
 		}
 
-		public static void DestroyImmediate(Object obj)
+		public static void DestroyObject(Object obj)
 		{
-			if (!IsNull(obj))
-				EngineHost.DestroyNow(obj);
+			Destroy(obj, 0f);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

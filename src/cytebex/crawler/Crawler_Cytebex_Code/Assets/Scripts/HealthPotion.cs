@@ -21,8 +21,8 @@ public class HealthPotion : Consumable
 		if (Time.timeScale <= 0)
 			return;
 
-		var consumeInput = HeroInput.GetActionDown (CytebexAction.Attack, hero); 
-		var defend = HeroInput.GetAction (CytebexAction.ShieldBlock, hero);
+		var consumeInput = HeroInput.GetActionDown (MimAction.Attack, hero); 
+		var defend = HeroInput.GetAction (MimAction.ShieldBlock, hero);
 		if (consumeInput && !defend && hero.CanDoStuff () && !hero.ui.weaponWheel.IsActive () && quantity > 0) {
 			if (hero.health < hero.maxHealth) {
 
@@ -70,7 +70,7 @@ public class HealthPotion : Consumable
 				hero.ui.vm.PlaySoundEffect (hero.keyRequiredSound);
 				hero.ShakeScreen ();
 			}
-		} else if (HeroInput.GetActionUp (CytebexAction.Attack, hero)) {
+		} else if (HeroInput.GetActionUp (MimAction.Attack, hero)) {
 			((CreatureNeck)hero.neck.GetComponent (typeof(CreatureNeck))).enabled = true;
 			if (quantity <= 0)
 				hero.inventory.ProcessDepletedConsumable ();

@@ -1,0 +1,132 @@
+// The start: loads scene 0 and runs frames of 1/60 s, on keys read from standard input, and prints what
+// the screen shows: the texts of active GUIText and UI Text objects as they change, new combat-log
+// lines, and logged errors.
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+public static class Program
+{
+	const float FrameLength = 1f / 60f;
+
+	public static int Main(string[] args)
+	{
+		Scenes.Register();
+		ScreenText screen = new ScreenText(Console.Out);
+		Debug.logged += screen.Logged;
+		EngineHost.LoadScene(0);
+		screen.Show();
+		string line;
+		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			if (words[0] == "quit")
+				break;
+			int frames;
+			if (words[0] == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
+				Run(screen, new List<KeyCode>(), frames);
+			else if (words[0] == "hold" && words.Length >= 3 && int.TryParse(words[words.Length - 1], out frames))
+				Run(screen, Keys(words, 1, words.Length - 1), frames);
+			else
+				Run(screen, Keys(words, 0, words.Length), 1);
+		}
+		return 0;
+	}
+
+	static List<KeyCode> Keys(string[] words, int from, int to)
+	{
+		List<KeyCode> keys = new List<KeyCode>();
+		for (int i = from; i < to; i++)
+		{
+			KeyCode key;
+			if (Enum.TryParse(words[i], true, out key))
+				keys.Add(key);
+			else
+				Console.WriteLine("(no key named " + words[i] + ")");
+		}
+		return keys;
+	}
+
+	// Holds the keys for the given number of frames, then releases them.
+	public static void Run(ScreenText screen, List<KeyCode> keys, int frames)
+	{
+		foreach (KeyCode k in keys)
+			Input.SetKey(k, true);
+		for (int i = 0; i < frames && !Application.quitRequested; i++)
+		{
+			EngineHost.Step(FrameLength);
+			screen.Show();
+		}
+		foreach (KeyCode k in keys)
+			Input.SetKey(k, false);
+	}
+}
+
+// What the screen shows, printed as it changes.
+public class ScreenText
+{
+	readonly System.IO.TextWriter output;
+	readonly Dictionary<Object, string> shown = new Dictionary<Object, string>();
+	readonly Dictionary<CombatLogEvent, string> logLines = new Dictionary<CombatLogEvent, string>();
+
+	public ScreenText(System.IO.TextWriter output)
+	{
+		this.output = output;
+	}
+
+	static string Plain(string text)
+	{
+		return Regex.Replace(text ?? "", "<[^>]*>", "").Replace("\n", " / ").Trim();
+	}
+
+	public void Logged(LogType type, string message)
+	{
+		if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
+			output.WriteLine("[" + type.ToString().ToLower() + "] " + message);
+	}
+
+	public void Show()
+	{
+		HashSet<Object> visible = new HashSet<Object>();
+		foreach (GameObject go in EngineHost.AllObjects())
+		{
+			if (!go.activeInHierarchy)
+				continue;
+			foreach (Component c in go.GetComponents(typeof(Component)))
+			{
+				string text = null;
+				if (c is GUIText && ((GUIText)c).enabled)
+					text = ((GUIText)c).text;
+				else if (c is UnityEngine.UI.Text && ((UnityEngine.UI.Text)c).enabled)
+					text = ((UnityEngine.UI.Text)c).text;
+				else if (c is CombatLog)
+					ShowLog((CombatLog)c);
+				text = Plain(text);
+				if (text == "")
+					continue;
+				visible.Add(c);
+				string before;
+				if (!shown.TryGetValue(c, out before) || before != text)
+					output.WriteLine(go.name + ": " + text);
+				shown[c] = text;
+			}
+		}
+		foreach (Object o in new List<Object>(shown.Keys))
+			if (!visible.Contains(o))
+				shown.Remove(o);
+	}
+
+	void ShowLog(CombatLog log)
+	{
+		foreach (CombatLogEvent e in log.events)
+		{
+			string before, text = Plain(e.description);
+			if (!logLines.TryGetValue(e, out before) || before != text)
+				output.WriteLine("log: " + text);
+			logLines[e] = text;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum ElementType
+{
+	Physical,
+	Fire,
+	Lightning,
+	Acid,
+	SacrificialKittens,
+}

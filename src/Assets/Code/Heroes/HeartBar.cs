@@ -1,0 +1,6 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class HeartBar : MonoBehaviour {
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+// On Lady Tallowmere once Mr Bigguns is gone: talking to her plays her mourning lines as a
+// cutscene (the heroes can't act), then the component removes itself.
+[System.Serializable]
+public class LadyTMournsBiggunsCC : CutsceneController {
+	public Conversation conversation;
+	public TalkingPoint talkingPoint;
+
+	public override void StartScene(Hero newHero) {
+		if (isRunning) return;
+		base.StartScene(newHero);
+		hero.cutsceneController = this;
+		if (!conversation) conversation = ((QuestGiver)GetComponent(typeof(QuestGiver))).conversation;
+		if (!talkingPoint) talkingPoint = (TalkingPoint)transform.Find("TalkingPoint").GetComponent(typeof(TalkingPoint));
+		conversation.sentences.Clear();
+		conversation.nextSentence = 0;
+		conversation.sentences.Add(CreateSentence(2, "..."));
+		conversation.sentences.Add(CreateSentence(3, "Mr Bigguns is gone."));
+		conversation.sentences.Add(CreateSentence(4, "He was a good kitty.  The best kitty."));
+		conversation.sentences.Add(CreateSentence(5, "Thank you for trying, hero.  Really."));
+		conversation.hero = hero;
+		hero.currentConversation = conversation;
+		conversation.enabled = true;
+		conversation.Advance();
+	}
+
+	public virtual void Update() {
+		// the conversation disables itself after its last sentence
+		if (isRunning && !conversation.enabled) Finish();
+	}
+
+	public virtual void Finish() {
+		isRunning = false;
+		if (hero.cutsceneController == this) hero.cutsceneController = null;
+		Destroy(this);
+	}
+
+	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
+		ConversationSentence sentence = new ConversationSentence();
+		sentence.vocalPlays = vocalPlays;
+		sentence.words = words;
+		sentence.talkingPoint = talkingPoint;
+		return sentence;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RocketLauncher : WeaponWithAutoaim {
+
+	[System.NonSerialized]
+	public static string fontColor = "#ff4f3a";
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum HydraBodyPart {
+	Head = 0,
+	Body = 1
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+// Lady Tallowmere.
+[System.Serializable]
+public class QuestGiver : NPC {
+
+	public static string fontColor = "#ff9ee5";
+	public Hero hero;
+	public GameObject finaleTrigger;
+	public Vector3 cageEscapeLandingPosition;
+	public bool hasIntroducedHerself;
+
+	public virtual void Init(Hero newHero) {
+		hero = newHero;
+		conversation.hero = hero;
+		gameObject.SetActive(true);
+	}
+
+	// The hero unlocked her cage: she drops out of it and talks again.
+	public virtual void EscapeFromCage() {
+		transform.parent = hero.levelCreator.currentLevelContainer.transform;
+		transform.position = cageEscapeLandingPosition;
+		transform.localRotation = Quaternion.identity;
+		(GetComponent(typeof(BoxCollider2D)) as BoxCollider2D).enabled = true;
+		(GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).requireLineOfSight = true;
+		(conversation.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D).enabled = true;
+		hero.ui.homeTownManager.ladyTIsCaged = false;
+		hero.ui.homeTownManager.ladyTHasEscapedFromCage = true;
+		conversation.sentences.Clear();
+		conversation.sentences.Add(CreateSentence(4, "Free at last!  Thank you, hero."));
+		conversation.isImportant = true;
+		conversation.CheckForImportance();
+	}
+
+	public virtual void PrepForIntroduction() {
+		hasIntroducedHerself = true;
+		conversation.sentences.Clear();
+		conversation.sentences.Add(CreateSentence(5, "Greetings, hero.  I am Lady Tallowmere."));
+		conversation.sentences.Add(CreateSentence(6, "Find my banner in the dungeon and bring it back to me."));
+		conversation.sentences.Add(CreateSentence(4, "Until then, come to me when you are hurt."));
+	}
+
+	public virtual void PrepForHealing() {
+		conversation.sentences.Clear();
+		bool healed = false;
+		foreach (Hero h in hero.ui.gameInfo.heroes) {
+			if (h.isAlive && h.health < h.maxHealth && ChallengeManager.Get().currentChallenge.type != ChallengeType.OneHundredHealthChallenge) {
+				h.stats.healthRecovered += h.maxHealth - h.health;
+				h.health = h.maxHealth;
+				healed = true;
+			}
+		}
+		conversation.sentences.Add(CreateSentence(4, healed ? "There, your wounds are healed." : "You look well, hero.  Off you go."));
+	}
+
+	public virtual void PrepForFlagTurnIn() {
+		FlagBanner flag = hero.inventory.equippedItem.GetComponent(typeof(FlagBanner)) as FlagBanner;
+		if (flag) flag.hasBeenTurnedIn = true;
+		conversation.sentences.Clear();
+		conversation.sentences.Add(CreateSentence(5, "My banner!  You have my thanks, hero."));
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//a pooled pickup that restores health; the combat log colours its name with fontColor.
+[System.Serializable]
+public class HealthGlobe : MonoBehaviour {
+	public static string fontColor = "#e23d3d";
+}

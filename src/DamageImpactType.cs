@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum DamageImpactType
+{
+	Melee,
+	Ranged,
+	Explosion,
+}

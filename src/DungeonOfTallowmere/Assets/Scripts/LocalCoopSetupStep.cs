@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum LocalCoopSetupStep
+{
+	HowManyPlayers,
+	PlayerEnterName,
+	PlayerChooseInputType,
+	PlayerMapButtons,
+	LoadingDungeon,
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public enum GameMode
+{
+	LocalCoop = 1,
+}

@@ -1,0 +1,12 @@
+[System.Serializable]
+public enum MonsterType {
+	Bat,
+	Slime,
+	Archer,
+	Ogre,
+	Conductor,
+	FireMage,
+	FlailKnight,
+	Leaper,
+	Zaerie
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SoundHelper : MonoBehaviour {
+	public AudioSource critSound;
+	public AudioSource soulSpawnSound;
+}

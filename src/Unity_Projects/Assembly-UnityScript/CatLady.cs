@@ -1,0 +1,43 @@
+using UnityEngine;
+
+// Home-town NPC who keeps the basket of kittens (the PixelKittenBasket beside her); kittens may
+// only be sacrificed in the Zen challenge.
+[System.Serializable]
+public class CatLady : MonoBehaviour {
+	public Hero hero;
+	public PixelKittenBasket basket;
+	public Conversation conversation;
+	public TalkingPoint talkingPoint;
+
+	public virtual void PrepConvo() {
+		if (!hero) hero = Hero.GetHero();
+		conversation.sentences.Clear();
+		int kittens = hero.kittensSacrificed;
+		if (kittens >= 9) {
+			conversation.sentences.Add(CreateSentence(3, "My basket is empty."));
+			conversation.sentences.Add(CreateSentence(5, "All nine of my babies...  I hope you're happy."));
+		}
+		else if (kittens > 0) {
+			conversation.sentences.Add(CreateSentence(4, "You've sacrificed " + kittens + " of my kittens so far."));
+			conversation.sentences.Add(CreateSentence(5, "The dungeon grows crueler with every one, you know."));
+		}
+		else if (ChallengeManager.Get().currentChallenge.type == ChallengeType.Zen) {
+			conversation.sentences.Add(CreateSentence(4, "Aren't my kittens adorable?"));
+			conversation.sentences.Add(CreateSentence(6, "Sacrifice one to the dungeon, and the dungeon grows crueler."));
+		}
+		else {
+			conversation.sentences.Add(CreateSentence(4, "Aren't my kittens adorable?"));
+			conversation.sentences.Add(CreateSentence(5, "Don't even think about touching them."));
+		}
+		conversation.isImportant = false;
+		conversation.CheckForImportance();
+	}
+
+	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
+		ConversationSentence sentence = new ConversationSentence();
+		sentence.vocalPlays = vocalPlays;
+		sentence.words = words;
+		sentence.talkingPoint = talkingPoint;
+		return sentence;
+	}
+}

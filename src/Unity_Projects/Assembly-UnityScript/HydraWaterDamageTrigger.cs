@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HydraWaterDamageTrigger : MonoBehaviour {
+
+	public int damage;
+
+	public virtual void OnTriggerEnter2D(Collider2D other) {
+		Hero hero = other.gameObject.GetComponent(typeof(Hero)) as Hero;
+		if (hero && hero.isAlive) hero.DealDamage(damage, DamageImpactType.Melee, gameObject, false, null);
+	}
+}

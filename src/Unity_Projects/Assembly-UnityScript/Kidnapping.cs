@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Kidnapping : CutsceneController {
+
+	public KidnappingTrigger trigger;
+	public NPC ladyT;
+	public RhinoCat mrBigguns;
+}

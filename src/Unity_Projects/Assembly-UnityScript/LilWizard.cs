@@ -1,0 +1,37 @@
+using UnityEngine;
+
+// Home-town NPC beside the gamepad-setup stand (ControllerSetup): small talk, or the set-up talk.
+[System.Serializable]
+public class LilWizard : MonoBehaviour {
+	public Conversation conversation;
+	public TalkingPoint talkingPoint;
+
+	public virtual void PrepForSmallTalk() {
+		conversation.controllerSetup = null;
+		conversation.sentences.Clear();
+		conversation.sentences.Add(CreateSentence(4, "Does your gamepad not work properly?"));
+		conversation.sentences.Add(CreateSentence(6, "Use the stand beside me and I'll teach it some manners."));
+		conversation.isImportant = false;
+		conversation.CheckForImportance();
+	}
+
+	public virtual void PrepForControllerSetup(ControllerSetup cs) {
+		if (conversation.currentSpeechBubble) conversation.EndImmediately();
+		// input can't skip these lines while the buttons are being set up
+		conversation.controllerSetup = cs;
+		conversation.sentences.Clear();
+		conversation.nextSentence = 0;
+		conversation.sentences.Add(CreateSentence(6, "Press each button on your gamepad as it lights up."));
+		conversation.isImportant = false;
+		conversation.CheckForImportance();
+		conversation.Advance();
+	}
+
+	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
+		ConversationSentence sentence = new ConversationSentence();
+		sentence.vocalPlays = vocalPlays;
+		sentence.words = words;
+		sentence.talkingPoint = talkingPoint;
+		return sentence;
+	}
+}

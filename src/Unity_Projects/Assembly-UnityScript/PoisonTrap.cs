@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PoisonTrap : MonoBehaviour {
+
+	public int damage;
+	public Hero hero;
+
+	public virtual void Init(Hero newHero) {
+		hero = newHero;
+	}
+
+	public virtual void OnTriggerEnter2D(Collider2D other) {
+		Hero victim = other.gameObject.GetComponent(typeof(Hero)) as Hero;
+		if (victim && victim.isAlive) victim.DealDamage(damage, DamageImpactType.Melee, gameObject, false, null);
+	}
+}

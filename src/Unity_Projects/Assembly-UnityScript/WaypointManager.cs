@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WaypointManager : MonoBehaviour {
+
+	public Waypoint waypointA;
+	public LevelCreatorRoom roomA;
+	public Waypoint waypointB;
+	public LevelCreatorRoom roomB;
+}

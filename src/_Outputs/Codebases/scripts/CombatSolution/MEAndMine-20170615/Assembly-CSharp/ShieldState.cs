@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum ShieldState {
+	Lowered = 0,
+	Raised = 1
+}
