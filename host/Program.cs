@@ -69,7 +69,7 @@ public static class Program
 public class ScreenText
 {
 	readonly System.IO.TextWriter output;
-	readonly Dictionary<Object, string> shown = new Dictionary<Object, string>();
+	readonly Dictionary<UnityEngine.Object, string> shown = new Dictionary<UnityEngine.Object, string>();
 	readonly Dictionary<CombatLogEvent, string> logLines = new Dictionary<CombatLogEvent, string>();
 
 	public ScreenText(System.IO.TextWriter output)
@@ -82,15 +82,28 @@ public class ScreenText
 		return Regex.Replace(text ?? "", "<[^>]*>", "").Replace("\n", " / ").Trim();
 	}
 
+	readonly HashSet<string> errors = new HashSet<string>();
+
+	// Errors and exceptions, each told once, with the line of the script it came from.
 	public void Logged(LogType type, string message)
 	{
-		if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
-			output.WriteLine("[" + type.ToString().ToLower() + "] " + message);
+		if (type != LogType.Error && type != LogType.Exception && type != LogType.Assert)
+			return;
+		string[] lines = message.Split('\n');
+		string shown = lines[0].Trim();
+		foreach (string l in lines)
+			if (l.Trim().StartsWith("at ") && !l.Trim().StartsWith("at System."))
+			{
+				shown += " " + l.Trim();
+				break;
+			}
+		if (errors.Add(shown))
+			output.WriteLine("[" + type.ToString().ToLower() + "] " + shown);
 	}
 
 	public void Show()
 	{
-		HashSet<Object> visible = new HashSet<Object>();
+		HashSet<UnityEngine.Object> visible = new HashSet<UnityEngine.Object>();
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
 			if (!go.activeInHierarchy)
@@ -114,7 +127,7 @@ public class ScreenText
 				shown[c] = text;
 			}
 		}
-		foreach (Object o in new List<Object>(shown.Keys))
+		foreach (UnityEngine.Object o in new List<UnityEngine.Object>(shown.Keys))
 			if (!visible.Contains(o))
 				shown.Remove(o);
 	}
@@ -124,7 +137,7 @@ public class ScreenText
 		foreach (CombatLogEvent e in log.events)
 		{
 			string before, text = Plain(e.description);
-			if (!logLines.TryGetValue(e, out before) || before != text)
+			if (text != "" && (!logLines.TryGetValue(e, out before) || before != text))
 				output.WriteLine("log: " + text);
 			logLines[e] = text;
 		}

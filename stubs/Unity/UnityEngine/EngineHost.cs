@@ -94,6 +94,7 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToArray())
 						if (c is MonoBehaviour)
 							Fill(c);
+				unset.Clear();
 				foreach (GameObject go in built)
 					if (go.transform.parent == null)
 						Activate(go);
@@ -113,12 +114,22 @@ namespace UnityEngine
 			foreach (FieldInfo f in Cloner.Fields(script.GetType(), typeof(MonoBehaviour)))
 			{
 				object value = f.GetValue(script);
-				if (!Cloner.Serialized(f) || (value is Object ? (bool)(Object)value : value != null))
+				if (!Cloner.Serialized(f) || (value is Object ? (bool)(Object)value : value != null) || unset.Contains(new KeyValuePair<Component, string>(script, f.Name)))
 					continue;
 				object blank = Blank(f.FieldType, f.Name, script.gameObject, 0);
 				if (blank != null)
 					f.SetValue(script, blank);
 			}
+		}
+
+		static readonly HashSet<KeyValuePair<Component, string>> unset = new HashSet<KeyValuePair<Component, string>>();
+
+		// Host side: these fields of the script hold what the game sets while it runs; the scene leaves
+		// them unset (no placeholder).
+		public static void LeaveUnset(Component script, params string[] fields)
+		{
+			foreach (string f in fields)
+				unset.Add(new KeyValuePair<Component, string>(script, f));
 		}
 
 		static object Blank(Type type, string name, GameObject owner, int depth)
