@@ -106,6 +106,9 @@ public class ScreenText
 		HashSet<UnityEngine.Object> visible = new HashSet<UnityEngine.Object>();
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
+			CombatLog log = go.GetComponent(typeof(CombatLog)) as CombatLog;
+			if (log != null)
+				ShowLog(log);
 			if (!go.activeInHierarchy)
 				continue;
 			foreach (Component c in go.GetComponents(typeof(Component)))
@@ -115,8 +118,6 @@ public class ScreenText
 					text = ((GUIText)c).text;
 				else if (c is UnityEngine.UI.Text && ((UnityEngine.UI.Text)c).enabled)
 					text = ((UnityEngine.UI.Text)c).text;
-				else if (c is CombatLog)
-					ShowLog((CombatLog)c);
 				text = Plain(text);
 				if (text == "")
 					continue;

@@ -39,6 +39,16 @@ public static partial class Scenes
 		return c;
 	}
 
+	// A child object of the given components.
+	public static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		foreach (Type t in components)
+			go.AddComponent(t);
+		return go;
+	}
+
 	public static T Get<T>(GameObject go) where T : Component
 	{
 		return go.GetComponent(typeof(T)) as T;
@@ -88,7 +98,8 @@ public static partial class Scenes
 				{
 					if (!typeof(Component).IsAssignableFrom(f.FieldType) || (f.GetValue(c) as UnityEngine.Object))
 						continue;
-					Component found = go.GetComponent(f.FieldType);
+					Component[] own = go.GetComponentsInChildren(f.FieldType, true);
+					Component found = own.Length > 0 && own[0] != c ? own[0] : null;
 					if (found == null && inScene)
 						foreach (KeyValuePair<Type, Component> s in shared)
 							if (f.FieldType.IsAssignableFrom(s.Key))
@@ -159,7 +170,8 @@ public static partial class Scenes
 			"youHaveDied", "tutorial", "editControls", "inputDeviceReassigner", "fontManager", "fontSizeHelper", "levelUpSoulExplosion");
 		Add(Part(ui, "roomName").gameObject, typeof(RoomNumber));
 		Add(Part(ui, "challengeInfo").gameObject, typeof(RoomNumber));
-		Part(ui, "heroEquipmentText");
+		Add(Part(ui, "heroEquipmentText").gameObject, typeof(HeroEquipmentText));
+		Part(ui.weaponWheel, "wheelObjectRectTransform").gameObject.SetActive(false);
 		MassiveGui gui = (MassiveGui)Part(ui, "massiveGui");
 		Parts(gui, "breadcrumbTrail", "leftPanel", "rightPanel", "alert");
 		gui.categoryPrefab = Prefab("Category", typeof(MassiveGuiCategory));
@@ -182,13 +194,16 @@ public static partial class Scenes
 		p.defaultHair = Prefab("Hair", typeof(Hair), typeof(SpriteRenderer));
 		p.treasureHunterOutfit = Prefab("TreasureHunterOutfit", typeof(Outfit), typeof(SpriteRenderer));
 		p.defaultShield = Prefab("Shield", typeof(Shield), typeof(SpriteRenderer));
+		Shield shield = Get<Shield>(p.defaultShield);
+		shield.prefabLocalScale = new Vector3(1, 1, 1);
+		shield.textID = "DefaultShield";
+		shield.shieldColliderPrefab = Prefab("ShieldCollider", typeof(ShieldCollider), typeof(BoxCollider2D));
 		p.axe = Prefab("Axe", typeof(Axe), typeof(SpriteRenderer));
 		p.axe.tag = "Axe";
 		p.healthPotion = Prefab("HealthPotion", typeof(HealthPotion), typeof(SpriteRenderer));
 		p.healthPotion.tag = "HealthPotion";
 		p.versionChecker = Prefab("VersionChecker", typeof(VersionChecker));
 		p.newsParser = Prefab("NewsParser", typeof(NewsParser));
-		p.encampmentRoom = Prefab("Encampment", typeof(LevelCreatorRoom), typeof(AudioSource));
 		return p;
 	}
 
@@ -203,7 +218,16 @@ public static partial class Scenes
 		foreach (Type t in new Type[] { typeof(ObjectIsFlipping), typeof(ScreenIsShaking), typeof(Inventory), typeof(Vibrator), typeof(HeroInputAxisHelper) })
 			go.AddComponent(t);
 		Get<ObjectIsFlipping>(go).enabled = false;
+		Get<BoxCollider2D>(go).size = new Vector2(1, 2.5f);
+		GameObject feet = Child(go, "FeetFloorCollider", typeof(CircleCollider2D));
+		feet.transform.localPosition = new Vector3(0, -1.25f, 0);
+		Get<CircleCollider2D>(feet).radius = 0.25f;
+		Get<CircleCollider2D>(feet).isTrigger = true;
+		Child(go, "futureWallCheck").transform.localPosition = new Vector3(0.75f, 0, 0);
+		Child(go, "futureWallBackCheck").transform.localPosition = new Vector3(-0.75f, 0, 0);
 		Hero hero = (Hero)go.AddComponent(typeof(Hero));
+		hero.futureWallCheck = go.transform.Find("futureWallCheck").gameObject;
+		hero.futureWallBackCheck = go.transform.Find("futureWallBackCheck").gameObject;
 		if (number == 1)
 			shared[typeof(Hero)] = hero;
 		hero.player = new Player { number = number };
@@ -219,7 +243,8 @@ public static partial class Scenes
 		LevelCreator lc = Get<LevelCreator>(go);
 		lc.prefabMaster = prefabMaster;
 		lc.versionChecker = checker;
-		lc.roomToCreate = Get<LevelCreatorRoom>(prefabMaster.encampmentRoom);
+		BuildLevelPrefabs(prefabMaster, lc);
+		lc.roomToCreate = BuildHome(prefabMaster);
 		EngineHost.LeaveUnset(lc, "currentLevelContainer", "containerToEnable");
 	}
 

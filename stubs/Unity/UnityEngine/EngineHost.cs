@@ -475,6 +475,8 @@ namespace UnityEngine
 			pendingScene = null;
 			Time.Reset();
 			Input.Reset();
+			InControl.InputManager.Reset();
+			Application.quitRequested = false;
 			Physics2D.Reset();
 		}
 	}
