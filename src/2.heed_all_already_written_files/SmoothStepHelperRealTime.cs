@@ -1,26 +1,17 @@
 using UnityEngine;
 
-public class SmoothStepHelperRealTime
+// A SmoothStepHelper in real time, so it runs while the game is paused (timeScale 0).
+public class SmoothStepHelperRealTime : SmoothStepHelper
 {
-	public float startTime;
-	public float endTime;
-
-	public static SmoothStepHelperRealTime CreateWithDuration(float duration)
+	public static new SmoothStepHelperRealTime CreateWithDuration(float duration)
 	{
 		SmoothStepHelperRealTime ssh = new SmoothStepHelperRealTime();
-		ssh.startTime = Time.realtimeSinceStartup;
-		ssh.endTime = Time.realtimeSinceStartup + duration;
+		ssh.Begin(duration);
 		return ssh;
 	}
 
-	public virtual float GetPercentage()
+	public override float Now()
 	{
-		if (endTime <= startTime) return 1;
-		return Mathf.Clamp01((Time.realtimeSinceStartup - startTime) / (endTime - startTime));
-	}
-
-	public virtual bool IsDone()
-	{
-		return Time.realtimeSinceStartup >= endTime;
+		return Time.realtimeSinceStartup;
 	}
 }

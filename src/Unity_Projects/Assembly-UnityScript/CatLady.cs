@@ -3,11 +3,9 @@ using UnityEngine;
 // Home-town NPC who keeps the basket of kittens (the PixelKittenBasket beside her); kittens may
 // only be sacrificed in the Zen challenge.
 [System.Serializable]
-public class CatLady : MonoBehaviour {
+public class CatLady : NPC {
 	public Hero hero;
 	public PixelKittenBasket basket;
-	public Conversation conversation;
-	public TalkingPoint talkingPoint;
 
 	public virtual void PrepConvo() {
 		if (!hero) hero = Hero.GetHero();
@@ -31,13 +29,5 @@ public class CatLady : MonoBehaviour {
 		}
 		conversation.isImportant = false;
 		conversation.CheckForImportance();
-	}
-
-	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
-		ConversationSentence sentence = new ConversationSentence();
-		sentence.vocalPlays = vocalPlays;
-		sentence.words = words;
-		sentence.talkingPoint = talkingPoint;
-		return sentence;
 	}
 }

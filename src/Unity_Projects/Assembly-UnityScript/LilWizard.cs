@@ -2,9 +2,7 @@ using UnityEngine;
 
 // Home-town NPC beside the gamepad-setup stand (ControllerSetup): small talk, or the set-up talk.
 [System.Serializable]
-public class LilWizard : MonoBehaviour {
-	public Conversation conversation;
-	public TalkingPoint talkingPoint;
+public class LilWizard : NPC {
 
 	public virtual void PrepForSmallTalk() {
 		conversation.controllerSetup = null;
@@ -25,13 +23,5 @@ public class LilWizard : MonoBehaviour {
 		conversation.isImportant = false;
 		conversation.CheckForImportance();
 		conversation.Advance();
-	}
-
-	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
-		ConversationSentence sentence = new ConversationSentence();
-		sentence.vocalPlays = vocalPlays;
-		sentence.words = words;
-		sentence.talkingPoint = talkingPoint;
-		return sentence;
 	}
 }

@@ -2,9 +2,7 @@ using UnityEngine;
 
 // Home-town NPC who lives for the background music: his mood follows the music volume.
 [System.Serializable]
-public class Audiophile : MonoBehaviour {
-	public Conversation conversation;
-	public TalkingPoint talkingPoint;
+public class Audiophile : NPC {
 	public AudiophileMood mood;
 
 	public virtual void PrepareConversation() {
@@ -30,13 +28,5 @@ public class Audiophile : MonoBehaviour {
 		}
 		conversation.isImportant = false;
 		conversation.CheckForImportance();
-	}
-
-	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
-		ConversationSentence sentence = new ConversationSentence();
-		sentence.vocalPlays = vocalPlays;
-		sentence.words = words;
-		sentence.talkingPoint = talkingPoint;
-		return sentence;
 	}
 }

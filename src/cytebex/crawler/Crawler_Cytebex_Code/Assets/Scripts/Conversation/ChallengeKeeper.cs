@@ -3,11 +3,9 @@ using UnityEngine;
 // Samuel, Keeper of Challenges: talks about the challenge in play, then (ending ShowChallenges)
 // opens the challenges menu.
 [System.Serializable]
-public class ChallengeKeeper : MonoBehaviour
+public class ChallengeKeeper : NPC
 {
 	public Hero hero;
-	public Conversation conversation;
-	public TalkingPoint talkingPoint;
 
 	public virtual void PrepareConversation ()
 	{
@@ -25,14 +23,5 @@ public class ChallengeKeeper : MonoBehaviour
 		}
 		conversation.isImportant = false;
 		conversation.CheckForImportance ();
-	}
-
-	public virtual ConversationSentence CreateSentence (int vocalPlays, string words)
-	{
-		ConversationSentence sentence = new ConversationSentence ();
-		sentence.vocalPlays = vocalPlays;
-		sentence.words = words;
-		sentence.talkingPoint = talkingPoint;
-		return sentence;
 	}
 }
