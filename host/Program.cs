@@ -26,7 +26,10 @@ public static class Program
 			if (words[0] == "quit")
 				break;
 			int frames;
-			if (words[0] == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
+			float x, y;
+			if (words[0] == "put" && words.Length == 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
+				Hero.GetHero().transform.position = new Vector3(x, y, 0);
+			else if (words[0] == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
 				Run(screen, new List<KeyCode>(), frames);
 			else if (words[0] == "hold" && words.Length >= 3 && int.TryParse(words[words.Length - 1], out frames))
 				Run(screen, Keys(words, 1, words.Length - 1), frames);
@@ -83,6 +86,7 @@ public class ScreenText
 	}
 
 	readonly HashSet<string> errors = new HashSet<string>();
+	string heroAt;
 
 	// Errors and exceptions, each told once, with the line of the script it came from.
 	public void Logged(LogType type, string message)
@@ -131,6 +135,11 @@ public class ScreenText
 		foreach (UnityEngine.Object o in new List<UnityEngine.Object>(shown.Keys))
 			if (!visible.Contains(o))
 				shown.Remove(o);
+		// Host side: where the hero is, in whole units, as it changes (the game shows it only as art).
+		GameObject hero = GameObject.Find("/Hero");
+		string at = hero == null ? heroAt : "hero at " + Mathf.RoundToInt(hero.transform.position.x) + ", " + Mathf.RoundToInt(hero.transform.position.y);
+		if (at != heroAt)
+			output.WriteLine(heroAt = at);
 	}
 
 	void ShowLog(CombatLog log)

@@ -70,6 +70,7 @@ public static partial class Scenes
 		LevelCreatorPassage passage = Get<LevelCreatorPassage>(go);
 		passage.side = side;
 		passage.createSisterPassageFromPreviousRoom = fromPreviousRoom;
+		EngineHost.LeaveUnset(passage, "nextRoom", "sisterPassage", "nextLevelContainer", "fadeToBlack");
 		return go;
 	}
 
@@ -93,7 +94,8 @@ public static partial class Scenes
 		lc.passageFadeToBlackPrefab.tag = "PassageFadeToBlack";
 		Get<BoxCollider2D>(lc.passageFadeToBlackPrefab).isTrigger = true;
 		Get<BoxCollider2D>(lc.passageFadeToBlackPrefab).size = new Vector2(3, 9);
-		Child(lc.passageFadeToBlackPrefab, "soulPoint");
+		Get<PassageFadeToBlack>(lc.passageFadeToBlackPrefab).soulPoint = Child(lc.passageFadeToBlackPrefab, "soulPoint");
+		EngineHost.LeaveUnset(Get<PassageFadeToBlack>(lc.passageFadeToBlackPrefab), "passage");
 		lc.oldMan1Prefab = Prefab("OldMan1", typeof(OldMan1), typeof(ObjectAlwaysFacesHero));
 		Talker(lc.oldMan1Prefab, "OldMan1");
 		p.smallKey = lc.smallKeyPrefab = Prefab("SmallKey", typeof(SmallKey), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(SpriteRenderer));
@@ -135,10 +137,8 @@ public static partial class Scenes
 		panel.tag = "ElevatorButtonPanel";
 		panel.layer = 23;
 		p.elevatorDoor = Prefab("ElevatorDoor", typeof(ElevatorDoor), typeof(BoxCollider2D), typeof(SpriteRenderer));
-		p.forestRoom = Room("Forest", "Forest", LevelCreatorRoomPrefab.Forest, LevelCreatorRoomType.DrunkenWalk,
-			Passage(LevelCreatorPassageSide.Left, true), Passage(LevelCreatorPassageSide.Right, false));
-		Get<LevelCreatorRoom>(p.forestRoom).monstersToSpawn = new Vector2(1, 1);
-		Get<LevelCreatorRoom>(p.forestRoom).spawnTraps = true;
+		BuildRoomPrefabs(p, lc);
+		BuildInteractives(p, lc);
 	}
 
 	// The home room, Encampment: the home town above (VialsArea), the elevator shaft, the passage right.

@@ -20,6 +20,8 @@ public static partial class Scenes
 	{
 		EngineHost.RegisterScene(0, Dungeon, BuildDungeon);
 		EngineHost.RegisterScene(1, LocalCoop, BuildLocalCoopSetup);
+		// Script Execution Order: the pad flags are read from the device before the menus read them.
+		EngineHost.SetExecutionOrder(typeof(HeroInputAxisHelper), -100);
 	}
 
 	// A root object with the given components.
@@ -34,7 +36,7 @@ public static partial class Scenes
 	static Component Add(GameObject go, Type t)
 	{
 		Component c = go.GetComponent(t) ?? go.AddComponent(t);
-		if (shared != null && !shared.ContainsKey(t))
+		if (shared != null && !shared.ContainsKey(t) && !Engine(t))
 			shared[t] = c;
 		return c;
 	}
@@ -86,6 +88,17 @@ public static partial class Scenes
 			Part(owner, field);
 	}
 
+	static bool Engine(Type t)
+	{
+		return t.Assembly == typeof(UnityEngine.Object).Assembly;
+	}
+
+	// Engine types get the engine's blank placeholders, except colliders and rigidbodies.
+	static bool Placeholder(Type t)
+	{
+		return Engine(t) && !typeof(Collider2D).IsAssignableFrom(t) && t != typeof(Rigidbody2D);
+	}
+
 	// Points every unset field of a shared type, on every script of the scene, at the shared object,
 	// and every unset field whose type is a component on the script's own object at that component.
 	static void Wire()
@@ -96,7 +109,7 @@ public static partial class Scenes
 			foreach (Component c in go.GetComponents(typeof(MonoBehaviour)))
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
-					if (!typeof(Component).IsAssignableFrom(f.FieldType) || (f.GetValue(c) as UnityEngine.Object))
+					if (!typeof(Component).IsAssignableFrom(f.FieldType) || Placeholder(f.FieldType) || (f.GetValue(c) as UnityEngine.Object))
 						continue;
 					Component[] own = go.GetComponentsInChildren(f.FieldType, true);
 					Component found = own.Length > 0 && own[0] != c ? own[0] : null;
@@ -172,18 +185,13 @@ public static partial class Scenes
 		Add(Part(ui, "challengeInfo").gameObject, typeof(RoomNumber));
 		Add(Part(ui, "heroEquipmentText").gameObject, typeof(HeroEquipmentText));
 		Part(ui.weaponWheel, "wheelObjectRectTransform").gameObject.SetActive(false);
-		MassiveGui gui = (MassiveGui)Part(ui, "massiveGui");
-		Parts(gui, "breadcrumbTrail", "leftPanel", "rightPanel", "alert");
-		gui.categoryPrefab = Prefab("Category", typeof(MassiveGuiCategory));
-		MassiveGuiPanelLeft left = gui.leftPanel;
-		left.itemPrefab = Prefab("PanelItem", typeof(MassiveGuiPanelItem));
-		Part(left, "selector");
-		gui.panelItemBackgroundRarityColors = new List<Color> { Color.white };
-		gui.gameObject.SetActive(false);
+		BuildMenu(ui);
 		// the parts that show their text on their own object
 		foreach (Component c in new Component[] { ui.interactionText, ui.combatLog, ui.roomName.transform, ui.challengeInfo.transform, ui.collectablesText,
 			ui.bigRoomText, ui.intermissionText, ui.heroEquipmentText.transform, ui.treasureChestPopUp })
-			Add(c.gameObject, typeof(GUIText));
+			c.gameObject.AddComponent(typeof(GUIText));
+		BuildEditControls(ui);
+		BuildScreen(ui);
 		foreach (Component hidden in new Component[] { ui.combatLog, ui.youHaveDied, ui.levelUpSoulExplosion, ui.highScoresGUI, ui.editControls, ui.inputDeviceReassigner })
 			hidden.gameObject.SetActive(false);
 	}
@@ -219,6 +227,7 @@ public static partial class Scenes
 			go.AddComponent(t);
 		Get<ObjectIsFlipping>(go).enabled = false;
 		Get<BoxCollider2D>(go).size = new Vector2(1, 2.5f);
+		Get<SpriteRenderer>(go).sprite = Sprite.Create(new Texture2D(100, 250), new Rect(0, 0, 100, 250), new Vector2(0.5f, 0.5f), 100);
 		GameObject feet = Child(go, "FeetFloorCollider", typeof(CircleCollider2D));
 		feet.transform.localPosition = new Vector3(0, -1.25f, 0);
 		Get<CircleCollider2D>(feet).radius = 0.25f;
@@ -234,6 +243,9 @@ public static partial class Scenes
 		hero.maxHealth = 100;
 		hero.healthWarningThreshold = 0.25f;
 		hero.skinColor = Color.white;
+		Part(hero, "neck");
+		Get<HeroIsFlinching>(go).neck = hero.neck;
+		BuildHeroInteraction(hero);
 		return hero;
 	}
 

@@ -25,7 +25,7 @@ public class GameSaver : MonoBehaviour {
 
 	#region Save game
 	public virtual void SaveGame () {
-		throw new NotImplementedException(); //the save job: fill a SavedGame from the heroes, their gear and the level creator, then SaveLoad.SaveFile.
+		Debug.Log("The game is not saved yet."); //the save job: fill a SavedGame from the heroes, their gear and the level creator, then SaveLoad.SaveFile.
 	}
 	#endregion
 

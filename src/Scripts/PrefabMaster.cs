@@ -73,6 +73,35 @@ public class PrefabMaster : MonoBehaviour {
 		return Hero.GetHero().ui.prefabMaster;
 	}
 
+	// The pause key opens the menu on the main menu, the inventory key on the inventory (for the hero who
+	// pressed it); while it is up the back key returns to the parent category and, at the top, the back,
+	// pause and inventory keys close it. Screens with keys of their own (high scores, edit controls, the
+	// death screen) disable this while they show.
+	public virtual void Update() {
+		MyUI ui = MyUI.GetUI();
+		MassiveGui mg = ui.massiveGui;
+		if (mg.slidingUp || mg.slidingDown) return;
+		foreach (Hero h in ui.gameInfo.heroes) {
+			bool pause = HeroInput.GetActionDown(MimAction.Pause, h);
+			bool inventory = HeroInput.GetActionDown(MimAction.ShowInventory, h);
+			bool back = HeroInput.GetActionDown(MimAction.GoBack, h);
+			if (!mg.gameObject.activeSelf && (pause || inventory)) {
+				mg.hero = h;
+				(inventory ? mg.inventoryCat : mg.mainCat).SetAsCurrentCategory();
+				mg.SlideUp();
+				return;
+			}
+			if (mg.gameObject.activeSelf && mg.hero == h && (pause || inventory || back)) {
+				if (back && mg.currentCategory.parentCategory) {
+					ui.vm.PlaySoundEffect(mg.leftPanel.backSound);
+					mg.currentCategory.parentCategory.SetAsCurrentCategory();
+				}
+				else mg.SlideDown();
+				return;
+			}
+		}
+	}
+
 	// Pushes every rigidbody hit by an explosion away from its source and hurts the creatures it hits.
 	// A blast set off by a hero (heroIsSource) does not hurt heroes.
 	public static void PushRigidbodiesFromExplosion(Collider2D[] hits, GameObject source, int damage, Hero hero, bool heroIsSource) {

@@ -156,6 +156,8 @@ namespace UnityEngine
 						return child.transform;
 					Component c = (Component)Activator.CreateInstance(type, true);
 					child.Attach(c);
+					if (c is AudioSource)
+						((AudioSource)c).clip = (AudioClip)Blank(typeof(AudioClip), name, owner, depth);
 					return c;
 				}
 				Object asset = (Object)Activator.CreateInstance(type, true);
@@ -219,11 +221,13 @@ namespace UnityEngine
 					Messages.Send(b, message, null);
 		}
 
+		// OnBecameVisible/OnBecameInvisible to the scripts beside a renderer whose visibility changed
+		// (only objects with a script that listens are watched).
 		static void SendVisibility()
 		{
 			foreach (GameObject go in Objects().ToList())
 			{
-				if (!go.activeInHierarchy)
+				if (!go.activeInHierarchy || !go.components.Any(c => c is MonoBehaviour && (Messages.Has(c, "OnBecameVisible") || Messages.Has(c, "OnBecameInvisible"))))
 					continue;
 				foreach (Component c in go.components.ToArray())
 				{
@@ -283,6 +287,29 @@ namespace UnityEngine
 			}
 		}
 
+		// Host side: Unity's Script Execution Order setting (project data). Scripts of a lower order get
+		// each message before the others; scripts of the same order keep the order they were added in.
+		public static void SetExecutionOrder(Type script, int order)
+		{
+			executionOrder[script] = order;
+		}
+
+		static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
+
+		static int Order(MonoBehaviour b)
+		{
+			int order;
+			return executionOrder.TryGetValue(b.GetType(), out order) ? order : 0;
+		}
+
+		static void AddBehaviour(MonoBehaviour b)
+		{
+			int order = Order(b), at = behaviours.Count;
+			while (at > 0 && Order(behaviours[at - 1]) > order)
+				at--;
+			behaviours.Insert(at, b);
+		}
+
 		// Lifecycle: Awake, OnEnable, OnDisable, OnDestroy
 
 		internal static void Added(Component c)
@@ -290,7 +317,7 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null)
 				return;
-			behaviours.Add(b);
+			AddBehaviour(b);
 			if (loadingObjects == null && c.gameObject.activeInHierarchy)
 				Wake(b);
 		}
@@ -314,7 +341,7 @@ namespace UnityEngine
 				if (!b.destroyed && b.gameObject.activeInHierarchy && !b.awoken)
 				{
 					if (!behaviours.Contains(b))
-						behaviours.Add(b);
+						AddBehaviour(b);
 					Wake(b);
 				}
 		}
@@ -351,7 +378,7 @@ namespace UnityEngine
 					if (now)
 					{
 						if (!behaviours.Contains(b))
-							behaviours.Add(b);
+							AddBehaviour(b);
 						if (!b.awoken)
 						{
 							b.awoken = true;
@@ -484,16 +511,15 @@ namespace UnityEngine
 	// Unity's messages, found by name on the script's own type as Unity does.
 	static class Messages
 	{
-		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> cache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+		static readonly Dictionary<Type, Dictionary<string, MethodInfo>>[] cache = { new Dictionary<Type, Dictionary<string, MethodInfo>>(), new Dictionary<Type, Dictionary<string, MethodInfo>>() };
 
 		static MethodInfo Find(Type type, string name, bool hasArgument)
 		{
 			Dictionary<string, MethodInfo> byName;
-			if (!cache.TryGetValue(type, out byName))
-				cache[type] = byName = new Dictionary<string, MethodInfo>();
-			string key = name + (hasArgument ? "/1" : "/0");
+			if (!cache[hasArgument ? 1 : 0].TryGetValue(type, out byName))
+				cache[hasArgument ? 1 : 0][type] = byName = new Dictionary<string, MethodInfo>();
 			MethodInfo found;
-			if (byName.TryGetValue(key, out found))
+			if (byName.TryGetValue(name, out found))
 				return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
 			{
@@ -501,8 +527,13 @@ namespace UnityEngine
 					.Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition).ToArray();
 				found = candidates.FirstOrDefault(m => m.GetParameters().Length == (hasArgument ? 1 : 0)) ?? candidates.FirstOrDefault();
 			}
-			byName[key] = found;
+			byName[name] = found;
 			return found;
+		}
+
+		public static bool Has(Component target, string name)
+		{
+			return Find(target.GetType(), name, false) != null;
 		}
 
 		// Calls the message on the script; false when it has no such method. An exception in the

@@ -98,6 +98,8 @@ namespace UnityEngine
 		{
 			c.attachedTo = this;
 			components.Add(c);
+			if (c is Collider2D)
+				Physics2D.Register((Collider2D)c);
 			if (c is RectTransform && ownTransform != null && ownTransform != c)
 			{
 				RectTransform rt = (RectTransform)c;

@@ -283,19 +283,22 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		static HashSet<KeyValuePair<Collider2D, Collider2D>> touching = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 
-		static IEnumerable<Collider2D> Colliders(int layerMask)
+		// Every collider attached to an object, in the order they were made.
+		static List<Collider2D> registered = new List<Collider2D>();
+
+		internal static void Register(Collider2D collider)
 		{
-			foreach (GameObject go in EngineHost.Objects())
-			{
-				if ((layerMask & (1 << go.layer)) == 0 || !go.activeInHierarchy)
-					continue;
-				foreach (Component c in go.components)
-				{
-					Collider2D col = c as Collider2D;
-					if (col != null && col.enabled && !col.destroyed)
-						yield return col;
-				}
-			}
+			registered.Add(collider);
+		}
+
+		static List<Collider2D> Colliders(int layerMask)
+		{
+			registered.RemoveAll(c => c.destroyed);
+			List<Collider2D> live = new List<Collider2D>();
+			foreach (Collider2D c in registered)
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.enabled && c.gameObject.activeInHierarchy)
+					live.Add(c);
+			return live;
 		}
 
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
@@ -359,16 +362,26 @@ namespace UnityEngine
 		// colliders where at least one has a Rigidbody2D.
 		internal static void Step()
 		{
-			List<Collider2D> all = Colliders(~0).ToList();
+			List<Collider2D> all = Colliders(~0);
+			List<KeyValuePair<Collider2D, Rigidbody2D>> moving = new List<KeyValuePair<Collider2D, Rigidbody2D>>();
+			Dictionary<Collider2D, Rigidbody2D> bodies = new Dictionary<Collider2D, Rigidbody2D>();
+			foreach (Collider2D c in all)
+			{
+				Rigidbody2D rb = c.attachedRigidbody;
+				bodies[c] = rb;
+				if (rb != null)
+					moving.Add(new KeyValuePair<Collider2D, Rigidbody2D>(c, rb));
+			}
 			HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
-			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
+			foreach (KeyValuePair<Collider2D, Rigidbody2D> m in moving)
+				foreach (Collider2D other in all)
 				{
-					Collider2D a = all[i], b = all[j];
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if (ra == null && rb == null || ra == rb || !a.Overlaps(b))
+					Rigidbody2D otherBody = bodies[other];
+					// each pair once: a moving collider with a still one, or two moving ones in list order
+					if (other == m.Key || otherBody == m.Value || otherBody != null && other.instanceId < m.Key.instanceId || !m.Key.Overlaps(other))
 						continue;
-					now.Add(new KeyValuePair<Collider2D, Collider2D>(a, b));
+					now.Add(otherBody == null || m.Key.instanceId < other.instanceId
+						? new KeyValuePair<Collider2D, Collider2D>(m.Key, other) : new KeyValuePair<Collider2D, Collider2D>(other, m.Key));
 				}
 			foreach (KeyValuePair<Collider2D, Collider2D> pair in now)
 				Notify(pair.Key, pair.Value, touching.Contains(pair) ? "Stay" : "Enter");
@@ -418,6 +431,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			touching.Clear();
+			registered.Clear();
 		}
 	}
 }

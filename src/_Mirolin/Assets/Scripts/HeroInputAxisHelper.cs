@@ -100,5 +100,28 @@ public class HeroInputAxisHelper : MonoBehaviour {
 				hero.inputDevice.LeftStickRight.StateThreshold = 0.5f;
 			}
 		}
+		UpdateFlags(hero.inputDevice ?? InControl.InputDevice.Null);
+	}
+	
+	// The flags from the device, each frame: pressed this frame, held, released this frame.
+	public virtual void UpdateFlags(InControl.InputDevice d){
+		Read(d.LeftStickUp, ref thumbstickUp_getKeyDown, ref thumbstickUp_getKey, ref thumbstickUp_getKeyUp);
+		Read(d.LeftStickDown, ref thumbstickDown_getKeyDown, ref thumbstickDown_getKey, ref thumbstickDown_getKeyUp);
+		Read(d.LeftStickLeft, ref thumbstickLeft_getKeyDown, ref thumbstickLeft_getKey, ref thumbstickLeft_getKeyUp);
+		Read(d.LeftStickRight, ref thumbstickRight_getKeyDown, ref thumbstickRight_getKey, ref thumbstickRight_getKeyUp);
+		Read(d.DPadUp, ref dpadUp_getKeyDown, ref dpadUp_getKey, ref dpadUp_getKeyUp);
+		Read(d.DPadDown, ref dpadDown_getKeyDown, ref dpadDown_getKey, ref dpadDown_getKeyUp);
+		Read(d.DPadLeft, ref dpadLeft_getKeyDown, ref dpadLeft_getKey, ref dpadLeft_getKeyUp);
+		Read(d.DPadRight, ref dpadRight_getKeyDown, ref dpadRight_getKey, ref dpadRight_getKeyUp);
+		Read(d.RightTrigger, ref rightTrigger_getKeyDown, ref rightTrigger_getKey, ref rightTrigger_getKeyUp);
+		Read(d.LeftTrigger, ref leftTrigger_getKeyDown, ref leftTrigger_getKey, ref leftTrigger_getKeyUp);
+		rightTriggerValue = d.RightTrigger.Value;
+		leftTriggerValue = d.LeftTrigger.Value;
+	}
+	
+	static void Read(InControl.InputControl control, ref bool down, ref bool held, ref bool up){
+		down = control.WasPressed;
+		held = control.IsPressed;
+		up = control.WasReleased;
 	}
 }
