@@ -138,6 +138,7 @@ public static partial class Scenes
 		panel.layer = 23;
 		p.elevatorDoor = Prefab("ElevatorDoor", typeof(ElevatorDoor), typeof(BoxCollider2D), typeof(SpriteRenderer));
 		BuildRoomPrefabs(p, lc);
+		BuildSpecialRooms(p, lc);
 		BuildInteractives(p, lc);
 	}
 

@@ -40,6 +40,7 @@ public static partial class Scenes
 		GameObject go = Prefab(name, components);
 		go.AddComponent(typeof(Monster));
 		go.layer = 8;
+		go.tag = "Monster";
 		Monster monster = Get<Monster>(go);
 		monster.monsterType = type;
 		monster.maxHealth = monster.health = 3;

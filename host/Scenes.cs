@@ -166,7 +166,10 @@ public static partial class Scenes
 		GameInfo gameInfo = (GameInfo)shared[typeof(GameInfo)];
 		for (int i = 0; i < Math.Max(1, gameInfo.playerInputTypes.Count); i++)
 			BuildHero(i == 0 ? "Hero" : "Hero " + (i + 1), i + 1);
+		BuildTouchControls(Get<MyUI>(GameObject.Find("/UI")));
 		BuildLevelCreator(prefabMaster, Get<VersionChecker>(checker));
+		BuildCombat(prefabMaster);
+		BuildItems(prefabMaster, Get<MyUI>(GameObject.Find("/UI")));
 		End();
 	}
 
@@ -178,7 +181,7 @@ public static partial class Scenes
 		ui.waypointManager = Get<WaypointManager>(uiObject);
 		Parts(ui, "poolManager", "vm", "soundHelper", "devConsole", "combatLog", "interactionText", "newCanvas", "weaponWheel",
 			"treasureChestPopUp", "homeTownManager", "punisher", "bigBlackScreenOverlay", "bloodOverlay", "damageIndicator",
-			"playerHudManager", "playerColumnManager", "collectablesText", "heroCollectablesInstructions", "heroEquipmentTextFadeOut",
+			"playerHudManager", "playerColumnManager", "collectablesText", "heroCollectablesInstructions",
 			"coinIconGlow", "keyIconGlow", "soulIconGlow", "bigRoomText", "intermissionText", "loadingBar", "highScoresGUI",
 			"youHaveDied", "tutorial", "editControls", "inputDeviceReassigner", "fontManager", "fontSizeHelper", "levelUpSoulExplosion");
 		Add(Part(ui, "roomName").gameObject, typeof(RoomNumber));
@@ -206,10 +209,12 @@ public static partial class Scenes
 		shield.prefabLocalScale = new Vector3(1, 1, 1);
 		shield.textID = "DefaultShield";
 		shield.shieldColliderPrefab = Prefab("ShieldCollider", typeof(ShieldCollider), typeof(BoxCollider2D));
+		BuildShield(shield);
 		p.axe = Prefab("Axe", typeof(Axe), typeof(SpriteRenderer));
 		p.axe.tag = "Axe";
 		p.healthPotion = Prefab("HealthPotion", typeof(HealthPotion), typeof(SpriteRenderer));
 		p.healthPotion.tag = "HealthPotion";
+		p.healthPotion.SetActive(false);	// saved off: a potion shows (and reads the attack key) only while equipped
 		p.versionChecker = Prefab("VersionChecker", typeof(VersionChecker));
 		p.newsParser = Prefab("NewsParser", typeof(NewsParser));
 		return p;
@@ -245,6 +250,7 @@ public static partial class Scenes
 		hero.skinColor = Color.white;
 		Part(hero, "neck");
 		Get<HeroIsFlinching>(go).neck = hero.neck;
+		BuildHeroHurt(hero);
 		BuildHeroInteraction(hero);
 		return hero;
 	}
@@ -257,6 +263,7 @@ public static partial class Scenes
 		lc.versionChecker = checker;
 		BuildLevelPrefabs(prefabMaster, lc);
 		lc.roomToCreate = BuildHome(prefabMaster);
+		BuildTalk(prefabMaster, lc);
 		EngineHost.LeaveUnset(lc, "currentLevelContainer", "containerToEnable");
 	}
 

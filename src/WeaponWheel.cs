@@ -15,8 +15,33 @@ public class WeaponWheel : MonoBehaviour {
 	public Text normalModeText;
 	public Text editModeText;
 
+	public MyUI ui;
+	public float hideDuration = 0.15f;
+
 	public virtual bool IsActive() {
 		return wheelObjectRectTransform && wheelObjectRectTransform.gameObject.activeSelf && !hiding;
+	}
+
+	// Single player: the wheel shows while ShowWeaponWheel is held after a press, and hides (hiding, then off) on release.
+	public virtual void Update() {
+		Hero hero = ui.hero;
+		if (hiding || ui.gameInfo.heroes.Count != 1) return;
+		if (!IsActive()) {
+			if (hero.CanDoStuff() && HeroInput.GetActionDown(MimAction.ShowWeaponWheel, hero)) {
+				hasPressedDownToOpen = true;
+				wheelObjectRectTransform.gameObject.SetActive(true);
+			}
+		}
+		else if (!hasPressedDownToOpen || !HeroInput.GetAction(MimAction.ShowWeaponWheel, hero)) {
+			hiding = true;
+			Invoke("FinishHiding", hideDuration);
+		}
+	}
+
+	public virtual void FinishHiding() {
+		hiding = false;
+		hasPressedDownToOpen = false;
+		wheelObjectRectTransform.gameObject.SetActive(false);
 	}
 
 	public virtual void AddInventoryItemToWheel(InventoryItem item, WeaponWheelSlot slot) {

@@ -140,9 +140,7 @@ public class InteractTests
 		Hero other = (Hero)Object.Instantiate(hero.gameObject).GetComponent(typeof(Hero));
 		other.transform.position = hero.transform.position + new Vector3(6, 0, 0);
 		other.interactionText = (InteractionText)Object.Instantiate(hero.interactionText.gameObject).GetComponent(typeof(InteractionText));
-		PlayerHud hud = (PlayerHud)new GameObject("Hud").AddComponent(typeof(PlayerHud));
-		hud.isShaking = (PlayerHudIsShaking)hud.gameObject.AddComponent(typeof(PlayerHudIsShaking));
-		hero.ui.playerHudManager.huds.Add(hud);
+		PlayerHud hud = hero.ui.playerHudManager.huds[0];
 		Game.Frames(2);
 		Assert.Equal("[E] Use waypoint", Prompt(hero));
 		Game.Frames(1, KeyCode.E);

@@ -53,10 +53,16 @@ public class QuestGiver : NPC {
 		conversation.sentences.Add(CreateSentence(4, healed ? "There, your wounds are healed." : "You look well, hero.  Off you go."));
 	}
 
+	// The banner's line runs her AwardSouls, which marks it turned in: souls once.
 	public virtual void PrepForFlagTurnIn() {
 		FlagBanner flag = hero.inventory.equippedItem.GetComponent(typeof(FlagBanner)) as FlagBanner;
-		if (flag) flag.hasBeenTurnedIn = true;
+		if (flag.hasBeenTurnedIn) {
+			PrepForHealing();
+			return;
+		}
 		conversation.sentences.Clear();
-		conversation.sentences.Add(CreateSentence(5, "My banner!  You have my thanks, hero."));
+		ConversationSentence sentence = CreateSentence(5, "My banner!  You have my thanks, hero.");
+		sentence.@event = GetComponent(typeof(AwardSouls)) as AwardSouls;
+		conversation.sentences.Add(sentence);
 	}
 }

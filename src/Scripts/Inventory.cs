@@ -289,6 +289,7 @@ public class Inventory : MonoBehaviour {
 				hero.inventoryItemHeldBeforePickingUpFlag = equippedItem;
 			}
 			equippedItem = targetItem; //this should be before the Init function call, since the Init function uses equippedItem.
+			targetItem.gameObject.SetActive(true);
 			if (targetItem.armToUse == ArmToUse.Right) {
 				targetItem.transform.parent = hero.rightArm.transform;
 			} else {

@@ -68,6 +68,7 @@ public class PrefabMaster : MonoBehaviour {
 	public GameObject defaultShield;
 	public GameObject axe;
 	public GameObject healthPotion;
+	public GameObject spikedClub;
 
 	public static PrefabMaster GetPrefabMaster() {
 		return Hero.GetHero().ui.prefabMaster;

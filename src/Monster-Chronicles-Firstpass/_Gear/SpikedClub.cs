@@ -344,6 +344,9 @@ public class SpikedClub : Weapon2 {
                                         logString = "Your " + heroWeaponName + " deflected off a wall.";
                                         filler = combatLog.wallTexture;
                                     }
+                                    if (combatLog.GetLastEntry() != logString) {
+                                        combatLog.AddEntryWithTextures(logString, combatLog.spikedClubTexture, combatLog.spikedClubTexture, filler);
+                                    }
                                 }
                             }
                         }

@@ -785,6 +785,7 @@ public class RoomCreator : MonoBehaviour
 						basket.transform.parent = lc.currentLevelContainer.transform;
 						basket.Init(hero);
 						catLady.basket = basket;
+						foreach (Component buttons0 in lc.currentLevelContainer.GetComponentsInChildren(typeof(ControllerButtons))) (buttons0 as ControllerButtons).Init(hero);
 						for (int x0 = -3; x0 <= 3; x0++)
 						{
 							for (int j0 = -1; j0 <= 1; j0++)

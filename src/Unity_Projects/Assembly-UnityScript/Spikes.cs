@@ -10,6 +10,6 @@ public class Spikes : MonoBehaviour {
 
 	public virtual void OnTriggerEnter2D(Collider2D other) {
 		Hero hero = other.gameObject.GetComponent(typeof(Hero)) as Hero;
-		if (hero && hero.isAlive) hero.DealDamage(damage, DamageImpactType.Melee, gameObject, false, null);
+		if (hero && hero.isAlive) hero.DealDamage(damage, ElementType.Physical);
 	}
 }

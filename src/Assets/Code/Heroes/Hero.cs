@@ -302,6 +302,11 @@ public class Hero : Creature{
 			
 		}
 		inventory.Equip(a.gameObject,false);
+		if (ChallengeManager.Get().currentChallenge.type==ChallengeType.SpikedClubChallenge) {
+			SpikedClub sc=(SpikedClub)(UnityEngine.Object.Instantiate(p.spikedClub) as GameObject).GetComponent(typeof(SpikedClub));
+			((EquipmentAttributes)sc.gameObject.AddComponent(typeof(EquipmentAttributes))).AssignRandomAttributes(1,thisHero);
+			inventory.Equip(inventory.AddItemToInventory(sc),false);
+		}
 		inventory.playAcquiredSpeech=true;
 		inventory.UpdateEquipmentText(true);
 
@@ -342,6 +347,7 @@ public class Hero : Creature{
 	}
     public override void Update() {
 		
+		if (isAlive && health<=0) Die();
 		if (Time.timeScale<=0 || !isAlive) {
 			interactionText.gameObject.SetActive(false);
 			if (ui.gameInfo.heroes.Count==1) ui.newCanvas.singleplayerInteractionBox.SetActive(false);
@@ -1110,6 +1116,18 @@ public class Hero : Creature{
 		
 		ResetLastHitByDamageSources();
 		return amount;
+	}
+	// No health left: the hero lies dead; in co-op another living hero can revive it, else the death screen shows.
+	public virtual void Die() {
+		isAlive=false;
+		timeDied=Time.time;
+		foreach (Hero hero in ui.gameInfo.heroes) {
+			if (hero.isAlive) {
+				reviveTrigger.SetActive(true);
+				return;
+			}
+		}
+		ui.youHaveDied.Show();
 	}
 	public override void ResetLastHitByDamageSources() {
 			hitByGrenade=false;

@@ -51,6 +51,7 @@ public class Merchant : MonoBehaviour {
 		int minRarity = (type == MerchantType.Jail) ? 2 : 1;
 		int maxRarity = (type == MerchantType.Jail) ? 6 : 4;
 		AddItemForSale(pm.axe, UnityEngine.Random.Range(minRarity, maxRarity + 1));
+		AddItemForSale(pm.spikedClub, UnityEngine.Random.Range(minRarity, maxRarity + 1));
 		AddItemForSale(pm.defaultShield, UnityEngine.Random.Range(minRarity, maxRarity + 1));
 		AddItemForSale(pm.treasureHunterOutfit, UnityEngine.Random.Range(minRarity, maxRarity + 1));
 

@@ -52,18 +52,11 @@ public class HeroEquipmentText : MonoBehaviour {
 		}
 		EquipmentAttributes currentAttrib = null;
 		if (go.GetComponent(typeof(Weapon2)) as Weapon2 != null) {
-			if (hero.inventory.equippedItem != null && hero.inventory.equippedItem.gameObject != go && hero.inventory.equippedItem.gameObject.tag == go.tag) {
-				currentAttrib = hero.inventory.equippedItem.GetComponent(typeof(EquipmentAttributes)) as EquipmentAttributes;
-			} else {
-				foreach (InventoryItem item in hero.inventory.items) {
-					if (item != null && item.gameObject != go && item.gameObject.tag == go.tag) {
-						EquipmentAttributes a = item.GetComponent(typeof(EquipmentAttributes)) as EquipmentAttributes;
-						if (a != null && (currentAttrib == null || a.GetValueOfChosenItemComparisonEquipmentAttributeType() > currentAttrib.GetValueOfChosenItemComparisonEquipmentAttributeType())) {
-							currentAttrib = a;
-						}
-					}
-				}
+			//a weapon is compared with the one in hand, and only of its kind (the kind Hero.Update would equip it over).
+			if (hero.inventory.equippedItem == null || hero.inventory.equippedItem.gameObject == go || hero.inventory.equippedItem.gameObject.tag != go.tag) {
+				return false;
 			}
+			currentAttrib = hero.inventory.equippedItem.GetComponent(typeof(EquipmentAttributes)) as EquipmentAttributes;
 		} else if (go.GetComponent(typeof(Shield)) as Shield != null) {
 			if (hero.shield != null && hero.shield.gameObject != go) {
 				currentAttrib = hero.shield.GetComponent(typeof(EquipmentAttributes)) as EquipmentAttributes;

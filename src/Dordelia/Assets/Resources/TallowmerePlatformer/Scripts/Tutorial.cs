@@ -289,7 +289,7 @@ public class Tutorial : MonoBehaviour
 				Color color3 = instructionBackground.color;
 				color3.a = num5;
 				instructionBackground.color = color3;
-				if (!(Time.time < ssh.endTime))
+				if (ssh.IsDone())
 				{
 					PlayerPrefs.SetInt("FinishedTutorial", 1);
 					PlayerPrefs.Save();

@@ -108,8 +108,31 @@ public class ControllerSetup : MonoBehaviour
 		ZoomOut ();
 	}
 
+	// The camera moves onto the station; each pad button pressed is kept for the button the wizard names
+	// and moves him on to the next; after the last his conversation ends (SaveControllerButtons).
 	public virtual void Update ()
 	{
+		if (zoomingCamera && zoomingIn)
+			hero.ui.cameraContainer.transform.position = Vector3.Lerp (cameraContainerOrigPosition, roomCenterPoint.transform.position, Mathf.SmoothStep (0, 1, zoomSsh.GetPercentage ()));
+		if (zoomingCamera && zoomSsh.IsDone ())
+			zoomingCamera = false;
+		if (!zoomingIn) {
+			enabled = false;
+			return;
+		}
+		SpeechBubble bubble = lilWizard.conversation.currentSpeechBubble;
+		if (currentIndex >= buttons.Count || !bubble || bubble.text.text != bubble.words)
+			return;
+		for (KeyCode k = KeyCode.JoystickButton0; k <= KeyCode.JoystickButton19; k++)
+			if (Input.GetKeyDown (k)) {
+				buttons [currentIndex].keyCode = k;
+				keyCodes.Add (k);
+				currentIndex++;
+				if (currentIndex == buttons.Count)
+					lilWizard.conversation.controllerSetup = null;
+				lilWizard.conversation.Advance ();
+				break;
+			}
 	}
 
 }

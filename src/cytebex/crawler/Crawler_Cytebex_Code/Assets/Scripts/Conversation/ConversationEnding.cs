@@ -45,8 +45,13 @@ public class SaveControllerButtons : ConversationEnding
 	{
 	}
 
+	// Keeps the pad buttons pressed for each of the station's buttons, as LocalCoopSetup keeps them.
 	public override void DoEnding ()
 	{
+		for (int i = 0; i < controllerSetup.keyCodes.Count; i++)
+			PlayerPrefs.SetString ("Player" + controllerSetup.hero.player.number + "_PS3Controller_" + controllerSetup.buttons [i].displayName, controllerSetup.keyCodes [i].ToString ());
+		PlayerPrefs.Save ();
+		controllerSetup.Finish ();
 	}
 
 }
