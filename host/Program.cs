@@ -13,6 +13,9 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Scenes.Register();
+		RuntimePlatform platform;
+		if (Enum.TryParse(Environment.GetEnvironmentVariable("TALLOWMERE_PLATFORM"), out platform))
+			Application.platform = platform;
 		ScreenText screen = new ScreenText(Console.Out);
 		Debug.logged += screen.Logged;
 		EngineHost.LoadScene(0);
@@ -27,8 +30,15 @@ public static class Program
 				break;
 			int frames;
 			float x, y;
+			if (words[0] != "touch" && fingerDown)
+			{
+				Input.EndTouch(0);
+				fingerDown = false;
+			}
 			if (words[0] == "put" && words.Length == 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
 				Hero.GetHero().transform.position = new Vector3(x, y, 0);
+			else if (words[0] == "touch" && words.Length >= 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
+				Touch(screen, new Vector2(x, y), words.Length == 4 && int.TryParse(words[3], out frames) ? frames : 1);
 			else if (words[0] == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
 				Run(screen, new List<KeyCode>(), frames);
 			else if (words[0] == "hold" && words.Length >= 3 && int.TryParse(words[words.Length - 1], out frames))
@@ -51,6 +61,17 @@ public static class Program
 				Console.WriteLine("(no key named " + words[i] + ")");
 		}
 		return keys;
+	}
+
+	static bool fingerDown;
+
+	// A finger on the screen at the pixel position (put down, or moved there if it is down) for the given
+	// number of frames; it is lifted by the next command that is not a touch.
+	static void Touch(ScreenText screen, Vector2 position, int frames)
+	{
+		Input.SetTouch(0, position);
+		fingerDown = true;
+		Run(screen, new List<KeyCode>(), frames);
 	}
 
 	// Holds the keys for the given number of frames, then releases them.

@@ -14,6 +14,7 @@ public static partial class Scenes
 		pool.healthGlobePrefab = Loot("HealthGlobe", typeof(HealthGlobe));
 		pool.soulPrefab = Prefab("Soul", typeof(Soul), typeof(Rigidbody2D));
 		EngineHost.LeaveUnset(Get<Soul>(pool.soulPrefab), "hero");
+		pool.zaerieExplosionPrefab = ZaerieExplosion();
 		p.spikedClub = SpikedClub();
 		Get<TreasureChest>(p.treasureChest).possibleLoot.Add(p.spikedClub);
 		foreach (GameObject h in EngineHost.AllObjects().ToArray())

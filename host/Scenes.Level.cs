@@ -110,6 +110,7 @@ public static partial class Scenes
 		statue.leftWing = Get<LevelUpStatueWing>(p.levelUpStatue.transform.Find("leftWing").gameObject);
 		statue.rightWing = Get<LevelUpStatueWing>(p.levelUpStatue.transform.Find("rightWing").gameObject);
 		statue.passiveStrings = new string[] { "Health on Kill", "Critical Chance", "Resistances" };
+		BuildStatue(p, statue);
 		p.catLady = Npc("CatLady", "Cat Lady", typeof(CatLady), typeof(ObjectAlwaysFacesHero));
 		p.pixelKittenBasket = Prefab("PixelKittenBasket", typeof(PixelKittenBasket), typeof(BoxCollider2D));
 		p.pixelKittenBasket.tag = "PixelKittenBasket";

@@ -66,6 +66,10 @@ public static partial class Scenes
 		zaerie.bodyContainer = Child(go, "bodyContainer", typeof(SpriteRenderer));
 		zaerie.handSaw = Get<ZaerieHandSaw>(Child(go, "handSaw", typeof(ZaerieHandSaw), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(AudioSource)));
 		zaerie.handSaw.zaerie = zaerie;
+		zaerie.handSawSpinSpeed = 720;
+		zaerie.rightArm = Child(go, "rightArm");
+		zaerie.handSaw.transform.parent = zaerie.rightArm.transform;
+		zaerie.handSaw.transform.localPosition = new Vector3(0.4f, 0, 0);
 		EngineHost.LeaveUnset(zaerie, "hero");
 		EngineHost.LeaveUnset(zaerie.handSaw, "hero");
 		return go;

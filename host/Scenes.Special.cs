@@ -106,6 +106,7 @@ public static partial class Scenes
 		hydra.head = Get<HydraHead>(Child(room.hydraPrefab, "head", typeof(HydraHead), typeof(SpriteRenderer)));
 		hydra.head.hydra = hydra;
 		hydra.head.headSpot = Child(hydra.head.gameObject, "headSpot");
+		HydraParts(hydra);
 		EngineHost.LeaveUnset(hydra, "hero");
 		go.SetActive(false);
 		return go;
@@ -125,7 +126,10 @@ public static partial class Scenes
 			p.exclamationMark = Prefab("ExclamationMark", typeof(ExclamationMark), typeof(SpriteRenderer));
 		EngineHost.LeaveUnset(Get<ExclamationMark>(p.exclamationMark), "talkingPoint");
 		if (p.leaper == null)
+		{
 			p.leaper = Enemy("Leaper", MonsterType.Leaper, typeof(Leaper), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer));
+			LeaperParts(p.leaper);
+		}
 		Monster leaper = Get<Monster>(p.leaper);
 		if (leaper.gibs == null)
 		{

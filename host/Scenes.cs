@@ -169,6 +169,7 @@ public static partial class Scenes
 		BuildTouchControls(Get<MyUI>(GameObject.Find("/UI")));
 		BuildLevelCreator(prefabMaster, Get<VersionChecker>(checker));
 		BuildCombat(prefabMaster);
+		BuildPickups(prefabMaster, Get<MyUI>(GameObject.Find("/UI")).poolManager);
 		BuildItems(prefabMaster, Get<MyUI>(GameObject.Find("/UI")));
 		End();
 	}
@@ -195,6 +196,7 @@ public static partial class Scenes
 			c.gameObject.AddComponent(typeof(GUIText));
 		BuildEditControls(ui);
 		BuildScreen(ui);
+		BuildDeath(ui);
 		foreach (Component hidden in new Component[] { ui.combatLog, ui.youHaveDied, ui.levelUpSoulExplosion, ui.highScoresGUI, ui.editControls, ui.inputDeviceReassigner })
 			hidden.gameObject.SetActive(false);
 	}
@@ -270,7 +272,7 @@ public static partial class Scenes
 	static void BuildLocalCoopSetup()
 	{
 		Begin();
-		Root("LocalCoopSetup", typeof(LocalCoopSetup));
+		BuildCoopSetupScene();
 		End();
 	}
 }

@@ -57,7 +57,7 @@ public class AttackTests
 		}
 		Assert.Contains("<color=#ffffff>Bat</color> has been slain.", Game.LogLines(hero));
 		Assert.Equal(1, hero.stats.enemiesSlain);
-		Assert.NotEmpty(Coins());
+		Assert.True(Coins().Length > 0 || hero.coins > 0); // dropped, or already picked up beside the bat
 		ChallengeManager.Get().currentChallenge.type = ChallengeType.None;
 		Assert.Empty(Game.Errors);
 	}

@@ -32,7 +32,11 @@ public class EquipmentAttributes : MonoBehaviour {
 
 		string baseName = gameObject.name.Replace("(Clone)", "").Trim();
 		equipmentName = (rarity > 1) ? GetRarityName(rarity) + " " + baseName : baseName;
+		UpdateDescriptions();
+	}
 
+	// Writes the descriptions from the rarity and attributes (also for gear rebuilt from a saved game).
+	public virtual void UpdateDescriptions() {
 		condensedDescription = "";
 		detailedDescription = "<color=" + GetRarityHex() + ">" + GetRarityName(rarity) + "</color>";
 		foreach (EquipmentAttribute a in attributes) {

@@ -19,6 +19,7 @@ public class InvisibleCoinWall : MonoBehaviour {
 		} else {
 			newRigidBody = coll.transform.GetComponent(typeof(Rigidbody2D)) as Rigidbody2D;
 		}
+		if (newRigidBody == null || newRigidBody.tag != "Coin") return;	// in Unity the wall's layer touches only coins
 		if (sideOfRoom == "right") {
 			newRigidBody.AddForce(new Vector2(-4, 1), ForceMode2D.Force);
 		} else {

@@ -372,6 +372,7 @@ public class LocalCoopSetup : MonoBehaviour {
 									this.playerInputTypes.Add(LocalCoopSetupInputType.Keyboard);
 									this.confirmSound.Play();
 								}
+								else break; // a pad type needs the pad's own Action1
 								joystickNumber = 0;
 								joystickNumbers.Add(joystickNumber);
 								newKeycodeGroup.Setup(LocalCoopSetupInputType.Keyboard);

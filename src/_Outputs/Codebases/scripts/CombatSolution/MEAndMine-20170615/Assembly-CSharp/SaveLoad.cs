@@ -47,10 +47,11 @@ public class SaveLoad {
         try {
             object obj = null;
             if ( File.Exists(filename) ) {
-                Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
+                using (Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read)) { // closed also when the file is unreadable, so it can be saved over
                 BinaryFormatter bFormatter = new BinaryFormatter();
                 obj = bFormatter.Deserialize(stream);
                 stream.Close();
+                }
             }
             return obj;
         }
