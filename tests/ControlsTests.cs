@@ -90,31 +90,23 @@ public class ControlsTests
 		Game.Frames(1);
 		Assert.True(hero.inputAxisHelper.dpadDown_getKeyUp);
 		Assert.Equal(1, ec.keybindIndex);
-		PadPress(pad, InputControlType.DPadDown);
-		PadPress(pad, InputControlType.Action1);
+		Game.PadPress(pad, InputControlType.DPadDown);
+		Game.PadPress(pad, InputControlType.Action1);
 		Assert.Equal("PRESS ANY BUTTON", Row(hero, MimAction.Jump));
-		PadPress(pad, InputControlType.RightBumper);
+		Game.PadPress(pad, InputControlType.RightBumper);
 		Assert.Equal("P1 Right Bumper / R1", hero.input.jump.gamepadButtonString);
 		Assert.Equal("       R1", Row(hero, MimAction.Jump));
 		Assert.Same(hero.ui.fontManager.ps3R1Material, ec.keybindOptions[2].buttonIcon.material);
-		PadPress(pad, InputControlType.Action2);
+		Game.PadPress(pad, InputControlType.Action2);
 		Assert.False(ec.gameObject.activeSelf);
 		int jumps = hero.stats.jumps;
-		PadPress(pad, InputControlType.RightBumper);
+		Game.PadPress(pad, InputControlType.RightBumper);
 		Assert.Equal(jumps + 1, hero.stats.jumps);
 		pad.SetControl(InputControlType.RightTrigger, 0.75f);
 		Game.Frames(1);
 		Assert.Equal(0.75f, hero.inputAxisHelper.rightTriggerValue);
 		Assert.True(hero.inputAxisHelper.rightTrigger_getKeyDown);
 		Assert.Empty(Game.Errors);
-	}
-
-	static void PadPress(InputDevice pad, InputControlType control)
-	{
-		pad.SetControl(control, 1);
-		Game.Frames(1);
-		pad.SetControl(control, 0);
-		Game.Frames(1);
 	}
 
 	[Fact]
@@ -179,7 +171,7 @@ public class ControlsTests
 		Assert.False(r.gameObject.activeSelf);
 		Assert.Equal(LocalCoopSetupInputType.Keyboard, types[0]);
 		r.gameObject.SetActive(true);
-		PadPress(pad, InputControlType.Action3);
+		Game.PadPress(pad, InputControlType.Action3);
 		Assert.False(r.gameObject.activeSelf);
 		Assert.Equal(LocalCoopSetupInputType.Xbox, types[0]);
 		Assert.Same(pad, hero.inputDevice);

@@ -103,16 +103,16 @@ public class CoopTests
 		Press(KeyCode.Return);
 		Assert.Empty(lcs.playerInputTypes);
 		Assert.Equal(LocalCoopSetupStep.PlayerChooseInputType, lcs.currentStep);
-		PadPress(pad, InputControlType.Action1);
+		Game.PadPress(pad, InputControlType.Action1);
 		Assert.Equal(new[] { LocalCoopSetupInputType.Xbox }, lcs.playerInputTypes);
 		Assert.Equal("JoystickButton4", PlayerPrefs.GetString("Player1_PS3Controller_Up"));
 		Assert.Equal("JoystickButton2", PlayerPrefs.GetString("Player1_PS3Controller_R3"));
 		// the assigned pad no longer chooses; going back frees it
-		PadPress(pad, InputControlType.Action1);
+		Game.PadPress(pad, InputControlType.Action1);
 		Assert.Single(lcs.playerInputTypes);
 		Press(KeyCode.Escape);
 		Assert.Empty(lcs.assignedInputDevices);
-		PadPress(pad, InputControlType.Action1);
+		Game.PadPress(pad, InputControlType.Action1);
 		Press(KeyCode.DownArrow);
 		Press(KeyCode.DownArrow);
 		Assert.Equal("Keyboard & Mouse", lcs.choice.text);
@@ -121,13 +121,5 @@ public class CoopTests
 		Assert.Equal(new[] { LocalCoopSetupInputType.Xbox, LocalCoopSetupInputType.Keyboard }, Get<GameInfo>("/NewGameInfo").playerInputTypes);
 		Assert.Same(pad, GameObject.Find("/Hero").GetComponent<Hero>().inputDevice);
 		Assert.Empty(Game.Errors);
-	}
-
-	static void PadPress(InputDevice pad, InputControlType control)
-	{
-		pad.SetControl(control, 1);
-		Game.Frames(1);
-		pad.SetControl(control, 0);
-		Game.Frames(1);
 	}
 }

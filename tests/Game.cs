@@ -43,6 +43,15 @@ public static class Game
 			Input.SetKey(k, false);
 	}
 
+	// A pad button pressed for one frame, then released for one.
+	public static void PadPress(InControl.InputDevice pad, InControl.InputControlType control)
+	{
+		pad.SetControl(control, 1);
+		Frames(1);
+		pad.SetControl(control, 0);
+		Frames(1);
+	}
+
 	public static List<string> LogLines(Hero hero)
 	{
 		return hero.ui.combatLog.events.ConvertAll(e => e.description);
