@@ -9,10 +9,6 @@ public class Archer : MonoBehaviour {
 
 	public virtual void Init(Hero newHero) {
 		gameObject.name = "Archer";
-		Monster monster = (Monster)GetComponent(typeof(Monster));
-		MonsterStats stats = newHero.levelCreator.archerStats;
-		monster.baseDamage = stats.damage;
-		monster.maxHealth = stats.health * newHero.ui.gameInfo.heroes.Count;
-		monster.health = monster.maxHealth;
+		newHero.levelCreator.archerStats.ApplyTo((Monster)GetComponent(typeof(Monster)), newHero);
 	}
 }

@@ -9,10 +9,6 @@ public class Conductor : MonoBehaviour {
 
 	public virtual void Init(Hero newHero) {
 		gameObject.name = "Conductor";
-		Monster monster = (Monster)GetComponent(typeof(Monster));
-		MonsterStats stats = newHero.levelCreator.conductorStats;
-		monster.baseDamage = stats.damage;
-		monster.maxHealth = stats.health * newHero.ui.gameInfo.heroes.Count;
-		monster.health = monster.maxHealth;
+		newHero.levelCreator.conductorStats.ApplyTo((Monster)GetComponent(typeof(Monster)), newHero);
 	}
 }

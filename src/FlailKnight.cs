@@ -9,10 +9,6 @@ public class FlailKnight : MonoBehaviour {
 
 	public virtual void Init(Hero newHero) {
 		gameObject.name = "Flail Knight";
-		Monster monster = (Monster)GetComponent(typeof(Monster));
-		MonsterStats stats = newHero.levelCreator.flailKnightStats;
-		monster.baseDamage = stats.damage;
-		monster.maxHealth = stats.health * newHero.ui.gameInfo.heroes.Count;
-		monster.health = monster.maxHealth;
+		newHero.levelCreator.flailKnightStats.ApplyTo((Monster)GetComponent(typeof(Monster)), newHero);
 	}
 }

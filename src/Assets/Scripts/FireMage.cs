@@ -8,10 +8,6 @@ public class FireMage : MonoBehaviour {
 
 	public virtual void Init(Hero newHero) {
 		gameObject.name = "Fire Mage";
-		Monster monster = (Monster)GetComponent(typeof(Monster));
-		MonsterStats stats = newHero.levelCreator.fireMageStats;
-		monster.baseDamage = stats.damage;
-		monster.maxHealth = stats.health * newHero.ui.gameInfo.heroes.Count;
-		monster.health = monster.maxHealth;
+		newHero.levelCreator.fireMageStats.ApplyTo((Monster)GetComponent(typeof(Monster)), newHero);
 	}
 }

@@ -8,10 +8,6 @@ public class Ogre : MonoBehaviour {
 
 	public virtual void Init(Hero newHero) {
 		gameObject.name = "Ogre";
-		Monster monster = (Monster)GetComponent(typeof(Monster));
-		MonsterStats stats = newHero.levelCreator.ogreStats;
-		monster.baseDamage = stats.damage;
-		monster.maxHealth = stats.health * newHero.ui.gameInfo.heroes.Count;
-		monster.health = monster.maxHealth;
+		newHero.levelCreator.ogreStats.ApplyTo((Monster)GetComponent(typeof(Monster)), newHero);
 	}
 }
