@@ -35,7 +35,9 @@ public static class Program
 				Input.EndTouch(0);
 				fingerDown = false;
 			}
-			if (words[0] == "put" && words.Length == 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
+			if (words[0] == "look")
+				screen.Look();
+			else if (words[0] == "put" && words.Length == 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
 				Hero.GetHero().transform.position = new Vector3(x, y, 0);
 			else if (words[0] == "touch" && words.Length >= 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
 				Touch(screen, new Vector2(x, y), words.Length == 4 && int.TryParse(words[3], out frames) ? frames : 1);
@@ -161,6 +163,34 @@ public class ScreenText
 		string at = hero == null ? heroAt : "hero at " + Mathf.RoundToInt(hero.transform.position.x) + ", " + Mathf.RoundToInt(hero.transform.position.y);
 		if (at != heroAt)
 			output.WriteLine(heroAt = at);
+	}
+
+	// Host side: what the art would show near the hero (within 15 units): each object that carries a game
+	// script and a collider and is not part of another such object (walls aside), by name and position.
+	public void Look()
+	{
+		GameObject hero = GameObject.Find("/Hero");
+		foreach (GameObject go in EngineHost.AllObjects())
+		{
+			if (!go.activeInHierarchy || go == hero || go.name.StartsWith("Wall") || !Seen(go) || go.GetComponent(typeof(RectTransform)) != null
+				|| Vector2.Distance(go.transform.position, hero.transform.position) > 15f)
+				continue;
+			Transform up = go.transform.parent;
+			while (up != null && !Seen(up.gameObject))
+				up = up.parent;
+			if (up == null)
+				output.WriteLine("see " + go.name + " at " + Mathf.RoundToInt(go.transform.position.x) + ", " + Mathf.RoundToInt(go.transform.position.y));
+		}
+	}
+
+	static bool Seen(GameObject go)
+	{
+		if (go.GetComponent(typeof(Collider2D)) == null)
+			return false;
+		foreach (Component c in go.GetComponents(typeof(MonoBehaviour)))
+			if (c.GetType().Assembly != typeof(MonoBehaviour).Assembly)
+				return true;
+		return false;
 	}
 
 	void ShowLog(CombatLog log)
