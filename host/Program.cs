@@ -16,6 +16,9 @@ public static class Program
 		RuntimePlatform platform;
 		if (Enum.TryParse(Environment.GetEnvironmentVariable("TALLOWMERE_PLATFORM"), out platform))
 			Application.platform = platform;
+		int seed;
+		if (int.TryParse(Environment.GetEnvironmentVariable("TALLOWMERE_SEED"), out seed))
+			UnityEngine.Random.InitState(seed);
 		ScreenText screen = new ScreenText(Console.Out);
 		Debug.logged += screen.Logged;
 		EngineHost.LoadScene(0);
@@ -41,6 +44,8 @@ public static class Program
 				Hero.GetHero().transform.position = new Vector3(x, y, 0);
 			else if (words[0] == "touch" && words.Length >= 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
 				Touch(screen, new Vector2(x, y), words.Length == 4 && int.TryParse(words[3], out frames) ? frames : 1);
+			else if (words[0] == "pad" && words.Length >= 2)
+				Pad(screen, words[1], words.Length == 3 && int.TryParse(words[2], out frames) ? frames : 1);
 			else if (words[0] == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
 				Run(screen, new List<KeyCode>(), frames);
 			else if (words[0] == "hold" && words.Length >= 3 && int.TryParse(words[words.Length - 1], out frames))
@@ -74,6 +79,29 @@ public static class Program
 		Input.SetTouch(0, position);
 		fingerDown = true;
 		Run(screen, new List<KeyCode>(), frames);
+	}
+
+	static InControl.InputDevice pad;
+
+	// Presses a control of a pad (an InControl control name: Action1, DPadDown, LeftStickRight ...) for the
+	// given number of frames, then releases it for a frame; the pad is plugged in on first use.
+	static void Pad(ScreenText screen, string name, int frames)
+	{
+		InControl.InputControlType control;
+		if (!Enum.TryParse(name, true, out control))
+		{
+			Console.WriteLine("(no pad control named " + name + ")");
+			return;
+		}
+		if (pad == null)
+		{
+			InControl.InputManager.AttachDevice(pad = new InControl.InputDevice("Pad"));
+			Input.SetJoystickNames(new string[] { "Controller (XBOX 360 For Windows)" });
+		}
+		pad.SetControl(control, 1);
+		Run(screen, new List<KeyCode>(), frames);
+		pad.SetControl(control, 0);
+		Run(screen, new List<KeyCode>(), 1);
 	}
 
 	// Holds the keys for the given number of frames, then releases them.
