@@ -20,6 +20,9 @@ public static partial class Scenes
 		loot.Add(Weapon("Emerald Dagger", "EmeraldDagger", typeof(EmeraldDagger)));
 		loot.Add(p.healthPotion);
 		loot.Add(Item("Anti-stun Potion", "AntiStunPotion", typeof(AntiStunPotion)));
+		// a potion prefab is one potion (a chest's pop-up shows its quantity)
+		Get<Consumable>(p.healthPotion).quantity = 1;
+		Get<Consumable>(loot[loot.Count - 1]).quantity = 1;
 		for (int i = 0; i < 8; i++)
 			ui.weaponWheel.slots.Add(Get<WeaponWheelSlot>(Child(ui.weaponWheel.wheelObjectRectTransform.gameObject, "Slot " + (i + 1), typeof(WeaponWheelSlot))));
 		// the fade is on the caption it fades, off until the caption times out

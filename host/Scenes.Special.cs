@@ -130,11 +130,12 @@ public static partial class Scenes
 			p.leaper = Enemy("Leaper", MonsterType.Leaper, typeof(Leaper), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer));
 			LeaperParts(p.leaper);
 		}
+		lc.monsterPrefabs.Add(p.leaper);	// a room monster, beside the bat
 		Monster leaper = Get<Monster>(p.leaper);
 		if (leaper.gibs == null)
 		{
 			leaper.gibs = Prefab("LeaperGibs", typeof(GibContainer), typeof(AudioSource));
-			Child(leaper.gibs, "Gib", typeof(Gib), typeof(ParticleSystem));
+			Get<GibContainer>(leaper.gibs).head = Child(leaper.gibs, "Gib", typeof(Gib), typeof(ParticleSystem), typeof(Rigidbody2D));	// each gib flies
 			EngineHost.LeaveUnset(Get<GibContainer>(leaper.gibs), "hero");
 		}
 		// the cage hangs from the arena's ceiling; Lady T is put inside "TheCage"

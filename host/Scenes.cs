@@ -216,6 +216,7 @@ public static partial class Scenes
 		p.axe.tag = "Axe";
 		p.healthPotion = Prefab("HealthPotion", typeof(HealthPotion), typeof(SpriteRenderer));
 		p.healthPotion.tag = "HealthPotion";
+		((MassiveGuiPanelItemVars)p.healthPotion.AddComponent(typeof(MassiveGuiPanelItemVars))).itemName = "Health Potion";	// its name in the menus
 		p.healthPotion.SetActive(false);	// saved off: a potion shows (and reads the attack key) only while equipped
 		p.versionChecker = Prefab("VersionChecker", typeof(VersionChecker));
 		p.newsParser = Prefab("NewsParser", typeof(NewsParser));

@@ -49,13 +49,14 @@ public class AttackTests
 		Game.Frames(20, KeyCode.D);
 		Game.Frames(70);
 		Monster bat = lc.currentLevelContainer.GetComponentsInChildren<Monster>().First();
+		string slain = CombatLog.FormatStringWithColorTag(bat.name) + " has been slain.";	// a Bat or a Leaper
 		hero.transform.position = bat.transform.position - new Vector3(1, 0, 0);
 		for (int i = 0; i < 10 && bat; i++)
 		{
 			Game.Frames(3, KeyCode.J);
 			Game.Frames(30);
 		}
-		Assert.Contains("<color=#ffffff>Bat</color> has been slain.", Game.LogLines(hero));
+		Assert.Contains(slain, Game.LogLines(hero));
 		Assert.Equal(1, hero.stats.enemiesSlain);
 		Assert.True(Coins().Length > 0 || hero.coins > 0); // dropped, or already picked up beside the bat
 		ChallengeManager.Get().currentChallenge.type = ChallengeType.None;

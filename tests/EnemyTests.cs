@@ -40,6 +40,8 @@ public class EnemyTests
 		leaper.transform.position = hero.transform.position;
 		Game.Frames(2);
 		Assert.Contains(Game.LogLines(hero), l => l.Contains("Leaper's Blades</color> lashed you for "));
+		monster.DealDamage(monster.health, DamageImpactType.Melee, hero.gameObject, false, hero);
+		Assert.Contains(Game.LogLines(hero), l => l.Contains("Leaper</color> has been slain."));
 		Assert.Empty(Game.Errors);
 	}
 

@@ -54,6 +54,7 @@ public class ShopTests
 		MassiveGui mg = OpenShop(hero);
 		Merchant m = hero.homeTownMerchant;
 		Choose(0);
+		Assert.Equal("Health Potion", mg.currentCategory.items[0].textOrig);
 		GameObject club = m.itemsForSale[2];
 		int price = Price(club);
 		Choose(2);
