@@ -7,7 +7,7 @@ public static partial class Scenes
 	static void BuildDeath(MyUI ui)
 	{
 		YouHaveDied death = ui.youHaveDied;
-		Add(death.gameObject, typeof(GUIText));
+		((GUIText)Add(death.gameObject, typeof(GUIText))).text = "You have died.";
 		Parts(death, "enemiesSlain", "soulsAcquired", "roomsCleared", "timePlayed", "kittensSacrificed", "eventsCompleted",
 			"punishmentsActivated", "blackBackground", "detailSound", "quickRestartSound");
 		foreach (GUIText line in new GUIText[] { death.enemiesSlain, death.soulsAcquired, death.roomsCleared, death.timePlayed,
