@@ -194,6 +194,13 @@ public class InventoryTests
 		Assert.Contains(hero.inventory.items, i => i.gameObject == loot);
 		Assert.NotSame(loot, hero.inventory.equippedItem.gameObject);
 		Assert.Equal("[E] Open", Prompt(hero));
+
+		Object.Destroy(chest.gameObject);
+		chest = ChestAtHero(hero);
+		chest.possibleLoot = new List<GameObject> { PrefabMaster.GetPrefabMaster().healthPotion };
+		Game.Frames(1, KeyCode.E);
+		Game.Frames(1);
+		Assert.Equal("[E] Take Health Potion", Prompt(hero));	// a potion by its name, not its object's
 		Assert.Empty(Game.Errors);
 	}
 }

@@ -83,7 +83,9 @@ public class TreasureChest : MonoBehaviour
 			hero.needToSpawnChestWithWeapon = false;
 			hero.levelCreator.weaponTagsThatTreasureChestsHaveSpawned.Add(newLoot.tag);
 		}
-		if (newLoot.GetComponent(typeof(Consumable)) as Consumable == null)
+		if (newLoot.GetComponent(typeof(Consumable)) as Consumable != null)
+			newLoot.name = ((Consumable)newLoot.GetComponent(typeof(Consumable))).GetItemName();	// the chest's prompt shows a potion by its name
+		else
 		{
 			EquipmentAttributes attrib = newLoot.GetComponent(typeof(EquipmentAttributes)) as EquipmentAttributes;
 			if (attrib == null) attrib = (EquipmentAttributes)newLoot.AddComponent(typeof(EquipmentAttributes));
