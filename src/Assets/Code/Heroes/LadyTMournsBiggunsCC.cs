@@ -5,20 +5,19 @@ using UnityEngine;
 [System.Serializable]
 public class LadyTMournsBiggunsCC : CutsceneController {
 	public Conversation conversation;
-	public TalkingPoint talkingPoint;
 
 	public override void StartScene(Hero newHero) {
 		if (isRunning) return;
 		base.StartScene(newHero);
 		hero.cutsceneController = this;
-		if (!conversation) conversation = ((QuestGiver)GetComponent(typeof(QuestGiver))).conversation;
-		if (!talkingPoint) talkingPoint = (TalkingPoint)transform.Find("TalkingPoint").GetComponent(typeof(TalkingPoint));
+		QuestGiver ladyT = (QuestGiver)GetComponent(typeof(QuestGiver));
+		if (!conversation) conversation = ladyT.conversation;
 		conversation.sentences.Clear();
 		conversation.nextSentence = 0;
-		conversation.sentences.Add(CreateSentence(2, "..."));
-		conversation.sentences.Add(CreateSentence(3, "Mr Bigguns is gone."));
-		conversation.sentences.Add(CreateSentence(4, "He was a good kitty.  The best kitty."));
-		conversation.sentences.Add(CreateSentence(5, "Thank you for trying, hero.  Really."));
+		conversation.sentences.Add(ladyT.CreateSentence(2, "..."));
+		conversation.sentences.Add(ladyT.CreateSentence(3, "Mr Bigguns is gone."));
+		conversation.sentences.Add(ladyT.CreateSentence(4, "He was a good kitty.  The best kitty."));
+		conversation.sentences.Add(ladyT.CreateSentence(5, "Thank you for trying, hero.  Really."));
 		conversation.hero = hero;
 		hero.currentConversation = conversation;
 		conversation.enabled = true;
@@ -34,13 +33,5 @@ public class LadyTMournsBiggunsCC : CutsceneController {
 		isRunning = false;
 		if (hero.cutsceneController == this) hero.cutsceneController = null;
 		Destroy(this);
-	}
-
-	public virtual ConversationSentence CreateSentence(int vocalPlays, string words) {
-		ConversationSentence sentence = new ConversationSentence();
-		sentence.vocalPlays = vocalPlays;
-		sentence.words = words;
-		sentence.talkingPoint = talkingPoint;
-		return sentence;
 	}
 }
