@@ -83,8 +83,9 @@ public class TreasureChest : MonoBehaviour
 			hero.needToSpawnChestWithWeapon = false;
 			hero.levelCreator.weaponTagsThatTreasureChestsHaveSpawned.Add(newLoot.tag);
 		}
-		if (newLoot.GetComponent(typeof(Consumable)) as Consumable != null)
-			newLoot.name = ((Consumable)newLoot.GetComponent(typeof(Consumable))).GetItemName();	// the chest's prompt shows a potion by its name
+		Consumable potion = newLoot.GetComponent(typeof(Consumable)) as Consumable;
+		if (potion != null)
+			newLoot.name = potion.GetItemName();	// the chest's prompt shows a potion by its name
 		else
 		{
 			EquipmentAttributes attrib = newLoot.GetComponent(typeof(EquipmentAttributes)) as EquipmentAttributes;
