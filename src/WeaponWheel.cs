@@ -22,20 +22,44 @@ public class WeaponWheel : MonoBehaviour {
 		return wheelObjectRectTransform && wheelObjectRectTransform.gameObject.activeSelf && !hiding;
 	}
 
-	// Single player: the wheel shows while ShowWeaponWheel is held after a press, and hides (hiding, then off) on release.
+	// Single player: the wheel shows while ShowWeaponWheel is held after a press (on the phone until MobileButtonArea
+	// clears mobileShowWheel), and hides (hiding, then off) on release. While it shows, the slot pointed at is chosen:
+	// its item is equipped, or in the edit mode it is given the equipped item.
 	public virtual void Update() {
 		Hero hero = ui.hero;
 		if (hiding || ui.gameInfo.heroes.Count != 1) return;
 		if (!IsActive()) {
 			if (hero.CanDoStuff() && HeroInput.GetActionDown(MimAction.ShowWeaponWheel, hero)) {
 				hasPressedDownToOpen = true;
+				mobileShowWheel = hero.mobileButtonArea;
+				mobileTouchPosition = Vector2.zero;
 				wheelObjectRectTransform.gameObject.SetActive(true);
 			}
 		}
-		else if (!hasPressedDownToOpen || !HeroInput.GetAction(MimAction.ShowWeaponWheel, hero)) {
+		else if (!hasPressedDownToOpen || !(HeroInput.GetAction(MimAction.ShowWeaponWheel, hero) || mobileShowWheel)) {
 			hiding = true;
 			Invoke("FinishHiding", hideDuration);
 		}
+		else {
+			WeaponWheelSlot slot = GetPointedSlot(hero);
+			InventoryItem equipped = hero.inventory.equippedItem;
+			if (!slot || slot.correspondingInventoryItem == equipped) return;
+			if (mode == WeaponWheelMode.Edit) {
+				RemoveInventoryItemFromWheel(equipped);
+				AddInventoryItemToWheel(equipped, slot);
+			}
+			else if (slot.correspondingInventoryItem) hero.inventory.Equip(slot.correspondingInventoryItem.gameObject, true);
+		}
+	}
+
+	// The slot pointed at by the touch on the phone, else by the keys that move or the pad's stick or d-pad:
+	// the first slot up, the next ones clockwise.
+	public virtual WeaponWheelSlot GetPointedSlot(Hero hero) {
+		Vector2 d = mobileTouchPosition;
+		if (!hero.mobileButtonArea) d = new Vector2((HeroInput.GetAction(MimAction.MoveRight, hero) ? 1 : 0) - (HeroInput.GetAction(MimAction.MoveLeft, hero) ? 1 : 0), (HeroInput.GetAction(MimAction.MoveUp, hero) ? 1 : 0) - (HeroInput.GetAction(MimAction.MoveDown, hero) ? 1 : 0));
+		if (d == Vector2.zero) return null;
+		int i = Mathf.RoundToInt(Mathf.Atan2(d.x, d.y) * Mathf.Rad2Deg * slots.Count / 360f);
+		return slots[(i + slots.Count) % slots.Count];
 	}
 
 	public virtual void FinishHiding() {

@@ -144,6 +144,27 @@ public class InventoryTests
 	}
 
 	[Fact]
+	public void TheWeaponWheelEquipsTheItemPointedAtAndItsEditModeMovesTheEquippedItem()
+	{
+		Hero hero = Game.Start();
+		List<WeaponWheelSlot> slots = hero.ui.weaponWheel.slots;
+		InventoryItem potion = slots[1].correspondingInventoryItem;
+		Assert.Same(slots[0].correspondingInventoryItem, hero.inventory.equippedItem);
+		Game.Frames(1, KeyCode.Q);
+		Game.Frames(1, KeyCode.Q, KeyCode.W, KeyCode.D);	// up and right: the second slot
+		Assert.Same(potion, hero.inventory.equippedItem);
+		Assert.Equal("[E] Assign your Health Potion to a new slot...", Prompt(hero));
+		Game.Frames(1, KeyCode.Q, KeyCode.E);
+		Game.Frames(1, KeyCode.Q, KeyCode.S);	// down: the fifth slot
+		Assert.Equal("[E] Finish editing slot assignment", Prompt(hero));
+		Game.Frames(1, KeyCode.Q, KeyCode.E);
+		Assert.Equal(WeaponWheelMode.Normal, hero.ui.weaponWheel.mode);
+		Assert.Null(slots[1].correspondingInventoryItem);
+		Assert.Same(potion, slots[4].correspondingInventoryItem);
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
 	public void AnUpgradeIsJudgedByTheChosenAttributeAgainstTheWeaponInHand()
 	{
 		Hero hero = Game.Start();

@@ -81,6 +81,25 @@ public class TouchTests
 	}
 
 	[Fact]
+	public void OnAPhoneTheWheelStaysOpenUntilItsCloseButtonIsTapped()
+	{
+		try
+		{
+			Hero hero = StartOnPhone();
+			Tap(hero, 800, 10);
+			Game.Frames(30);
+			Assert.True(hero.ui.weaponWheel.IsActive());
+			Tap(hero, 900, 600);	// up and right of the disc's middle: the second slot
+			Assert.Same(hero.ui.weaponWheel.slots[1].correspondingInventoryItem, hero.inventory.equippedItem);
+			Tap(hero, 700, 10);
+			Game.Frames(30);
+			Assert.False(hero.ui.weaponWheel.wheelObjectRectTransform.gameObject.activeSelf);
+			Assert.Empty(Game.Errors);
+		}
+		finally { Finish(); }
+	}
+
+	[Fact]
 	public void OffAPhoneTheTouchControlsAreOff()
 	{
 		try
@@ -116,7 +135,9 @@ public class TouchTests
 			Assert.Equal("showInventoryDown", Tap(hero, 640, 10));
 			Assert.Equal("showInventoryDown", Tap(hero, 742, 10));
 			Assert.Equal("wheelDown", Tap(hero, 743, 10));
+			Tap(hero, 700, 10);	// the open wheel's close button
 			Assert.Equal("wheelDown", Tap(hero, 844, 10));
+			Tap(hero, 700, 10);
 			// the left edge (up to 0.2W) at the top quarter: next item
 			Assert.Equal("nextItemDown", Tap(hero, 256, 540));
 			Assert.Equal("", Tap(hero, 256, 539));
