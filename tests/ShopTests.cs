@@ -70,6 +70,27 @@ public class ShopTests
 		Choose(1);
 		Assert.Equal(5000 - price + sale, hero.coins);
 		Assert.DoesNotContain((InventoryItem)axe.GetComponent(typeof(InventoryItem)), hero.inventory.items);
+		Game.Frames(1, KeyCode.Escape);
+		Game.Frames(1);
+		Shield shield = (Shield)m.itemsForSale[2].GetComponent(typeof(Shield));
+		hero.coins += Price(shield.gameObject);
+		Select(mg, 0);
+		Select(mg, 2);
+		Game.Frames(1, KeyCode.Escape);
+		Game.Frames(1);
+		Game.Frames(1, KeyCode.Escape);
+		Game.Frames(30);
+		Game.Frames(1, KeyCode.I);
+		Game.Frames(30);
+		Select(mg, 0);
+		Assert.DoesNotContain(axe, mg.currentCategory.items.Select(i => i.correspondingGameObject));
+		Game.Frames(1, KeyCode.Escape);
+		Game.Frames(1);
+		Select(mg, 2);
+		Select(mg, 0);
+		Select(mg, 1);
+		Assert.Equal("Shield equipped.", Alert(mg));
+		Assert.Same(shield, hero.shield);
 		Assert.Empty(Game.Errors);
 	}
 

@@ -88,6 +88,7 @@ public class PrefabMaster : MonoBehaviour {
 			bool back = HeroInput.GetActionDown(MimAction.GoBack, h);
 			if (!mg.gameObject.activeSelf && (pause || inventory)) {
 				mg.hero = h;
+				if (inventory) { mg.UpdateWeaponItems(); mg.UpdatePotionItems(); mg.UpdateShieldItems(); mg.UpdateOutfitItems(); mg.UpdateHeadgearItems(); }
 				(inventory ? mg.inventoryCat : mg.mainCat).SetAsCurrentCategory();
 				mg.SlideUp();
 				return;
