@@ -98,6 +98,14 @@ public static partial class Scenes
 		EngineHost.LeaveUnset(Get<PassageFadeToBlack>(lc.passageFadeToBlackPrefab), "passage");
 		lc.oldMan1Prefab = Prefab("OldMan1", typeof(OldMan1), typeof(ObjectAlwaysFacesHero));
 		Talker(lc.oldMan1Prefab, "OldMan1");
+		// his vials, one of each kind, beside him out of his talking reach (OldMan1.OnEnable renews them from the vial prefab)
+		foreach (LevelUpVialType type in new[] { LevelUpVialType.MaxHealth, LevelUpVialType.AttackPower, LevelUpVialType.Mystery })
+		{
+			LevelUpVial vial = Get<LevelUpVial>(Child(lc.oldMan1Prefab, "LevelUpVial", typeof(LevelUpVial)));
+			vial.vialType = type;
+			vial.transform.localPosition = new Vector3(2 + (int)type, 0, 0);
+			Get<OldMan1>(lc.oldMan1Prefab).vialsSpawned.Add(vial);
+		}
 		p.smallKey = lc.smallKeyPrefab = Prefab("SmallKey", typeof(SmallKey), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(SpriteRenderer));
 		p.smallKey.tag = "SmallKey";
 		p.invisibleCoinWall = Prefab("InvisibleCoinWall", typeof(InvisibleCoinWall), typeof(BoxCollider2D));

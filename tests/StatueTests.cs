@@ -65,14 +65,14 @@ public class StatueTests
 	}
 
 	[Fact]
-	public void AForbiddenVialIsRefusedAndAnAllowedOneConsumed()
+	public void TheOldMansVialsStandBesideHimAForbiddenOneIsRefusedAndAnAllowedOneConsumed()
 	{
 		Hero hero = Game.Start();
 		OldMan1 oldMan = EngineHost.AllObjects().Select(g => (OldMan1)g.GetComponent(typeof(OldMan1))).First(o => o && o.gameObject.activeInHierarchy);
-		LevelUpVial vial = (LevelUpVial)((GameObject)Object.Instantiate(hero.ui.prefabMaster.levelUpVial, hero.transform.position, Quaternion.identity)).GetComponent(typeof(LevelUpVial));
-		vial.SetVialType(LevelUpVialType.MaxHealth);
-		vial.oldMan = oldMan;
-		oldMan.vialsSpawned.Add(vial);
+		Assert.Equal(new[] { LevelUpVialType.MaxHealth, LevelUpVialType.AttackPower, LevelUpVialType.Mystery }, oldMan.vialsSpawned.Select(v => v.vialType));
+		LevelUpVial vial = oldMan.vialsSpawned[0];
+		Assert.Same(oldMan.transform, vial.transform.parent);
+		hero.transform.position = vial.transform.position;
 		Forbid(hero, 7);
 		int maxHealth = hero.maxHealth;
 		Game.Frames(2);
@@ -87,7 +87,7 @@ public class StatueTests
 		Assert.InRange(hero.maxHealth - maxHealth, 3, 10);
 		Assert.Equal(1, hero.healthVialMultiplier);
 		Assert.Equal(1, oldMan.vialsHeroHasConsumed);
-		Assert.Empty(oldMan.vialsSpawned);
+		Assert.Equal(2, oldMan.vialsSpawned.Count);
 		Assert.Empty(Game.Errors);
 	}
 
