@@ -14,6 +14,7 @@ public class VolumeManager : MonoBehaviour {
 
 	public virtual void PlaySoundEffect(AudioSource sound) {
 		if (!sound || sfxLevel <= 0) return;
+		sound.volume = sfxLevel * 0.1f;
 		sound.Play();
 	}
 
