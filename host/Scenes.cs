@@ -153,6 +153,7 @@ public static partial class Scenes
 		GameObject checker = Root("VersionChecker", typeof(VersionChecker));
 		checker.tag = "VersionChecker";
 		Get<VersionChecker>(checker).thisVersion = 303;
+		Get<VersionChecker>(checker).dateText = "1 August 2026";
 		Get<VersionChecker>(checker).latestVersionUrl = "file://" + System.IO.Path.Combine(AppContext.BaseDirectory, "web", "latestVersion.txt");
 		GameObject cameras = Root("CameraContainer", typeof(CameraContainer));
 		cameras.tag = "CameraContainer";
