@@ -49,6 +49,22 @@ public class HeroHurtTests
 		Assert.Empty(Game.Errors);
 	}
 
+	[Fact]
+	public void AZaeriesExplosionBesideTheHeroIsCutByResistancesAndBlockedByTheRaisedShield()
+	{
+		Hero hero = Game.Start();
+		hero.passives.physicalResistance = 4;
+		Zaerie zaerie = ZaerieBeside(hero, 1);
+		zaerie.monster.baseDamage = 10;
+		zaerie.Explode();
+		Assert.Equal(hero.maxHealth - 8, hero.health);
+		Assert.Contains("Zaerie's Explosion blasted you for 8 damage.", Game.LogLines(hero).Select(l => Regex.Replace(l, "<[^>]*>", "")));
+		Game.Frames(30, KeyCode.K);
+		ZaerieBeside(hero, hero.transform.localScale.x).Explode();
+		Assert.Equal(hero.maxHealth - 8, hero.health);
+		Assert.Empty(Game.Errors);
+	}
+
 	static void Punish(Hero hero, int index)
 	{
 		Punishment punishment = new Punishment { description = Punishments.descriptions[index], isEnabled = true };

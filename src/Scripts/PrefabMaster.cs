@@ -113,7 +113,8 @@ public class PrefabMaster : MonoBehaviour {
 			Creature creature = hit.gameObject.GetComponent(typeof(Creature)) as Creature;
 			if (creature && !damaged.Contains(creature) && creature.isAlive && !(heroIsSource && creature is Hero)) {
 				damaged.Add(creature);
-				creature.DealDamage(damage, DamageImpactType.Explosion, source, false, heroIsSource ? hero : null);
+				if (creature is Hero) HurtHero((Hero)creature, source, damage);
+				else creature.DealDamage(damage, DamageImpactType.Explosion, source, false, heroIsSource ? hero : null);
 			}
 			Rigidbody2D body = hit.gameObject.GetComponent(typeof(Rigidbody2D)) as Rigidbody2D;
 			if (body && !pushed.Contains(body) && !body.isKinematic) {
@@ -123,6 +124,17 @@ public class PrefabMaster : MonoBehaviour {
 				body.velocity += direction.normalized * 10;
 			}
 		}
+	}
+
+	// A shield raised toward the blast blocks it; else the hero takes the hit as from a monster's weapon.
+	static void HurtHero(Hero hero, GameObject source, int damage) {
+		if (hero.CanBlockExplosion(source.transform.position)) {
+			hero.shield.HitShield(source.transform.position);
+			return;
+		}
+		int damageDealt = hero.DealDamage(damage, ElementType.Physical);
+		FloatingText.CreateFloatingText(hero.transform.position, FloatingText.FormatDamageForText(damageDealt), Color.white, FloatingText.HeroTookDamageFontSize, hero);
+		hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor("<color=" + CombatLog.GetHexColorFromString(source.name) + ">" + source.name + "'s Explosion</color> blasted you for " + damageDealt + " damage."), hero.ui.combatLog.GetTextureFromString(source.name, 0), null, null);
 	}
 
 	public virtual GameObject CreateBloodSplat(Vector3 position) {
