@@ -1113,6 +1113,7 @@ public class Hero : Creature{
         }
         
 		if (HealthIsLow() && !GetComponent<HeroHealthWarning>().enabled && health>0) FloatingText.CreateFloatingText(transform.position,"Low health!",Color.white,FloatingText.WarningFontSize,thisHero);
+		if (HealthIsLow() && health>0) GetComponent<HeroHealthWarning>().enabled=true;
 		
 		ResetLastHitByDamageSources();
 		return amount;
