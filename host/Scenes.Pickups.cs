@@ -1,5 +1,5 @@
 // Pickups: the coin's trigger and sparkles, the small key's trigger and sparkles, the soul's level-up
-// burst and the soul group a level-up leaves, the health potion's healing effect.
+// burst and the soul group a level-up leaves, the health potion's healing effect, hearts and health globes.
 using System.Linq;
 using UnityEngine;
 
@@ -16,6 +16,11 @@ public static partial class Scenes
 		GameObject trigger = Child(pool.coinPrefab, "trigger", typeof(CircleCollider2D), typeof(CoinTriggerHandler));
 		Get<CircleCollider2D>(trigger).isTrigger = true;
 		Get<CoinTriggerHandler>(trigger).coin = coin;
+		// a heart or health globe heals the hero that touches its trigger
+		Get<Heart>(pool.heartPrefab).healing = 10;
+		Get<HealthGlobe>(pool.healthGlobePrefab).healing = 25;
+		foreach (GameObject pickup in new GameObject[] { pool.heartPrefab, pool.healthGlobePrefab })
+			Get<CircleCollider2D>(Child(pickup, "trigger", typeof(CircleCollider2D))).isTrigger = true;
 		Get<SmallKey>(p.smallKey).pickupSparklesPrefab = Prefab("SmallKeyPickupSparkles", typeof(SmallKeyPickupSparkles));
 		Get<BoxCollider2D>(Child(p.smallKey, "trigger", typeof(BoxCollider2D))).isTrigger = true;
 		EngineHost.LeaveUnset(Get<SmallKey>(p.smallKey), "hero");

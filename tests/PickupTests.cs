@@ -27,6 +27,23 @@ public class PickupTests
 	}
 
 	[Fact]
+	public void AHeartAndAHealthGlobeHealAnInjuredHeroUpToMaxHealth()
+	{
+		Hero hero = Game.Start();
+		hero.health = hero.maxHealth - 15;
+		Heart heart = hero.ui.poolManager.PutHeartAtPosition(hero.transform.position);
+		Game.Frames(2);
+		Assert.False(heart.gameObject.activeSelf);
+		Assert.Equal(hero.maxHealth - 5, hero.health);
+		Assert.Equal("The <color=#de4d50>Heart</color> let you recover <color=#24ec2e>10 health</color>.", Game.LogLines(hero).Last());
+		hero.ui.poolManager.PutHealthGlobeAtPosition(hero.transform.position);
+		Game.Frames(2);
+		Assert.Equal(hero.maxHealth, hero.health);
+		Assert.Equal("The <color=#e23d3d>Health Globe</color> let you recover <color=#24ec2e>5 health</color>.", Game.LogLines(hero).Last());
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
 	public void CoinsGoToLivingHeroesOnceAndKeysCountUp()
 	{
 		Hero hero = Game.Start();
