@@ -46,6 +46,8 @@ public class Conversation : MonoBehaviour
 		}
 
 		if (isImportant) {
+			if (!hero)
+				return;
 			
 			
 
