@@ -1,8 +1,8 @@
 // The home town's people and their talks, as the prefabs hold them: the conversations' endings (the
 // merchant's shop, the punishments, the challenges, Old Man Mazaar's next talk), Lady T's souls for the
 // banner, Versionia (shown where an object is tagged SHOW_VERSIONIA), and in the home room itself
-// Samuel the Challenge Keeper, the Audiophile, Lil Wizard and his two pad stations, "ABXY" and "Shapes",
-// whose button sprites pop out of the pad when the hero stands at it.
+// Samuel the Challenge Keeper, the Audiophile, the Scorekeeper, Lil Wizard and his two pad stations,
+// "ABXY" and "Shapes", whose button sprites pop out of the pad when the hero stands at it.
 using System;
 using UnityEngine;
 
@@ -29,6 +29,9 @@ public static partial class Scenes
 		GameObject keeper = InRoom(home, Npc("ChallengeKeeper", "Samuel", typeof(ChallengeKeeper), typeof(ObjectAlwaysFacesHero)), new Vector3(9, 3, 0));
 		((ShowChallenges)Ending(keeper, typeof(ShowChallenges))).challengeKeeper = Get<ChallengeKeeper>(keeper);
 		InRoom(home, Npc("Audiophile", "Audiophile", typeof(Audiophile), typeof(ObjectAlwaysFacesHero)), new Vector3(12, 3, 0));
+		GameObject scorekeeper = InRoom(home, Npc("Scorekeeper", "Scorekeeper", typeof(Scorekeeper), typeof(NPC), typeof(ObjectAlwaysFacesHero)), new Vector3(0, 9, 0));
+		foreach (string words in new[] { "Good day, sir.", "I keep the scores of every hero who enters this dungeon.", "Come back after a run, and I'll tell you how far you got." })
+			Conv(scorekeeper).sentences.Add(new ConversationSentence { vocalPlays = 5, words = words, talkingPoint = (TalkingPoint)scorekeeper.GetComponentsInChildren(typeof(TalkingPoint), true)[0] });
 		GameObject wizard = InRoom(home, Npc("Wizard", "Lil Wizard", typeof(LilWizard), typeof(ObjectAlwaysFacesHero)), new Vector3(-6, 3, 0));
 		Conv(wizard).gameObject.AddComponent(typeof(SaveControllerButtons));
 		Station(home, "XboxButtonsController", new Vector3(-9, 3, 0), Get<LilWizard>(wizard),

@@ -90,20 +90,27 @@ public class ConversationTests
 	}
 
 	[Fact]
+	public void VersioniaMarksHerNewsWhenShowingUpWithANewerVersionOut()
+	{
+		Hero hero = Game.Start();
+		hero.levelCreator.versionChecker.latestVersion = 310;
+		Versionia versionia = (Versionia)((GameObject)UnityEngine.Object.Instantiate(hero.ui.prefabMaster.versionia)).GetComponent(typeof(Versionia));
+		Assert.Empty(Game.Errors);
+		Assert.True(versionia.conversation.exclamationMark.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void TheScorekeeperGreetsByTheHourAndTheBestRoom()
 	{
-		Game.Start();
-		Scorekeeper keeper = (Scorekeeper)new GameObject("Scorekeeper").AddComponent(typeof(Scorekeeper));
-		keeper.conversation = (Conversation)keeper.gameObject.AddComponent(typeof(Conversation));
-		for (int i = 0; i < 3; i++)
-			keeper.conversation.sentences.Add(new ConversationSentence { words = "line " + i });
-		keeper.PrepareConversation();
-		int hour = DateTime.Now.Hour;
-		Assert.Equal("Good " + (hour >= 6 && hour < 12 ? "morning" : hour >= 12 && hour < 18 ? "afternoon" : "evening") + ", sir.", keeper.conversation.sentences[0].words);
-		Assert.Equal("line 1", keeper.conversation.sentences[1].words);
+		Hero hero = Game.Start();
 		PlayerPrefs.SetInt("highScoreRoomNumber", 7);
-		keeper.PrepareConversation();
-		Assert.Equal("On your best run, you reached Room 7.", keeper.conversation.sentences[1].words);
+		TalkAt(hero, 0, 9);
+		Next(hero);
+		Next(hero);
+		int hour = DateTime.Now.Hour;
+		Assert.Contains(Game.LogLines(hero), l => l.EndsWith(":  Good " + (hour >= 6 && hour < 12 ? "morning" : hour >= 12 && hour < 18 ? "afternoon" : "evening") + ", sir."));
+		Assert.EndsWith(":  On your best run, you reached Room 7.", Game.LogLines(hero)[Game.LogLines(hero).Count - 1]);
+		Assert.Empty(Game.Errors);
 	}
 
 	[Fact]

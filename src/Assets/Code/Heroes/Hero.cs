@@ -574,6 +574,9 @@ public class Hero : Creature{
 									} else if (convObjName=="Conversation Audiophile") {
 										Audiophile au=(Audiophile)colliders[0].transform.parent.GetComponent(typeof(Audiophile));
 										au.PrepareConversation();
+									} else if (convObjName=="Conversation Scorekeeper") {
+										Scorekeeper sk=(Scorekeeper)colliders[0].transform.parent.GetComponent(typeof(Scorekeeper));
+										sk.PrepareConversation();
 									} else if (convObjName=="Conversation QuestGiver") {
 										QuestGiver qg=(QuestGiver)colliders[0].transform.parent.GetComponent(typeof(QuestGiver));
 										if (qg.GetComponent(typeof(LadyTMournsBiggunsCC))) {
