@@ -227,6 +227,9 @@ public class CombatLog : MonoBehaviour {
 		CombatLogEvent lastEvent = GetLastEvent();
 		lastEvent.description = newDescription;
 		lastEvent.time = Time.timeSinceLevelLoad;
+		if( hero ){
+			lastEvent.time += hero.timeElapsedFromPreviousSavedGame;
+		}
 		if( gameObject.activeSelf ){
 			UpdateGUIText();
 		}
