@@ -90,7 +90,7 @@ public class HeroInput {
 		KeyCode[] keys;
 		switch (playerNumber) {
 			case 2:
-				keys = new KeyCode[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.Keypad1, KeyCode.Keypad2, KeyCode.Keypad4, KeyCode.Keypad5, KeyCode.Keypad6, KeyCode.Keypad3, KeyCode.Keypad0, KeyCode.BackQuote, KeyCode.KeypadEnter, KeyCode.Backspace };
+				keys = new KeyCode[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.Keypad7, KeyCode.Keypad1, KeyCode.Keypad2, KeyCode.Keypad4, KeyCode.Keypad5, KeyCode.Keypad6, KeyCode.Keypad3, KeyCode.Keypad0, KeyCode.BackQuote, KeyCode.KeypadEnter, KeyCode.Backspace };
 				break;
 			case 3:
 				keys = new KeyCode[] { KeyCode.F, KeyCode.H, KeyCode.T, KeyCode.G, KeyCode.V, KeyCode.B, KeyCode.R, KeyCode.Y, KeyCode.N, KeyCode.C, KeyCode.X, KeyCode.BackQuote, KeyCode.Return, KeyCode.Escape };
