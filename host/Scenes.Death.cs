@@ -26,6 +26,9 @@ public static partial class Scenes
 		table.mobileButtonGUITexts = new System.Collections.Generic.List<GUIText>();
 		table.mobileButtonGUITextures = new System.Collections.Generic.List<GUITexture>();
 		Parts(table, "kittens", "rowsContainer", "quickRestart", "quickRestartShadow", "mobileQuickRestart", "bottomRow");
+		// the kittens bar heads the table, at the top of the screen
+		table.kittens.transform.position = new Vector3(0.5f, 1, 0);
+		table.kittens.anchor = TextAnchor.UpperCenter;
 		GameObject row = Child(table.rowsContainer, "HighScoreRow", typeof(GUIText), typeof(HighScoreRow));
 		Get<GUIText>(row).text = "1.";
 		HighScoreRow first = Get<HighScoreRow>(row);
