@@ -46,7 +46,6 @@ public static partial class Scenes
 	static void BuildChallenges(ChallengeManager cm)
 	{
 		string[] challenges = {
-			"Zen|#7fd8ff|No enemies attack first: explore the dungeon in peace.",
 			"ShieldChallenge|#a18000|Your shield is your only friend: no other gear drops.",
 			"OneHundredHealthChallenge|#cb0000|Your max health is 100 and nothing heals you.",
 			"StunnableChallenge|#e18400|Every hit stuns you.",

@@ -47,7 +47,7 @@ public class InteractTests
 	}
 
 	[Fact]
-	public void TheTerminalTogglesVsyncAndTheBasketTakesKittensOnlyInZen()
+	public void TheTerminalTogglesVsyncAndTheBasketTakesKittensOnlyWithNoChallenge()
 	{
 		Hero hero = Game.Start();
 		StandAt(hero, Find("VsyncTerminal"));
@@ -58,11 +58,12 @@ public class InteractTests
 		Assert.Equal("[E] Disable VSync", Prompt(hero));
 
 		PixelKittenBasket basket = (PixelKittenBasket)Find("PixelKittenBasket").GetComponent(typeof(PixelKittenBasket));
+		ChallengeManager.Get().currentChallenge.type = ChallengeType.AxeChallenge;
 		StandAt(hero, basket.gameObject);
 		Assert.Equal("(Can't sacrifice with challenge active)", Prompt(hero));
 		Game.Frames(1, KeyCode.E);
 		Assert.Equal(100, hero.maxHealth);
-		ChallengeManager.Get().currentChallenge.type = ChallengeType.Zen;
+		ChallengeManager.Get().currentChallenge.type = ChallengeType.None;
 		Game.Frames(1);
 		Assert.Equal("[E] Sacrifice a kitten", Prompt(hero));
 		Game.Frames(1, KeyCode.E);
@@ -154,6 +155,10 @@ public class InteractTests
 		Assert.True(room.activeSelf);
 		Assert.Equal(new Vector3(90, -0.25f, 0), hero.transform.position);
 		Assert.Equal(hero.transform.position, other.transform.position);
+		Waypoint newest = (Waypoint)Object.Instantiate(lc.prefabMaster.waypoint).GetComponent(typeof(Waypoint));
+		newest.gameObject.SetActive(true);
+		Game.Frames(1);
+		Assert.Same(newest, wm.waypointB);
 		Assert.Empty(Game.Errors);
 	}
 }

@@ -35,7 +35,7 @@ public enum BigBlackScreenOverlayState
 public enum ChallengeType
 {
 	None = 0,
-	Zen = 501,
+	Zen = None,
 	ShieldChallenge = 101,
 	OneHundredHealthChallenge = 102,
 	StunnableChallenge = 103,

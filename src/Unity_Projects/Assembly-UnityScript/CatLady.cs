@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Home-town NPC who keeps the basket of kittens (the PixelKittenBasket beside her); kittens may
-// only be sacrificed in the Zen challenge.
+// only be sacrificed with no challenge active (Zen).
 [System.Serializable]
 public class CatLady : NPC {
 	public Hero hero;

@@ -12,7 +12,7 @@ public class PixelKittenBasket : MonoBehaviour {
 		hero = newHero;
 	}
 
-	// Zen challenge: each kitten given up grants +10 max health.
+	// No challenge active (Zen): each kitten given up grants +10 max health.
 	public virtual void SacrificeAKitten() {
 		if (!RemoveAKitten()) return;
 		hero.kittensSacrificed++;
