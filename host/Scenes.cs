@@ -205,7 +205,7 @@ public static partial class Scenes
 	{
 		PrefabMaster p = (PrefabMaster)Add(Root("PrefabMaster"), typeof(PrefabMaster));
 		p.defaultHair = Prefab("Hair", typeof(Hair), typeof(SpriteRenderer));
-		p.treasureHunterOutfit = Prefab("TreasureHunterOutfit", typeof(Outfit), typeof(SpriteRenderer));
+		p.treasureHunterOutfit = Prefab("Treasure Hunter Outfit", typeof(Outfit), typeof(SpriteRenderer));
 		p.defaultShield = Prefab("Shield", typeof(Shield), typeof(SpriteRenderer));
 		Shield shield = Get<Shield>(p.defaultShield);
 		shield.prefabLocalScale = new Vector3(1, 1, 1);

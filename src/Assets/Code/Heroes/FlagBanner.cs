@@ -9,6 +9,7 @@ public class FlagBanner : Weapon2 {
 
 	public override void Init(Hero newHero) {
 		hero = newHero;
+		gameObject.name = "Lady Tallowmere's Flag";
 		if (!gameObject.activeSelf) {
 			gameObject.SetActive(true);
 		}
