@@ -10,6 +10,8 @@ public class Spikes : MonoBehaviour {
 
 	public virtual void OnTriggerEnter2D(Collider2D other) {
 		Hero hero = other.gameObject.GetComponent(typeof(Hero)) as Hero;
-		if (hero && hero.isAlive) hero.DealDamage(damage, ElementType.Physical);
+		if (!hero || !hero.isAlive) return;
+		int damageDealt = hero.DealDamage(damage, ElementType.Physical);
+		hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(CombatLog.FormatStringWithColorTag("Spike Trap") + " impaled you for " + damageDealt + " damage."), hero.ui.combatLog.spikesTexture, null, null);
 	}
 }
