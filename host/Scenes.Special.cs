@@ -169,5 +169,19 @@ public static partial class Scenes
 		cc.trigger.gameObject.layer = 23;
 		Box(cc.trigger.gameObject, new Vector2(3, 3));
 		EngineHost.LeaveUnset(cc, "hero", "ladyT", "mrBigguns", "humanCage", "leaperGibs", "exclamationMark");
+		// the cage's lock, on Lady T (inactive until she is caged), and Mr Bigguns' laxative cutscene
+		ladyT.cageUnlockTrigger = Child(p.questGiver, "CageUnlockTrigger", typeof(BoxCollider2D));
+		ladyT.cageUnlockTrigger.tag = "CageUnlockTrigger";
+		ladyT.cageUnlockTrigger.layer = 23;
+		Box(ladyT.cageUnlockTrigger, new Vector2(3, 3));
+		ladyT.cageUnlockTrigger.SetActive(false);
+		RhinoCat rhinoCat = Get<RhinoCat>(p.rhinoCat);
+		rhinoCat.giveLaxativeToBiggunsCC = (CutsceneController)p.rhinoCat.AddComponent(typeof(GiveLaxativeToBiggunsCC));
+		// Old Man Mazaar's elixir: his last laxative line throws it from his spawn point
+		GiveLaxativeToHero give = (GiveLaxativeToHero)Conv(lc.oldMan1Prefab).gameObject.AddComponent(typeof(GiveLaxativeToHero));
+		give.laxativePrefab = Prefab("Laxative", typeof(Laxative), typeof(Rigidbody2D), typeof(SpriteRenderer));
+		EngineHost.LeaveUnset(give, "laxative");
+		EngineHost.LeaveUnset(give.GetComponent<Conversation>(), "eventBeingExecuted");
+		Get<OldMan1>(lc.oldMan1Prefab).laxativeSpawnPoint = Child(lc.oldMan1Prefab, "LaxativeSpawnPoint");
 	}
 }

@@ -100,7 +100,8 @@ public static partial class Scenes
 	}
 
 	// Points every unset field of a shared type, on every script of the scene, at the shared object,
-	// and every unset field whose type is a component on the script's own object at that component.
+	// and every unset field whose type is a component on the script's own object at that component
+	// (but those the scene leaves unset).
 	static void Wire()
 	{
 		foreach (GameObject go in EngineHost.AllObjects())
@@ -109,7 +110,7 @@ public static partial class Scenes
 			foreach (Component c in go.GetComponents(typeof(MonoBehaviour)))
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
-					if (!typeof(Component).IsAssignableFrom(f.FieldType) || Placeholder(f.FieldType) || (f.GetValue(c) as UnityEngine.Object))
+					if (!typeof(Component).IsAssignableFrom(f.FieldType) || Placeholder(f.FieldType) || (f.GetValue(c) as UnityEngine.Object) || EngineHost.IsLeftUnset(c, f.Name))
 						continue;
 					Component[] own = go.GetComponentsInChildren(f.FieldType, true);
 					Component found = own.Length > 0 && own[0] != c ? own[0] : null;

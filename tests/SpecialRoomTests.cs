@@ -9,7 +9,7 @@ public class SpecialRoomTests
 	static LevelCreatorRoom Enter(Hero hero, params LevelCreatorRoom[] rooms)
 	{
 		LevelCreator lc = hero.levelCreator;
-		LevelCreatorPassage right = lc.roomsCreated.Last().passages.First(p => p.side == LevelCreatorPassageSide.Right);
+		LevelCreatorPassage right = lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().passages.First(p => p.side == LevelCreatorPassageSide.Right);
 		if (rooms.Length > 0)
 			right.nextRoom = rooms[0];
 		lc.upcomingRoomsToCreate.InsertRange(0, rooms.Skip(1));
@@ -66,6 +66,59 @@ public class SpecialRoomTests
 		Assert.Empty(GameInfo.global.roomSequencesCompleted);
 		Assert.Equal(LevelCreatorRoomPrefab.Forest, Enter(hero).prefab);
 		Assert.Equal(new[] { "KidnappingRoomSequence" }, GameInfo.global.roomSequencesCompleted);
+		Assert.Empty(Game.Errors);
+	}
+
+	// Walks back out through the current room's left passage.
+	static void Back(Hero hero)
+	{
+		LevelCreator lc = hero.levelCreator;
+		hero.transform.position = lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().passages[0].heroSpawnVector * lc.scale - new Vector2(0, 0.25f);
+		Game.Frames(20, KeyCode.A);
+		Game.Frames(70);
+	}
+
+	// Stands at the thing and presses interact, then again every half second while it goes on.
+	static void Interact(Hero hero, Component at, System.Func<bool> running)
+	{
+		hero.transform.position = at.transform.position;
+		Game.Frames(2);
+		for (int i = 0; i < 40 && (i == 0 || running()); i++)
+		{
+			Game.Frames(1, KeyCode.E);
+			Game.Frames(30);
+		}
+	}
+
+	[Fact]
+	public void LadyTIsKidnappedRescuedWithMrBiggunsKeyAndTheFinaleComes()
+	{
+		Hero hero = Game.Start();
+		LevelCreator lc = hero.levelCreator;
+		HomeTownManager town = hero.ui.homeTownManager;
+		Kidnapping kidnapping = All<Kidnapping>(Enter(hero, Sequence(lc, "KidnappingRoomSequence").rooms.ToArray())).Single();
+		Interact(hero, kidnapping.ladyT, () => kidnapping.isRunning);
+		Assert.Contains("<color=#c9a27e>Mr Bigguns</color>:  Mrow?!", Game.LogLines(hero));
+		Assert.True(town.ladyTIsCaged && !kidnapping.ladyT.gameObject.activeSelf && !kidnapping.mrBigguns.gameObject.activeSelf);
+		GoGetLaxativeFromTownCC cc = All<GoGetLaxativeFromTownCC>(Enter(hero)).Single();
+		Interact(hero, cc.trigger, () => cc.isRunning);
+		Assert.True(town.biggunsNeedsLaxative && !cc.exclamationMark && hero.cutsceneController == null);
+		Back(hero);
+		Back(hero);
+		Interact(hero, All<OldMan1>(lc.roomsCreated[0]).Single(), () => !town.heroHasLaxativeForBigguns);
+		Assert.Contains("<color=#ffffff>Old Man Mazaar</color>:  Give this elixir to him; usually does the trick.", Game.LogLines(hero));
+		Enter(hero);
+		Enter(hero);
+		Interact(hero, cc.mrBigguns, () => cc.mrBigguns.giveLaxativeToBiggunsCC.isRunning);
+		Assert.False(town.biggunsNeedsLaxative || town.heroHasLaxativeForBigguns);
+		Game.Frames(60);
+		Assert.Equal(1, hero.smallKeys);
+		Interact(hero, cc.ladyT.cageUnlockTrigger.transform, () => false);
+		Assert.True(!town.ladyTIsCaged && town.ladyTHasEscapedFromCage && town.showLadyT && town.showMrBigguns && hero.smallKeys == 0);
+		Assert.Equal("Free at last!  Thank you, hero.", cc.ladyT.conversation.sentences.Single().words);
+		FinaleCC finale = All<FinaleCC>(Build(hero, lc.prefabMaster.finaleRoom)).Single();
+		Interact(hero, finale.ladyT.finaleTrigger.transform, () => finale.isRunning);
+		Assert.Equal(6, All<Monster>(lc.roomsCreated.Last()).Count(m => m.isForFinale && m.isElite));
 		Assert.Empty(Game.Errors);
 	}
 

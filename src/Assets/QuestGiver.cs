@@ -7,6 +7,7 @@ public class QuestGiver : NPC {
 	public static string fontColor = "#ff9ee5";
 	public Hero hero;
 	public GameObject finaleTrigger;
+	public GameObject cageUnlockTrigger;
 	public Vector3 cageEscapeLandingPosition;
 	public bool hasIntroducedHerself;
 
@@ -26,6 +27,8 @@ public class QuestGiver : NPC {
 		(conversation.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D).enabled = true;
 		hero.ui.homeTownManager.ladyTIsCaged = false;
 		hero.ui.homeTownManager.ladyTHasEscapedFromCage = true;
+		hero.ui.homeTownManager.showLadyT = hero.ui.homeTownManager.showMrBigguns = true;
+		cageUnlockTrigger.SetActive(false);
 		conversation.sentences.Clear();
 		conversation.sentences.Add(CreateSentence(4, "Free at last!  Thank you, hero."));
 		conversation.isImportant = true;

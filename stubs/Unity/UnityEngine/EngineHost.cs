@@ -132,6 +132,11 @@ namespace UnityEngine
 				unset.Add(new KeyValuePair<Component, string>(script, f));
 		}
 
+		public static bool IsLeftUnset(Component script, string field)
+		{
+			return unset.Contains(new KeyValuePair<Component, string>(script, field));
+		}
+
 		static object Blank(Type type, string name, GameObject owner, int depth)
 		{
 			if (type == typeof(string))
