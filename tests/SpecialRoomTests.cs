@@ -113,9 +113,9 @@ public class SpecialRoomTests
 		Assert.False(town.biggunsNeedsLaxative || town.heroHasLaxativeForBigguns);
 		Game.Frames(60);
 		Assert.Equal(1, hero.smallKeys);
-		Interact(hero, cc.ladyT.cageUnlockTrigger.transform, () => false);
+		Interact(hero, cc.ladyT.cageUnlockTrigger.transform, () => cc.ladyT.conversation.enabled);
 		Assert.True(!town.ladyTIsCaged && town.ladyTHasEscapedFromCage && town.showLadyT && town.showMrBigguns && hero.smallKeys == 0);
-		Assert.Equal("Free at last!  Thank you, hero.", cc.ladyT.conversation.sentences.Single().words);
+		Assert.Equal("<color=#ff9ee5>Lady Tallowmere</color>:  Free at last!  Thank you, hero.", Game.LogLines(hero).Last());
 		FinaleCC finale = All<FinaleCC>(Build(hero, lc.prefabMaster.finaleRoom)).Single();
 		Interact(hero, finale.ladyT.finaleTrigger.transform, () => finale.isRunning);
 		Assert.Equal(6, All<Monster>(lc.roomsCreated.Last()).Count(m => m.isForFinale && m.isElite));

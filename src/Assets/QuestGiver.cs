@@ -17,7 +17,7 @@ public class QuestGiver : NPC {
 		gameObject.SetActive(true);
 	}
 
-	// The hero unlocked her cage: she drops out of it and talks again.
+	// The hero unlocked her cage: she drops out of it and thanks the hero.
 	public virtual void EscapeFromCage() {
 		transform.parent = hero.levelCreator.currentLevelContainer.transform;
 		transform.position = cageEscapeLandingPosition;
@@ -31,8 +31,9 @@ public class QuestGiver : NPC {
 		cageUnlockTrigger.SetActive(false);
 		conversation.sentences.Clear();
 		conversation.sentences.Add(CreateSentence(4, "Free at last!  Thank you, hero."));
-		conversation.isImportant = true;
-		conversation.CheckForImportance();
+		hero.currentConversation = conversation;
+		conversation.enabled = true;
+		conversation.Advance();
 	}
 
 	public virtual void PrepForIntroduction() {
