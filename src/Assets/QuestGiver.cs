@@ -7,6 +7,7 @@ public class QuestGiver : NPC {
 	public static string fontColor = "#ff9ee5";
 	public Hero hero;
 	public GameObject finaleTrigger;
+	public GameObject cageUnlockTrigger;
 	public Vector3 cageEscapeLandingPosition;
 	public bool hasIntroducedHerself;
 
@@ -16,7 +17,7 @@ public class QuestGiver : NPC {
 		gameObject.SetActive(true);
 	}
 
-	// The hero unlocked her cage: she drops out of it and talks again.
+	// The hero unlocked her cage: she drops out of it and thanks the hero.
 	public virtual void EscapeFromCage() {
 		transform.parent = hero.levelCreator.currentLevelContainer.transform;
 		transform.position = cageEscapeLandingPosition;
@@ -26,10 +27,13 @@ public class QuestGiver : NPC {
 		(conversation.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D).enabled = true;
 		hero.ui.homeTownManager.ladyTIsCaged = false;
 		hero.ui.homeTownManager.ladyTHasEscapedFromCage = true;
+		hero.ui.homeTownManager.showLadyT = hero.ui.homeTownManager.showMrBigguns = true;
+		cageUnlockTrigger.SetActive(false);
 		conversation.sentences.Clear();
 		conversation.sentences.Add(CreateSentence(4, "Free at last!  Thank you, hero."));
-		conversation.isImportant = true;
-		conversation.CheckForImportance();
+		hero.currentConversation = conversation;
+		conversation.enabled = true;
+		conversation.Advance();
 	}
 
 	public virtual void PrepForIntroduction() {
