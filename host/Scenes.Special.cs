@@ -120,6 +120,11 @@ public static partial class Scenes
 		{
 			p.jazza = Prefab("Jazza", typeof(Jazza), typeof(SpriteRenderer), typeof(CircleCollider2D));
 			p.jazza.layer = 8;
+			Get<Jazza>(p.jazza).isAlive = true;
+			GameObject body = Child(p.jazza, "body", typeof(BossBody), typeof(BoxCollider2D));
+			body.layer = 30;
+			body.tag = "BossBody";
+			Get<BossBody>(body).boss = Get<Jazza>(p.jazza);
 			EngineHost.LeaveUnset(Get<Jazza>(p.jazza), "hero");
 		}
 		if (p.exclamationMark == null)

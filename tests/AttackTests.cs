@@ -27,7 +27,7 @@ public class AttackTests
 		return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100);
 	}
 
-	static SpikedClub EquipClub(Hero hero)
+	internal static SpikedClub EquipClub(Hero hero)
 	{
 		SpikedClub club = ((GameObject)Object.Instantiate(hero.ui.prefabMaster.spikedClub)).GetComponent<SpikedClub>();
 		hero.inventory.Equip(hero.inventory.AddItemToInventory(club), true);

@@ -175,6 +175,31 @@ public class SpecialRoomTests
 	}
 
 	[Fact]
+	public void JazzaDriftsHurtsOnTouchAndItsChestOpensWhenTheClubSlaysIt()
+	{
+		Hero hero = Game.Start();
+		Jazza jazza = All<Jazza>(Enter(hero, Sequence(hero.levelCreator, "JazzaRoomSequence").rooms.ToArray())).Single();
+		TreasureChest chest = jazza.treasureChests[0];
+		Vector3 start = jazza.transform.position;
+		Game.Frames(2);
+		Assert.NotEqual(start, jazza.transform.position);
+		jazza.speed = 0;
+		AttackTests.EquipClub(hero);
+		hero.transform.position = jazza.transform.position - new Vector3(1, 0, 0);
+		Game.Frames(60);
+		Assert.Contains(Game.LogLines(hero), l => l.StartsWith("<color=#d80000><color=#ffffff>Jazza</color> zapped you for "));
+		Game.Frames(3, KeyCode.J);
+		Game.Frames(30);
+		Assert.True(jazza.health < jazza.maxHealth);
+		jazza.health = 1;
+		Game.Frames(3, KeyCode.J);
+		Game.Frames(2);
+		Assert.Contains("<color=#ffffff>Jazza</color> has been slain.", Game.LogLines(hero));
+		Assert.False(chest.lockedByBoss);
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
 	public void TheHydrasShareTheirLairsChestsPerHeroCount()
 	{
 		Hero hero = Game.Start();

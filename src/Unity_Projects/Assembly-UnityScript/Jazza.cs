@@ -11,6 +11,7 @@ public class Jazza : Boss {
 
 	public virtual void Init(Hero newHero) {
 		hero = newHero;
+		name = "Jazza";
 		gameObject.SetActive(true);
 	}
 
@@ -30,5 +31,14 @@ public class Jazza : Boss {
 		if (!isAlive || waypoints.Count == 0) return;
 		transform.position = Vector3.MoveTowards(transform.position, targetPosition, speed * Time.deltaTime);
 		if (transform.position == targetPosition) SetNewTargetPosition();
+	}
+
+	public override void OnCollisionEnter2D(Collision2D coll) {
+		Hero touchedHero = coll.gameObject.GetComponent(typeof(Hero)) as Hero;
+		if (touchedHero && touchedHero.CanTakeDamage()) {
+			int damageDealt = touchedHero.DealDamage(baseDamage, ElementType.Lightning);
+			FloatingText.CreateFloatingText(touchedHero.transform.position, FloatingText.FormatDamageForText(damageDealt), Color.white, FloatingText.HeroTookDamageFontSize, touchedHero);
+			touchedHero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(CombatLog.FormatStringWithColorTag(name) + " zapped you for " + damageDealt + " damage."), touchedHero.ui.combatLog.jazzaTexture, null, null);
+		}
 	}
 }
