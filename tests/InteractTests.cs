@@ -101,29 +101,6 @@ public class InteractTests
 	}
 
 	[Fact]
-	public void ForbiddenVialColoursAreRefused()
-	{
-		Hero hero = Game.Start();
-		GameObject go = new GameObject("Vial");
-		go.AddComponent(typeof(BoxCollider2D));
-		go.tag = "LevelUpVial";
-		go.layer = 23;
-		LevelUpVial vial = (LevelUpVial)go.AddComponent(typeof(LevelUpVial));
-		vial.vialType = LevelUpVialType.MaxHealth;
-		hero.ui.punisher.finalPunishments.active.Add(new Punishment { description = "No red level-up vials", isEnabled = true });
-		StandAt(hero, go);
-		Assert.Equal("[E] (Red vials not allowed)", Prompt(hero));
-		Game.Frames(1, KeyCode.E);
-		Assert.Equal(100, hero.maxHealth);
-		vial.vialType = LevelUpVialType.AttackPower;
-		Game.Frames(1);
-		Assert.Equal("[E] Consume", Prompt(hero));
-		Game.Frames(1, KeyCode.E);
-		Assert.True(hero.baseDamage > 0);
-		Assert.Empty(Game.Errors);
-	}
-
-	[Fact]
 	public void InCoopTheWaypointTakesEveryHeroOnlyWhenAllStandInIt()
 	{
 		Hero hero = Game.Start();

@@ -76,6 +76,7 @@ public class StatueTests
 		Forbid(hero, 7);
 		int maxHealth = hero.maxHealth;
 		Game.Frames(2);
+		Assert.Contains("(Red vials not allowed)", hero.interactionText.GetComponent<GUIText>().text);
 		Game.Frames(1, KeyCode.E);
 		Game.Frames(2);
 		Assert.True(vial);
