@@ -29,7 +29,7 @@ public static partial class Scenes
 		GameObject keeper = InRoom(home, Npc("ChallengeKeeper", "Samuel", typeof(ChallengeKeeper), typeof(ObjectAlwaysFacesHero)), new Vector3(9, 3, 0));
 		((ShowChallenges)Ending(keeper, typeof(ShowChallenges))).challengeKeeper = Get<ChallengeKeeper>(keeper);
 		InRoom(home, Npc("Audiophile", "Audiophile", typeof(Audiophile), typeof(ObjectAlwaysFacesHero)), new Vector3(12, 3, 0));
-		GameObject scorekeeper = InRoom(home, Npc("Scorekeeper", "Scorekeeper", typeof(Scorekeeper), typeof(NPC), typeof(ObjectAlwaysFacesHero)), new Vector3(0, 9, 0));
+		GameObject scorekeeper = InRoom(home, Npc("Scorekeeper", "Scorekeeper", typeof(Scorekeeper), typeof(NPC), typeof(ObjectAlwaysFacesHero)), new Vector3(-3, 9, 0));
 		foreach (string words in new[] { "Good day, sir.", "I keep the scores of every hero who enters this dungeon.", "Come back after a run, and I'll tell you how far you got." })
 			Conv(scorekeeper).sentences.Add(new ConversationSentence { vocalPlays = 5, words = words, talkingPoint = (TalkingPoint)scorekeeper.GetComponentsInChildren(typeof(TalkingPoint), true)[0] });
 		GameObject wizard = InRoom(home, Npc("Wizard", "Lil Wizard", typeof(LilWizard), typeof(ObjectAlwaysFacesHero)), new Vector3(-6, 3, 0));

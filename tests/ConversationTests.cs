@@ -104,7 +104,7 @@ public class ConversationTests
 	{
 		Hero hero = Game.Start();
 		PlayerPrefs.SetInt("highScoreRoomNumber", 7);
-		TalkAt(hero, 0, 9);
+		TalkAt(hero, -3, 9);
 		Next(hero);
 		Next(hero);
 		int hour = DateTime.Now.Hour;
