@@ -133,9 +133,7 @@ public class PrefabMaster : MonoBehaviour {
 			hero.shield.HitShield(source.transform.position);
 			return;
 		}
-		int damageDealt = hero.DealDamage(damage, ElementType.Physical);
-		FloatingText.CreateFloatingText(hero.transform.position, FloatingText.FormatDamageForText(damageDealt), Color.white, FloatingText.HeroTookDamageFontSize, hero);
-		hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor("<color=" + CombatLog.GetHexColorFromString(source.name) + ">" + source.name + "'s Explosion</color> blasted you for " + damageDealt + " damage."), hero.ui.combatLog.GetTextureFromString(source.name, 0), null, null);
+		hero.DealDamageAndLog(damage, ElementType.Physical, "<color=" + CombatLog.GetHexColorFromString(source.name) + ">" + source.name + "'s Explosion</color>", "blasted", hero.ui.combatLog.GetTextureFromString(source.name, 0));
 	}
 
 	public virtual GameObject CreateBloodSplat(Vector3 position) {

@@ -35,10 +35,6 @@ public class Jazza : Boss {
 
 	public override void OnCollisionEnter2D(Collision2D coll) {
 		Hero touchedHero = coll.gameObject.GetComponent(typeof(Hero)) as Hero;
-		if (touchedHero && touchedHero.CanTakeDamage()) {
-			int damageDealt = touchedHero.DealDamage(baseDamage, ElementType.Lightning);
-			FloatingText.CreateFloatingText(touchedHero.transform.position, FloatingText.FormatDamageForText(damageDealt), Color.white, FloatingText.HeroTookDamageFontSize, touchedHero);
-			touchedHero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(CombatLog.FormatStringWithColorTag(name) + " zapped you for " + damageDealt + " damage."), touchedHero.ui.combatLog.jazzaTexture, null, null);
-		}
+		if (touchedHero && touchedHero.CanTakeDamage()) touchedHero.DealDamageAndLog(baseDamage, ElementType.Lightning, CombatLog.FormatStringWithColorTag(name), "zapped", touchedHero.ui.combatLog.jazzaTexture);
 	}
 }

@@ -1121,6 +1121,13 @@ public class Hero : Creature{
 		ResetLastHitByDamageSources();
 		return amount;
 	}
+	// A hit from a trap, a blast or a boss's touch: dealt as above, "-N Health" floats up and the log names its source.
+	public virtual int DealDamageAndLog(int amount,ElementType elementType,string source,string verb,Texture texture) {
+		int damageDealt=DealDamage(amount,elementType);
+		FloatingText.CreateFloatingText(transform.position,FloatingText.FormatDamageForText(damageDealt),Color.white,FloatingText.HeroTookDamageFontSize,this);
+		ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(source+" "+verb+" you for "+damageDealt+" damage."),texture,null,null);
+		return damageDealt;
+	}
 	// No health left: the hero lies dead; in co-op another living hero can revive it, else the death screen shows.
 	public virtual void Die() {
 		isAlive=false;
