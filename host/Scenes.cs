@@ -214,8 +214,7 @@ public static partial class Scenes
 		shield.textID = "DefaultShield";
 		shield.shieldColliderPrefab = Prefab("ShieldCollider", typeof(ShieldCollider), typeof(BoxCollider2D));
 		BuildShield(shield);
-		p.axe = Prefab("Axe", typeof(Axe), typeof(SpriteRenderer));
-		p.axe.tag = "Axe";
+		p.axe = Weapon("Axe", "Axe", typeof(Axe));
 		p.healthPotion = Prefab("HealthPotion", typeof(HealthPotion), typeof(SpriteRenderer));
 		p.healthPotion.tag = "HealthPotion";
 		((MassiveGuiPanelItemVars)p.healthPotion.AddComponent(typeof(MassiveGuiPanelItemVars))).itemName = "Health Potion";	// its name in the menus
@@ -252,6 +251,9 @@ public static partial class Scenes
 		hero.player = new Player { number = number };
 		hero.maxHealth = 100;
 		hero.healthWarningThreshold = 0.25f;
+		hero.attackRateLimit = 0.25f;
+		hero.baseballGrenadeEmptyTarget = Child(go, "baseballGrenadeEmptyTarget");
+		hero.baseballGrenadeEmptyTarget.transform.localPosition = new Vector3(6, 0, 0);
 		hero.skinColor = Color.white;
 		Part(hero, "neck");
 		Get<HeroIsFlinching>(go).neck = hero.neck;

@@ -30,6 +30,7 @@ public class TutorialTests
 		Press(KeyCode.Space, 5);
 		Assert.Equal("Blocking enemy attacks is important.  To block, hold K, or hold Right-click.", Plain(t.instructionText.text));
 		Game.Frames(65, KeyCode.K);
+		hero.transform.position += new Vector3(4, 0, 0);	// off the wall he faces, which the Axe would deflect off (flinching him)
 		Press(KeyCode.J, 4);
 		Press(KeyCode.W, 2);
 		Press(KeyCode.S, 2);
@@ -100,6 +101,7 @@ public class TutorialTests
 		Assert.Equal(2, t.position);
 		Game.Frames(35, KeyCode.K);
 		Assert.Equal(3, t.position);
+		hero.transform.position += new Vector3(4, 0, 0);
 		Press(KeyCode.J, 3);
 		Assert.Equal(3, t.position);
 		Press(KeyCode.J);

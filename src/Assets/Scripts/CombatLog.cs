@@ -103,6 +103,19 @@ public class CombatLog : MonoBehaviour {
 			break;
 			case "Zaerie": texture = textureType == TextureType_Left ? zaerieTexture : zaerieTexture;
 			break;
+			// weapons
+			case "Axe": texture = axeTexture;
+			break;
+			case "Emerald Dagger": texture = emeraldDaggerTexture;
+			break;
+			case "Flamethrower": texture = flamethrowerTexture;
+			break;
+			case "Grenades": texture = grenadeTexture;
+			break;
+			case "Katana": texture = katanaTexture;
+			break;
+			case "Rocket Launcher": texture = rocketLauncherTexture;
+			break;
 		}
 		return texture;
 	}

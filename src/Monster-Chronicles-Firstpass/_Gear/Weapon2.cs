@@ -81,4 +81,88 @@ public class Weapon2 : InventoryItem {
             }
         }
     }
+
+    // Attack as SpikedClub.LateUpdate reads it, under its guards (hero alive and free to act, weapon wheel closed, shield lowered)
+    // and the hero's attack rate. True when this weapon attacks now: a new swing, counted, that ends the hero's stealth.
+    public virtual bool Attack(Hero hero, bool whileHeld) {
+        if (Time.timeScale > 0 && hero.isAlive && hero.CanDoStuff() && !hero.ui.weaponWheel.IsActive() && !hero.shield.IsRaised()
+            && (whileHeld ? HeroInput.GetAction(MimAction.Attack, hero) : HeroInput.GetActionDown(MimAction.Attack, hero)) && Time.time - hero.timeLastAttacked >= hero.attackRateLimit) {
+            hero.timeLastAttacked = Time.time;
+            hero.stats.attacksPerformed++;
+            hero.stealthComponent.Unstealth();
+            creaturesAttacked.Clear();
+            hasHitSomethingSolid = false;
+            return true;
+        }
+        return false;
+    }
+
+    // The hero's damage with this weapon, doubled on a crit.
+    public virtual int RollDamage(Hero hero, out bool isCrit) {
+        int damage = hero.GetCurrentBaseDamageWithWeapon();
+        int adjustedDamage = hero.GetAdjustedDamage(damage);
+        isCrit = adjustedDamage == damage * 2;
+        return adjustedDamage;
+    }
+
+    public virtual string GetWeaponName() {
+        return gameObject.name.Replace("(Clone)", "").Trim();
+    }
+
+    // A hit's line in the Spiked Club's form, with this weapon's colour and texture: merged into the last line while it hits the same victim.
+    public virtual void LogHit(Hero hero, string verb, GameObject victim, int damage) {
+        CombatLog combatLog = hero.ui.combatLog;
+        string weaponName = GetWeaponName();
+        string line = "Your " + CombatLog.FormatStringWithColorTag(weaponName) + " " + verb + " " + CombatLog.FormatStringWithColorTag(victim.name) + " for ";
+        CombatLogEvent log = combatLog.GetLastEvent();
+        if (log.weaponName == weaponName && log.victimName == victim.name) {
+            log.damageDealt += damage;
+            combatLog.EditLastEntry(line + log.damageDealt + " damage.");
+        }
+        else {
+            Texture texture = combatLog.GetTextureFromString(weaponName, CombatLog.TextureType_Left);
+            combatLog.AddEntryWithTextures(line + damage + " damage.", texture, texture, combatLog.GetTextureFromString(victim.name, CombatLog.TextureType_Left));
+            log = combatLog.GetLastEvent();
+            log.weaponName = weaponName;
+            log.victimName = victim.name;
+            log.damageDealt = damage;
+        }
+    }
+
+    // Hits, once this swing, the monsters and boss bodies within reach of the weapon's point (in front of the hero). A swing that
+    // hits nothing else deflects off a wall, block or spikes there.
+    public virtual void HitWhatIsInReach(Hero hero, float reach, string verb, bool deflects) {
+        bool isCrit;
+        int damage = RollDamage(hero, out isCrit);
+        bool blockingSomething = false;
+        foreach (Collider2D hit in Physics2D.OverlapCircleAll(sparksPoint.transform.position, reach, 1 << 0 | 1 << 8 | 1 << 30)) {
+            if (hit.gameObject.tag == "Monster") {
+                Monster monster = (Monster)hit.gameObject.GetComponent(typeof(Monster));
+                if (!creaturesAttacked.Contains(monster)) {
+                    LogHit(hero, verb, monster.gameObject, damage);
+                    DealMeleeDamageToMonster(monster, hero, damage, isCrit);
+                }
+            }
+            else if (hit.gameObject.tag == "BossBody") {
+                BossBody bossBody = (BossBody)hit.gameObject.GetComponent(typeof(BossBody));
+                if (!creaturesAttacked.Contains(bossBody.boss)) {
+                    creaturesAttacked.Add(bossBody.boss);
+                    LogHit(hero, verb, bossBody.boss.gameObject, damage);
+                    hero.stats.damageDealt += damage;
+                    bossBody.DealDamageAndStuff(damage, sparksPoint.transform.position, true, isCrit);
+                }
+            }
+            else if (hit.gameObject.tag == "Block" || hit.gameObject.tag == "Pinwheel" || hit.gameObject.tag == "Spikes") {
+                blockingSomething = true;
+            }
+        }
+        if (deflects && blockingSomething && creaturesAttacked.Count == 0) {
+            MeleeWeaponHitSomethingSolid(hero);
+            Texture texture = hero.ui.combatLog.GetTextureFromString(GetWeaponName(), CombatLog.TextureType_Left);
+            string logString = "Your " + CombatLog.FormatStringWithColorTag(GetWeaponName()) + " deflected off a wall.";
+            if (hero.ui.combatLog.GetLastEntry() != logString) {
+                hero.ui.combatLog.AddEntryWithTextures(logString, texture, texture, hero.ui.combatLog.wallTexture);
+            }
+        }
+    }
 }

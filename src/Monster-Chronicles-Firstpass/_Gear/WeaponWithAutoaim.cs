@@ -9,6 +9,8 @@ public class WeaponWithAutoaim : Weapon2 {
 
     public SpriteRenderer redArrow;
 
+    public GameObject projectilePrefab;
+
 
 
 
@@ -96,5 +98,29 @@ public class WeaponWithAutoaim : Weapon2 {
         }
 
         return closestBody;
+    }
+
+    public override void Init(Hero newHero) {
+        hero = newHero;
+    }
+
+    // Where a shot aims from the weapon's point: the closest monster in front, else the closest boss body, else the hero's empty target ahead.
+    public virtual Vector3 GetAim() {
+        Monster monster = GetClosestMonster(sparksPoint.transform.position, false);
+        if (monster) {
+            return monster.transform.position;
+        }
+        BossBody bossBody = GetClosestBossBody(sparksPoint.transform.position, false);
+        return bossBody ? bossBody.transform.position : hero.baseballGrenadeEmptyTarget.transform.position;
+    }
+
+    // The Rocket Launcher and the Grenades: Attack sends a rocket or a grenade at the aim, where it blows up (Explosive).
+    public override void LateUpdate() {
+        if (Attack(hero, false)) {
+            GameObject projectile = (GameObject)Instantiate(projectilePrefab, sparksPoint.transform.position, Quaternion.identity);
+            projectile.SetActive(true);
+            bool isCrit;
+            ((Explosive)projectile.GetComponent(typeof(Explosive))).Launch(hero, this, GetAim(), RollDamage(hero, out isCrit));
+        }
     }
 }

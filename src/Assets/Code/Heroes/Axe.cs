@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class Axe : Weapon2 {
+public class Axe : MeleeWeapon {
 
 	[System.NonSerialized]
 	public static string fontColor = "#c9c9c9";

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class BaseballGrenade : Weapon2 {
+public class BaseballGrenade : WeaponWithAutoaim {
 
 	[System.NonSerialized]
 	public static string fontColor = "#e2d6c0";

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class Katana : Weapon2 {
+public class Katana : MeleeWeapon {
 
 	[System.NonSerialized]
 	public static string fontColor = "#dfe6ff";
