@@ -65,6 +65,18 @@ public class HeroHurtTests
 		Assert.Empty(Game.Errors);
 	}
 
+	[Fact]
+	public void APoisonTrapsHitIsLogged()
+	{
+		Hero hero = Game.Start();
+		GameObject trap = (GameObject)Object.Instantiate(hero.levelCreator.blockTrapPrefabs.First(t => t.tag == "PoisonTrap"), hero.transform.position, Quaternion.identity);
+		trap.GetComponent<PoisonTrap>().damage = 2;
+		Game.Frames(2);
+		Assert.Equal(hero.maxHealth - 2, hero.health);
+		Assert.Equal("Poison Trap poisoned you for 2 damage.", LastLine(hero));
+		Assert.Empty(Game.Errors);
+	}
+
 	static void Punish(Hero hero, int index)
 	{
 		Punishment punishment = new Punishment { description = Punishments.descriptions[index], isEnabled = true };

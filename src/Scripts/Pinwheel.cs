@@ -23,6 +23,6 @@ public class Pinwheel : MonoBehaviour {
 
 	public virtual void OnTriggerEnter2D(Collider2D other) {
 		Hero victim = other.gameObject.GetComponent(typeof(Hero)) as Hero;
-		if (victim && victim.isAlive) victim.DealDamage(damage, ElementType.Physical);
+		if (victim && victim.isAlive) victim.DealDamageAndLog(damage, ElementType.Physical, CombatLog.FormatStringWithColorTag("Pinwheel"), "sliced", victim.ui.combatLog.pinwheelTexture);
 	}
 }

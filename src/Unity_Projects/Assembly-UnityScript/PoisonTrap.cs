@@ -12,6 +12,6 @@ public class PoisonTrap : MonoBehaviour {
 
 	public virtual void OnTriggerEnter2D(Collider2D other) {
 		Hero victim = other.gameObject.GetComponent(typeof(Hero)) as Hero;
-		if (victim && victim.isAlive) victim.DealDamage(damage, ElementType.Acid);
+		if (victim && victim.isAlive) victim.DealDamageAndLog(damage, ElementType.Acid, CombatLog.FormatStringWithColorTag("Poison Trap"), "poisoned", victim.ui.combatLog.acidCloudTrapTexture);
 	}
 }

@@ -11,7 +11,6 @@ public class Spikes : MonoBehaviour {
 	public virtual void OnTriggerEnter2D(Collider2D other) {
 		Hero hero = other.gameObject.GetComponent(typeof(Hero)) as Hero;
 		if (!hero || !hero.isAlive) return;
-		int damageDealt = hero.DealDamage(damage, ElementType.Physical);
-		hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(CombatLog.FormatStringWithColorTag("Spike Trap") + " impaled you for " + damageDealt + " damage."), hero.ui.combatLog.spikesTexture, null, null);
+		hero.DealDamageAndLog(damage, ElementType.Physical, CombatLog.FormatStringWithColorTag("Spike Trap"), "impaled", hero.ui.combatLog.spikesTexture);
 	}
 }
