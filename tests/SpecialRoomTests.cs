@@ -119,6 +119,10 @@ public class SpecialRoomTests
 		FinaleCC finale = All<FinaleCC>(Build(hero, lc.prefabMaster.finaleRoom)).Single();
 		Interact(hero, finale.ladyT.finaleTrigger.transform, () => finale.isRunning);
 		Assert.Equal(6, All<Monster>(lc.roomsCreated.Last()).Count(m => m.isForFinale && m.isElite));
+		All<Monster>(lc.roomsCreated.Last()).ForEach(m => m.Slay(DamageImpactType.Melee));
+		Game.Frames(120);
+		Game.Frames(1, KeyCode.E);
+		Assert.Equal("<color=#ffffff>Old Man Mazaar</color>:  Well done, hero!  Drink up, drink up!", Game.LogLines(hero).Last());
 		Assert.Empty(Game.Errors);
 	}
 

@@ -14,7 +14,7 @@ public class FinaleCC : CutsceneController {
 	}
 
 	public override void EndScene() {
-		(hero.levelCreator.currentLevelContainer.GetComponentInChildren(typeof(FinaleManager)) as FinaleManager).SpawnMonsters();
+		(hero.levelCreator.currentLevelContainer.GetComponentInChildren(typeof(FinaleManager)) as FinaleManager).SpawnMonsters(oldMan);
 		base.EndScene();
 	}
 }
