@@ -39,6 +39,21 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void AfterThePotionTheAxeHitsInFrontAgain()
+	{
+		Hero hero = Game.Start();
+		Game.Frames(1, KeyCode.W);
+		Game.Frames(30);
+		Assert.IsType<HealthPotion>(hero.inventory.equippedItem);
+		Game.Frames(1, KeyCode.S);
+		Game.Frames(30);
+		Monster leaper = Leaper(hero, 1.5f);
+		Game.Frames(1, KeyCode.J);
+		Assert.True(leaper.health < leaper.maxHealth);
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
 	public void TheEmeraldDaggerCloaksTheIdleHeroUntilItsAttack()
 	{
 		Hero hero = Game.Start();

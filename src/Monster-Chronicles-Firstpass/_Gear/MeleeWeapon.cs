@@ -5,12 +5,7 @@ using UnityEngine;
 [System.Serializable]
 public class MeleeWeapon : Weapon2 {
 
-	public Hero hero;
 	public float reach;
-
-	public override void Init(Hero newHero) {
-		hero = newHero;
-	}
 
 	public override void LateUpdate() {
 		if (Attack(hero, false)) {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 [System.Serializable]
 public class SpikedClub : Weapon2 {
 
-    public Hero hero;
-
     public GameObject point;
     public List<CircleCollider2D> circles = new List<CircleCollider2D>();
     public CircleCollider2D smallCircle;

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 [System.Serializable]
 public class Weapon2 : InventoryItem {
 
+    public Hero hero;
+
     public int level;
 
     public int baseDamage;
@@ -34,12 +36,17 @@ public class Weapon2 : InventoryItem {
         baseDamage = 1;
     }
 
+    // Both arms back in the rest pose that SpikedClub.ResetHeroArmPositions sets (a potion turns and shortens them).
     public override void ResetHeroArmPositions() {
-
+        hero.rightArm.transform.localEulerAngles = new Vector3(hero.rightArm.transform.localEulerAngles.x, hero.rightArm.transform.localEulerAngles.y, 349.4482f);
+        hero.leftArm.transform.localEulerAngles = new Vector3(hero.leftArm.transform.localEulerAngles.x, hero.leftArm.transform.localEulerAngles.y, 8.91033f);
+        hero.rightArm.transform.localScale = new Vector3(hero.rightArm.transform.localScale.x, 1, hero.rightArm.transform.localScale.z);
+        hero.leftArm.transform.localScale = new Vector3(hero.leftArm.transform.localScale.x, 1, hero.leftArm.transform.localScale.z);
     }
     
     public override void Init(Hero newHero) {
-
+        hero = newHero;
+        ResetHeroArmPositions();
     }
     
     public override void DealMeleeDamageToMonster(Monster monster, Hero hero, int damageAmount, bool isCrit) {

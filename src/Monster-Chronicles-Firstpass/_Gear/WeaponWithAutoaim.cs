@@ -3,7 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class WeaponWithAutoaim : Weapon2 {
 
-    public Hero hero;
 
     public Monster lastClosestMonster;
 
@@ -98,10 +97,6 @@ public class WeaponWithAutoaim : Weapon2 {
         }
 
         return closestBody;
-    }
-
-    public override void Init(Hero newHero) {
-        hero = newHero;
     }
 
     // Where a shot aims from the weapon's point: the closest monster in front, else the closest boss body, else the hero's empty target ahead.

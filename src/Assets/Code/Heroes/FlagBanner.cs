@@ -3,7 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class FlagBanner : Weapon2 {
 
-	public Hero hero;
 	public bool hasBeenTurnedIn;
 	public int respawnsTriggered;
 
