@@ -113,7 +113,8 @@ public class SaveTests
 		Assert.Empty(Game.Errors);
 	}
 
-	// A missing file starts a fresh run; an unreadable or old one too, with a warning; each hero count has its own file.
+	// A missing file starts a fresh run; an unreadable or old one too, with a warning, and one naming a class the game
+	// doesn't save is not built; each hero count has its own file.
 	[Fact]
 	public void BadOrMissingFilesStartAFreshRunAndEachHeroCountHasItsFile()
 	{
@@ -130,6 +131,9 @@ public class SaveTests
 		hero = Reload();
 		Assert.False(hero.wasLoadedFromSave);
 		Assert.True(warnings.Any(w => w.StartsWith("GameSaver.LoadGame()")), string.Join("\n", warnings));
+
+		SaveLoad.SaveFile(SavePath(1), new Dictionary<string, string>());
+		Assert.Null(SaveLoad.LoadFile(SavePath(1)));
 
 		GameSaver.global.SaveGame();
 		GameSaver.DeleteSavedGameFile(2);

@@ -27,10 +27,11 @@ public class SaveLoad {
     // Save any serializable object to a file
     public static bool SaveFile(string filename, object obj) {
         try {
-            Stream stream = File.Open(filename, FileMode.Create);
+            using (Stream stream = File.Open(filename, FileMode.Create)) { // closed also when the object can't be serialized
             BinaryFormatter bFormatter = new BinaryFormatter();
             bFormatter.Serialize(stream, obj);
             stream.Close();
+            }
             return true;
         }
         catch ( Exception ex ) {
@@ -49,6 +50,7 @@ public class SaveLoad {
             if ( File.Exists(filename) ) {
                 using (Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read)) { // closed also when the file is unreadable, so it can be saved over
                 BinaryFormatter bFormatter = new BinaryFormatter();
+                bFormatter.Binder = new SavedFileBinder(); // builds only the saved classes, never a type that a file names
                 obj = bFormatter.Deserialize(stream);
                 stream.Close();
                 }
