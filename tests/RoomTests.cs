@@ -37,6 +37,23 @@ public class RoomTests
 		Assert.Empty(Game.Errors);
 	}
 
+	// A room that asks for more things than it has free tiles places what fits and is entered all the same.
+	[Fact]
+	public void ARoomWithMoreRequiredObjectsThanTilesIsStillBuilt()
+	{
+		Hero hero = Game.Start();
+		LevelCreator lc = LevelCreator.GetLevelCreator();
+		LevelCreatorRoom room = lc.prefabMaster.forestRoom.GetComponent<LevelCreatorRoom>();
+		room.roomType = LevelCreatorRoomType.PoisonTest;	// a 4 x 3 floor, with four tiles to stand on
+		room.requiredObjects.AddRange(Enumerable.Repeat(lc.prefabMaster.smallKey, 4));
+		lc.roomsCreated[0].passages[0].nextRoom = room;
+		hero.transform.position = lc.roomsCreated[0].passages[0].heroSpawnVector * lc.scale - new Vector2(0, 0.25f);
+		Game.Frames(20, KeyCode.D);
+		Game.Frames(70);
+		Assert.Contains("You entered Room 1:  Forest.", Game.LogLines(hero));
+		Assert.Empty(Game.Errors);
+	}
+
 	[Fact]
 	public void FloorsGetSpawnableTilesWallsAndPinwheelLanes()
 	{

@@ -111,7 +111,7 @@ public class RoomCreator : MonoBehaviour
 	public virtual void InitWaypoint(Waypoint waypoint, Vector2 spawnVector)
 	{
 		waypoint.transform.parent = lc.currentLevelContainer.transform;
-		lc.spawnableVectors.Remove(spawnableVector);
+		lc.spawnableVectors.Remove(spawnVector);
 		waypointManager = (hero.ui.GetComponent(typeof(WaypointManager)) as WaypointManager);
 		if (!waypointManager.waypointA)
 		{
@@ -254,6 +254,7 @@ public class RoomCreator : MonoBehaviour
 					if (lc.spawnableVectors.Count == 0)
 					{
 						UnityEngine.Debug.LogWarning("Can't spawn "+requiredObject0.name);
+						continue;
 					}
 					spawnableVector = lc.spawnableVectors[UnityEngine.Random.Range(0, lc.spawnableVectors.Count)];
 					string tag0 = requiredObject0.tag;
