@@ -31,6 +31,34 @@ public class HeroMovesTests
 		Assert.Empty(Game.Errors);
 	}
 
+	// A turn asked for again while the hero turns (as a talker's look asks every frame) ends at the hero's full width.
+	[Fact]
+	public void ATurnAskedForAgainWhileTurningEndsAtFullWidth()
+	{
+		Hero hero = Game.Start();
+		float width = Mathf.Abs(hero.transform.localScale.x);
+		ObjectIsFlipping flip = hero.GetComponent<ObjectIsFlipping>();
+		for (int i = 0; i < 20; i++)
+		{
+			flip.FlipTowardsX(X(hero) - 5);
+			Game.Frames(1);
+		}
+		Assert.Equal(-width, hero.transform.localScale.x);
+	}
+
+	// An entry of the hero's input rate limiter stays a tenth of a second, then goes.
+	[Fact]
+	public void RateLimiterEntriesLastATenthOfASecond()
+	{
+		Hero hero = Game.Start();
+		hero.rateLimiter = hero.gameObject.AddComponent<HeroInputRateLimiter>();
+		hero.rateLimiter.entries.Add(new HeroInputRateLimiterEntry().CreateEntry(MimAction.Attack));
+		Game.Frames(3);
+		Assert.Single(hero.rateLimiter.entries);
+		Game.Frames(5);
+		Assert.Empty(hero.rateLimiter.entries);
+	}
+
 	// One frame's step and the jump force, under each thing that changes them.
 	[Fact]
 	public void SpeedAndJumpHeightFollowPassivesZoomAndShield()

@@ -8,11 +8,11 @@ public class ObjectIsFlipping : MonoBehaviour {
 	public float targetScaleX;
 
 	public virtual void FlipToNegative() {
-		StartFlip(-Mathf.Abs(transform.localScale.x));
+		StartFlip(-Mathf.Abs(ssh!=null && enabled ? targetScaleX : transform.localScale.x));
 	}
 
 	public virtual void FlipToPositive() {
-		StartFlip(Mathf.Abs(transform.localScale.x));
+		StartFlip(Mathf.Abs(ssh!=null && enabled ? targetScaleX : transform.localScale.x));
 	}
 
 	public virtual void FlipTowardsX(float x) {
@@ -21,7 +21,7 @@ public class ObjectIsFlipping : MonoBehaviour {
 	}
 
 	void StartFlip(float newScaleX) {
-		if (transform.localScale.x==newScaleX) return;
+		if (transform.localScale.x==newScaleX || (ssh!=null && enabled && targetScaleX==newScaleX)) return;
 		startScaleX=transform.localScale.x;
 		targetScaleX=newScaleX;
 		ssh=SmoothStepHelper.CreateWithDuration(0.1f);

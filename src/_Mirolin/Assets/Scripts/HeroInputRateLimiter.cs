@@ -16,7 +16,7 @@ public class HeroInputRateLimiter : MonoBehaviour {
 			somethingRemoved = false;
 			HeroInputRateLimiterEntry entryToRemove = null;
 			foreach(HeroInputRateLimiterEntry entry in entries){
-				if(entry.timeAdded + 0.1f >= Time.time){
+				if(entry.timeAdded + 0.1f < Time.time){
 					entryToRemove = entry;
 					somethingRemoved = true;
 					break;
