@@ -39,6 +39,22 @@ public class ConversationTests
 		Assert.Empty(Game.Errors);
 	}
 
+	// The hero dies between two of the old man's lines, with no bubble up: the talk ends.
+	[Fact]
+	public void TheTalkEndsWhenTheHeroDiesBetweenLines()
+	{
+		Hero hero = Game.Start();
+		TalkAt(hero, 6, 9);
+		Conversation c = hero.currentConversation;
+		Next(hero);
+		Assert.Null(c.currentSpeechBubble);
+		hero.health = 0;
+		Game.Frames(5);
+		Assert.Null(hero.currentConversation);
+		Assert.False(c.enabled);
+		Assert.Empty(Game.Errors);
+	}
+
 	[Fact]
 	public void EndingsOpenTheChallengesAndTheShop()
 	{

@@ -84,7 +84,8 @@ public class Conversation : MonoBehaviour
 		}
 
 		if (dead) {
-			currentSpeechBubble.gameObject.SetActive (false);
+			if (currentSpeechBubble)
+				currentSpeechBubble.gameObject.SetActive (false);
 			EndImmediately ();
 		}
 	}
