@@ -47,7 +47,7 @@ public class EquipmentAttributes : MonoBehaviour {
 	}
 
 	public virtual int GetValueOfChosenItemComparisonEquipmentAttributeType() {
-		EquipmentAttributeType chosen = (EquipmentAttributeType)PlayerPrefs.GetInt("ChosenItemComparisonAttributeType");
+		EquipmentAttributeType chosen = (EquipmentAttributeType)PlayerPrefs.GetInt("ChosenItemComparisonAttributeType", (int)EquipmentAttributeType.INTERNAL_TotalAttributePoints);
 		if (chosen == EquipmentAttributeType.INTERNAL_ItemRarity) return rarity;
 		int total = 0;
 		foreach (EquipmentAttribute a in attributes) {

@@ -181,7 +181,7 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 				{
 					if(mgpi.action == MassiveGuiPanelItemAction.SelectAttributeForItemComparison)
 					{
-						var cechoToShow = (EquipmentAttributeType)UnityEngine.PlayerPrefs.GetInt("ChosenItemComparisonAttributeType");
+						var cechoToShow = (EquipmentAttributeType)UnityEngine.PlayerPrefs.GetInt("ChosenItemComparisonAttributeType", (int)EquipmentAttributeType.INTERNAL_TotalAttributePoints);
 						var unselectedString = string.Empty;
 						var selectedString = string.Empty;
 						if(cechoToShow == mgpi.autoEquip_EquipmentAttributeType)
