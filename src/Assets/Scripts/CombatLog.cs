@@ -112,9 +112,13 @@ public class CombatLog : MonoBehaviour {
 			break;
 			case "Grenades": texture = grenadeTexture;
 			break;
+			case "Ice Wand": texture = iceWandTexture;
+			break;
 			case "Katana": texture = katanaTexture;
 			break;
 			case "Rocket Launcher": texture = rocketLauncherTexture;
+			break;
+			case "Spiked Club": texture = spikedClubTexture;
 			break;
 		}
 		return texture;

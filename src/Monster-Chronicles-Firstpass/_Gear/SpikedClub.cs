@@ -225,7 +225,7 @@ public class SpikedClub : Weapon2 {
                                                 FloatingText.CreateFloatingText(floatingTextSpawnPoint, FloatingText.FormatDamageForText(floatingDamageNumber), Color.white, !isCrit ? FloatingText.DamageDealtFontSize - 2 : (int)(FloatingText.DamageDealtFontSize * 1.25f - 2), hero);
                                             }
 
-                                            if (monster.health - actuallyAdjustedDamage + floatingDamageNumber <= 0) {
+                                            if (monster.health - actuallyAdjustedDamage - floatingDamageNumber <= 0) {
                                                 Vibrate(hero);
                                             }
                                             hero.vibrator.AddVibration(0.3f, 0.1f);
@@ -297,7 +297,7 @@ public class SpikedClub : Weapon2 {
                                         if (!creaturesAttacked.Contains(bossBody.boss)) {
                                             creaturesAttacked.Add(bossBody.boss);
                                             string monsterName = CombatLog.FormatStringWithColorTag(bossBody.boss.gameObject.name);
-                                            combatLog.AddEntryWithTextures("Your " + heroWeaponName + " assaulted " + monsterName + " for " + actuallyAdjustedDamage + " damage.", combatLog.axeTexture, combatLog.axeTexture, null);
+                                            combatLog.AddEntryWithTextures("Your " + heroWeaponName + " assaulted " + monsterName + " for " + actuallyAdjustedDamage + " damage.", combatLog.spikedClubTexture, combatLog.spikedClubTexture, null);
 
                                             hero.passives.GiveHealthOnHit();
                                             hero.stats.damageDealt += actuallyAdjustedDamage;

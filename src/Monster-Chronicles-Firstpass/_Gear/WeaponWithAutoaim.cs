@@ -42,7 +42,7 @@ public class WeaponWithAutoaim : Weapon2 {
                 }
 
                 float distance = Mathf.Abs(hero.transform.position.y - monster.transform.position.y);
-                if (closestDistance == 0 || distance < closestDistance || (!requireLineOfSight && !hit && !closestMonsterIsInLineOfSight)) {
+                if (!closestMonster || (distance < closestDistance && (!hit || !closestMonsterIsInLineOfSight)) || (!requireLineOfSight && !hit && !closestMonsterIsInLineOfSight)) {
                     closestDistance = distance;
                     closestMonster = monster;
                     closestMonsterIsInLineOfSight = hit ? false : true;
@@ -81,7 +81,7 @@ public class WeaponWithAutoaim : Weapon2 {
                 }
 
                 float distance = Mathf.Abs(hero.transform.position.y - body.transform.position.y);
-                if (closestDistance == 0 || distance < closestDistance || (!requireLineOfSight && !hit && !closestBodyIsInLineOfSight)) {
+                if (!closestBody || (distance < closestDistance && (!hit || !closestBodyIsInLineOfSight)) || (!requireLineOfSight && !hit && !closestBodyIsInLineOfSight)) {
                     closestDistance = distance;
                     closestBody = body;
                     closestBodyIsInLineOfSight = hit ? false : true;
