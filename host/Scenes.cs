@@ -191,6 +191,9 @@ public static partial class Scenes
 		Add(Part(ui, "challengeInfo").gameObject, typeof(RoomNumber));
 		Add(Part(ui, "heroEquipmentText").gameObject, typeof(HeroEquipmentText));
 		Part(ui.weaponWheel, "wheelObjectRectTransform").gameObject.SetActive(false);
+		// the cutscene's black bars show only while a cutscene runs
+		ui.cutsceneBlackBars = Child(uiObject, "cutsceneBlackBars");
+		ui.cutsceneBlackBars.SetActive(false);
 		BuildMenu(ui);
 		// the parts that show their text on their own object
 		foreach (Component c in new Component[] { ui.interactionText, ui.combatLog, ui.roomName.transform, ui.challengeInfo.transform, ui.collectablesText,

@@ -752,7 +752,7 @@ public class MobileButtonArea : MonoBehaviour
 			wheelIcon.gameObject.SetActive(false);
 		}
 		
-		if(pauseText.gameObject.activeSelf && !hero.ui.heroEquipmentText.gameObject.activeSelf)
+		if(pauseText.gameObject.activeSelf && !hero.ui.cutsceneBlackBars.activeSelf && !hero.ui.heroEquipmentText.gameObject.activeSelf)
 			hero.ui.heroEquipmentText.gameObject.SetActive(true);
 		else if(!pauseText.gameObject.activeSelf && hero.ui.heroEquipmentText.gameObject.activeSelf)
 			hero.ui.heroEquipmentText.gameObject.SetActive(false);

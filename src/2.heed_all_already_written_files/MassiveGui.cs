@@ -1437,7 +1437,7 @@ public class MassiveGui : MonoBehaviour
 					else if ( hat )
 					{
 						this.hero.em.hats.Remove(hat);
-						if ( this.hero.em.hats.Count > 0 ) ((Garment)this.hero.em.hats[0]).Equip(this.hero);
+						if ( this.hero.hat == hat && this.hero.em.hats.Count > 0 ) ((Garment)this.hero.em.hats[0]).Equip(this.hero);
 					}
 					
 					if ( destroyItem )

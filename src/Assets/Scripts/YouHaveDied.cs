@@ -377,7 +377,7 @@ public class YouHaveDied : MonoBehaviour
 						current = RuntimeServices.Coerce(current, typeof(HighScore));
 					}
 					HighScore candidate = (HighScore)current;
-					if (bestScore == null || candidate.roomsCleared > bestScore.roomsCleared || (candidate.roomsCleared == bestScore.roomsCleared && candidate.secondsPlayed < bestScore.secondsPlayed) || (candidate.roomsCleared == bestScore.roomsCleared && candidate.secondsPlayed < bestScore.secondsPlayed && candidate.eventsCompleted > bestScore.eventsCompleted))
+					if (bestScore == null || candidate.roomsCleared > bestScore.roomsCleared || (candidate.roomsCleared == bestScore.roomsCleared && candidate.secondsPlayed < bestScore.secondsPlayed) || (candidate.roomsCleared == bestScore.roomsCleared && candidate.secondsPlayed == bestScore.secondsPlayed && candidate.eventsCompleted > bestScore.eventsCompleted))
 					{
 						bestScore = candidate;
 						UnityRuntimeServices.Update(enumerator, candidate);

@@ -97,7 +97,8 @@ public class OnscreenKeyboard : MonoBehaviour
 				string keyName = ((UnityEngine.Object)((Component)currentKey).gameObject).name;
 				if (keyName == "KeyboardKey Space")
 				{
-					localCoopSetup.inputBoxInput.text = localCoopSetup.inputBoxInput.text + " ";
+					if (localCoopSetup.inputBoxInput.text.Length < 18)
+						localCoopSetup.inputBoxInput.text = localCoopSetup.inputBoxInput.text + " ";
 				}
 				else if (keyName == "KeyboardKey Capslock")
 				{

@@ -536,7 +536,7 @@ public class EditControls : MonoBehaviour
             else if (kb == KeyBind.Player1_Controller_Interact)
             {
                 buttonName = hero.input.interact.GetDisplayName(hero);
-                hero.interactionText.controllerButton.material = m;
+                hero.interactionText.controllerButton.material = HeroInput.GetButtonMaterialFromButtonName(RuntimeServices.op_Addition(controllerPrefix, buttonName), hero);
             }
             else if (kb == KeyBind.Player1_Controller_Attack)
             {
