@@ -17,6 +17,9 @@ public class GibOnFire : MonoBehaviour {
 
 	// The flames stop being fed; what is already burning fades out before the object goes.
 	public virtual void InvokeDestroy() {
+		if (ps) {
+			ps.enableEmission = false;
+		}
 		Destroy(gameObject, 2);
 	}
 }
