@@ -115,9 +115,8 @@ public class MassiveGui : MonoBehaviour
 		if ( this.currentCategory == this.inventoryCat && this.hero.ui.tutorial.enabled && this.hero.ui.tutorial.position == 5 ) this.hero.ui.tutorial.inventoryHasBeenShown = true;
 		
 		this.slidingUp = true;
-		int startY = -1;
 		Vector3 newPos = this.transform.position;
-		newPos.y = startY;
+		newPos.y = -1;
 		this.transform.position = newPos;
 		this.sshSlide = SmoothStepHelperRealTime.CreateWithDuration(0.3f);
 		this.gameObject.SetActive(true);
@@ -238,7 +237,7 @@ public class MassiveGui : MonoBehaviour
 		
 		if ( this.hero.mobileButtonArea )
 		{
-			MassiveGuiPanelItem savePI = this.leftPanel.CreateItem( "Save Game", "#ffffff", "Saving and loading is handled automatically:\n\n • Your game is automatically saved every time you reach a new room.\n\n • Your save file is loaded whenever Tallowmere starts.\n\n • Your save file will be deleted if you die." , null, this.mainCat, null );
+			this.leftPanel.CreateItem( "Save Game", "#ffffff", "Saving and loading is handled automatically:\n\n • Your game is automatically saved every time you reach a new room.\n\n • Your save file is loaded whenever Tallowmere starts.\n\n • Your save file will be deleted if you die." , null, this.mainCat, null );
 		}
 		
 		MassiveGuiPanelItem newGamePanelItem = this.leftPanel.CreateItem( "New Game...", "#ffffff", "Select which game mode you'd like to start." , null, this.mainCat, null );
@@ -370,11 +369,10 @@ public class MassiveGui : MonoBehaviour
             devicesPI.mobileActionText = "Choose Device Type";
 			devicesPI.categoryToActivate = chooseControllerCat;
 		
-			string t3 = "Edit your key bindings or gamepad button actions.";
-			MassiveGuiPanelItem m1gPI = this.leftPanel.CreateItem( "Edit Controls...", "#ffffff", t3, null, inputCat, null );
-			m1gPI.action = MassiveGuiPanelItemAction.EditControls;
-			m1gPI.actionText = "Edit controls";
-            m1gPI.mobileActionText = "Edit Controls";
+			MassiveGuiPanelItem editControlsPI = this.leftPanel.CreateItem( "Edit Controls...", "#ffffff", "Edit your key bindings or gamepad button actions.", null, inputCat, null );
+			editControlsPI.action = MassiveGuiPanelItemAction.EditControls;
+			editControlsPI.actionText = "Edit controls";
+            editControlsPI.mobileActionText = "Edit Controls";
 		}
 		
 		this.musicPanelItem = this.leftPanel.CreateItem( "Music Volume", "#ffffff", "Adjust the Music volume." , null, audioCat, null );
@@ -651,9 +649,9 @@ public class MassiveGui : MonoBehaviour
 
 		if ( !this.hero.mobileButtonArea && !GameObject.FindWithTag("KEYBOARD_COOP") ) 
 		{
-			GameObject ngigo = GameObject.Find("/NewGameInfo");
+			GameObject newGameInfoGo = GameObject.Find("/NewGameInfo");
 			
-			if ( ngigo ) // so title screen does not show option
+			if ( newGameInfoGo ) // so title screen does not show option
 			{
 				MassiveGuiCategory inputDevicesCat = this.CreateCategory( "Input Device Assignment" , "Input Device Assignment" );
 				inputDevicesCat.parentCategory = inputCat;
@@ -663,7 +661,7 @@ public class MassiveGui : MonoBehaviour
 				assignInputPI.actionText = "Choose a player...";
                 assignInputPI.mobileActionText = "Choose a Player...";
 				
-				GameInfo gi = (GameInfo)ngigo.GetComponent(typeof(GameInfo));
+				GameInfo gi = (GameInfo)newGameInfoGo.GetComponent(typeof(GameInfo));
 				
 				int heroIndex = 1;
 				foreach( LocalCoopSetupInputType inputType in gi.playerInputTypes )
@@ -696,15 +694,15 @@ public class MassiveGui : MonoBehaviour
 
 		if ( !this.hero.mobileButtonArea ) 
 		{
-			MassiveGuiPanelItem cubiTurnPI = this.leftPanel.CreateItem( "Invert D-Pad X Axis", "#ffffff", "When using a controller, invert the D-Pad's horizontal axis.", null, inputCat, null );
-			cubiTurnPI.action = MassiveGuiPanelItemAction.InvertDPadXAxis;
-			cubiTurnPI.actionText = "Toggle";
-            cubiTurnPI.mobileActionText = "Toggle";
+			MassiveGuiPanelItem invertDPadXPI = this.leftPanel.CreateItem( "Invert D-Pad X Axis", "#ffffff", "When using a controller, invert the D-Pad's horizontal axis.", null, inputCat, null );
+			invertDPadXPI.action = MassiveGuiPanelItemAction.InvertDPadXAxis;
+			invertDPadXPI.actionText = "Toggle";
+            invertDPadXPI.mobileActionText = "Toggle";
 			
-			MassiveGuiPanelItem cubiWalkPI = this.leftPanel.CreateItem( "Invert D-Pad Y Axis", "#ffffff", "When using a controller, invert the D-Pad's vertical axis.", null, inputCat, null );
-			cubiWalkPI.action = MassiveGuiPanelItemAction.InvertDPadYAxis;
-			cubiWalkPI.actionText = "Toggle";
-            cubiWalkPI.mobileActionText = "Toggle";
+			MassiveGuiPanelItem invertDPadYPI = this.leftPanel.CreateItem( "Invert D-Pad Y Axis", "#ffffff", "When using a controller, invert the D-Pad's vertical axis.", null, inputCat, null );
+			invertDPadYPI.action = MassiveGuiPanelItemAction.InvertDPadYAxis;
+			invertDPadYPI.actionText = "Toggle";
+            invertDPadYPI.mobileActionText = "Toggle";
 			
 			MassiveGuiPanelItem invertTSXPI = this.leftPanel.CreateItem( "Invert Thumbstick X Axis", "#ffffff", "When using a controller, invert the thumbstick's horizontal axis.", null, inputCat, null );
 			invertTSXPI.action = MassiveGuiPanelItemAction.InvertThumbstickXAxis;
@@ -855,67 +853,47 @@ public class MassiveGui : MonoBehaviour
     public void UpdateWeaponItems ()
     {
         this.weaponsCat.DestroyPanelItems();
-        bool hasNewItem = false;
-		EquipmentAttributes ea = null;
 		foreach ( InventoryItem ii in this.hero.inventory.items )
         {
             if ( ii && ii.gameObject.tag != "FlagBanner" && ii.GetComponent(typeof(Weapon2)) )
             {
                 this.CreatePanelItemForEquippableObject( ii.gameObject , this.weaponsCat , this.hero );
-                
-                ea = (EquipmentAttributes)ii.GetComponent(typeof(EquipmentAttributes));
-                if ( ea && ea.isNew ) hasNewItem = true;
             }
         }
         this.weaponsPanelItem.SetText( "Weapons..." , "#ffffff" );
     }
     public void UpdateOutfitItems ()
     {
-        bool hasNewItem = false;
-        EquipmentAttributes ea = null;
 		this.outfitCat.DestroyPanelItems();
 		foreach ( Outfit o in this.hero.em.outfits )
 		{
 			if ( o )
 			{
 				this.CreatePanelItemForEquippableObject( o.gameObject , this.outfitCat , this.hero );
-                
-				ea = (EquipmentAttributes)o.gameObject.GetComponent(typeof(EquipmentAttributes));
-                if ( ea && ea.isNew ) hasNewItem = true;
 			}
 		}
 		this.outfitsPanelItem.SetText( "Outfits..." , "#ffffff" );
     }
     public void UpdateHeadgearItems ()
     {
-        bool hasNewItem = false;
-        EquipmentAttributes ea = null;
 		this.headgearCat.DestroyPanelItems();
 		foreach ( Hat hat in this.hero.em.hats )
 		{
 			if ( hat )
 			{
 				this.CreatePanelItemForEquippableObject( hat.gameObject , this.headgearCat , this.hero );
-                
-				ea = (EquipmentAttributes)hat.gameObject.GetComponent(typeof(EquipmentAttributes));
-                if ( ea && ea.isNew ) hasNewItem = true;
 			}
 		}
 		this.headgearPanelItem.SetText( "Headgear..." , "#ffffff" );
     }
     public void UpdateShieldItems ()
     {
-        bool hasNewItem = false;
-        EquipmentAttributes ea = null;
 		this.shieldsCat.DestroyPanelItems();
 		foreach ( Shield s in this.hero.em.shields )
 		{
 			if ( s )
 			{
 				this.CreatePanelItemForEquippableObject( s.gameObject , this.shieldsCat , this.hero );
-                
-				ea = (EquipmentAttributes)s.gameObject.GetComponent(typeof(EquipmentAttributes));
-                if ( ea && ea.isNew ) hasNewItem = true;
 			}
 		}
 		this.shieldsPanelItem.SetText( "Shields..." , "#ffffff" );
@@ -984,17 +962,15 @@ public class MassiveGui : MonoBehaviour
 	{
 		if ( this.slidingUp ) 
 		{
-			float y = Mathf.SmoothStep( -1 , 0 , this.sshSlide.GetPercentage() );
 			Vector3 newPos = this.transform.position;
-			newPos.y = y;
+			newPos.y = Mathf.SmoothStep( -1 , 0 , this.sshSlide.GetPercentage() );
 			this.transform.position = newPos;
 			if ( this.sshSlide.IsDone() ) this.slidingUp = false;
 		} 
 		else if ( this.slidingDown ) 
 		{
-			float y = Mathf.SmoothStep( 0 , -1 , this.sshSlide.GetPercentage() );
 			Vector3 newPos = this.transform.position;
-			newPos.y = y;
+			newPos.y = Mathf.SmoothStep( 0 , -1 , this.sshSlide.GetPercentage() );
 			this.transform.position = newPos;
 			if ( this.sshSlide.IsDone() )
 			{
@@ -1016,9 +992,9 @@ public class MassiveGui : MonoBehaviour
 		
 		bool upKey = Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.UpArrow) || HeroInput.GetActionDown( MimAction.MoveUp , this.hero ) || HeroInput.GetActionDown( MimAction.PrevItem , this.hero );
 		bool upKeyState = Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.UpArrow) || HeroInput.GetAction( MimAction.MoveUp , this.hero ) || HeroInput.GetAction( MimAction.PrevItem , this.hero );
-		bool downKey = Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow) || HeroInput.GetActionDown( MimAction.MoveRight , this.hero ) || this.hero.inputAxisHelper.dpadRight_getKeyDown;
-		bool downKeyState = Input.GetKeyDown(KeyCode.S) || Input.GetKeyDown(KeyCode.DownArrow) || HeroInput.GetActionDown( MimAction.MoveDown , this.hero ) || HeroInput.GetActionDown( MimAction.NextItem , this.hero );
-		bool downKeyDownState = Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.DownArrow) || HeroInput.GetAction( MimAction.MoveDown , this.hero ) || HeroInput.GetAction( MimAction.NextItem , this.hero );
+		bool moveRightKey = Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow) || HeroInput.GetActionDown( MimAction.MoveRight , this.hero ) || this.hero.inputAxisHelper.dpadRight_getKeyDown;
+		bool downKey = Input.GetKeyDown(KeyCode.S) || Input.GetKeyDown(KeyCode.DownArrow) || HeroInput.GetActionDown( MimAction.MoveDown , this.hero ) || HeroInput.GetActionDown( MimAction.NextItem , this.hero );
+		bool downKeyState = Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.DownArrow) || HeroInput.GetAction( MimAction.MoveDown , this.hero ) || HeroInput.GetAction( MimAction.NextItem , this.hero );
 		bool moveLeftKey = Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.LeftArrow) || HeroInput.GetActionDown( MimAction.MoveLeft , this.hero ) || this.hero.inputAxisHelper.dpadLeft_getKeyDown;
 		
 		// up
@@ -1039,7 +1015,7 @@ public class MassiveGui : MonoBehaviour
 			this.lastTimeMovedUp = Time.realtimeSinceStartup;
 		}
 		// down
-		else if ( downKeyState ) 
+		else if ( downKey ) 
 		{
             bool shouldMove = !( this.hero.GetPlayerInputType() != LocalCoopSetupInputType.Keyboard && Time.realtimeSinceStartup < this.timeLastPressedKeyDown + this.keyDownTimeLimit );
             if ( shouldMove )
@@ -1049,7 +1025,7 @@ public class MassiveGui : MonoBehaviour
                 this.lastTimeMovedDown = Time.realtimeSinceStartup + delayTime * 2.25f;
             }
 		} 
-		else if ( downKeyDownState &&
+		else if ( downKeyState &&
 			!( Time.realtimeSinceStartup < this.lastTimeMovedDown + delayTime ) ) 
 		 {
 			moveDown = true;
@@ -1084,7 +1060,7 @@ public class MassiveGui : MonoBehaviour
                 }
             }
 		}
-		else if ( downKey ) 
+		else if ( moveRightKey ) 
 		{
 		    if ( this.currentCategory.selectedItem == this.musicPanelItem ) this.hero.ui.vm.RaiseMusicLevel();
 		    else if ( this.currentCategory.selectedItem == this.soundEffectsPanelItem ) this.hero.ui.vm.RaiseSfxLevel();
@@ -1154,9 +1130,8 @@ public class MassiveGui : MonoBehaviour
             else if ( act == MassiveGuiPanelItemAction.AllowVibration ) 
 			{
 				int heroIndex = this.hero.ui.gameInfo.heroes.IndexOf(this.hero);
-				int vibrate = PlayerPrefs.GetInt( "Hero" + heroIndex + "_AllowVibration" );
 				
-				if ( vibrate == 1 ) PlayerPrefs.SetInt( "Hero" + heroIndex + "_AllowVibration" , 0 );
+				if ( PlayerPrefs.GetInt( "Hero" + heroIndex + "_AllowVibration" ) == 1 ) PlayerPrefs.SetInt( "Hero" + heroIndex + "_AllowVibration" , 0 );
 				else PlayerPrefs.SetInt( "Hero" + heroIndex + "_AllowVibration" , 1 );
 				PlayerPrefs.Save();
 				this.hero.ui.vm.PlaySoundEffect(this.leftPanel.itemSelectSound);
@@ -1194,8 +1169,7 @@ public class MassiveGui : MonoBehaviour
             }
             else if ( act == MassiveGuiPanelItemAction.ToggleAutoEquipOnOrOff )
             {
-                int beforeValue = PlayerPrefs.GetInt("AutoEquipBetterLoot");
-                if ( beforeValue == 1 ) PlayerPrefs.SetInt("AutoEquipBetterLoot" , -1);
+                if ( PlayerPrefs.GetInt("AutoEquipBetterLoot") == 1 ) PlayerPrefs.SetInt("AutoEquipBetterLoot" , -1);
                 else PlayerPrefs.SetInt("AutoEquipBetterLoot" , 1);
                 PlayerPrefs.Save();
                 this.hero.ui.vm.PlaySoundEffect(this.leftPanel.itemSelectSound);
@@ -1382,12 +1356,12 @@ public class MassiveGui : MonoBehaviour
 							this.currentCategory.selectedItem.detailText = cons.GetDescriptionForRightPanel() + "\n\n<color=" + Coin.fontColor + ">Sell one for " + NumberHelper.NumberFormat( (int)( ((MerchantValue)go.GetComponent(typeof(MerchantValue))).coins * MerchantSellReduction ) ) + " Coins</color>";
 							this.rightPanel.text.text = this.currentCategory.selectedItem.detailText;
 						}
-						else this.hero.inventory.items.Remove( (InventoryItem)cons );
+						else this.hero.inventory.items.Remove( cons );
 					}
 					else if ( outfit )
 					{
 						this.hero.em.outfits.Remove(outfit);
-						if ( this.hero.outfit == outfit ) ((Garment)this.hero.em.outfits[0]).Equip(this.hero);
+						if ( this.hero.outfit == outfit ) this.hero.em.outfits[0].Equip(this.hero);
 					}
 					else if ( shield )
 					{
@@ -1413,7 +1387,7 @@ public class MassiveGui : MonoBehaviour
                             }
                         }
                         
-                        this.hero.inventory.items.Remove( (InventoryItem)weapon );
+                        this.hero.inventory.items.Remove( weapon );
                         
                         if ( correspondingSlot && count == 1 )
                         {
@@ -1437,7 +1411,7 @@ public class MassiveGui : MonoBehaviour
 					else if ( hat )
 					{
 						this.hero.em.hats.Remove(hat);
-						if ( this.hero.hat == hat && this.hero.em.hats.Count > 0 ) ((Garment)this.hero.em.hats[0]).Equip(this.hero);
+						if ( this.hero.hat == hat && this.hero.em.hats.Count > 0 ) this.hero.em.hats[0].Equip(this.hero);
 					}
 					
 					if ( destroyItem )
@@ -1542,8 +1516,8 @@ public class MassiveGui : MonoBehaviour
 				GameObject oldGo = GameObject.FindWithTag("KEYBOARD_COOP");
 				if ( oldGo ) UnityEngine.Object.Destroy(oldGo);
 				this.hero.ui.vm.PlaySoundEffect(this.leftPanel.itemSelectSound);
-				GameObject temp = GameObject.Find("/NewGameInfo");
-				if ( temp ) UnityEngine.Object.Destroy(temp);
+				GameObject newGameInfoGo = GameObject.Find("/NewGameInfo");
+				if ( newGameInfoGo ) UnityEngine.Object.Destroy(newGameInfoGo);
 				if ( this.hero.ui.gameInfo.heroes.Count == 1 && !this.hero.ui.devConsole.cheatLines.gameObject.activeSelf ) GameSaver.DeleteSavedGameFile(1);
 				CreateNewGame();
 			}
@@ -1658,659 +1632,532 @@ public class MassiveGui : MonoBehaviour
 	public void UpdatePositions ()
 	{
 		int hMargin = 25;
-		int backgroundWidth = Mathf.Min( Screen.width - hMargin * 3 , 1024 * FontSizeHelper.fontScale );
 		Rect backgroundRect = this.background.pixelInset;
-		backgroundRect.width = backgroundWidth;
+		backgroundRect.width = Mathf.Min( Screen.width - hMargin * 3 , 1024 * FontSizeHelper.fontScale );
 		this.background.pixelInset = backgroundRect;
 		
 		if ( Screen.height <= 480 ) 
 		{
-			int backgroundHeight = Screen.height - hMargin * 1;
 			Rect backgroundRect2 = this.background.pixelInset;
-			backgroundRect2.height = backgroundHeight;
+			backgroundRect2.height = Screen.height - hMargin * 1;
 			this.background.pixelInset = backgroundRect2;
 		}
 		else 
 		{
-			int backgroundHeight = Mathf.Min( Screen.height - hMargin * 3 , 768 * FontSizeHelper.fontScale );
 			Rect backgroundRect2 = this.background.pixelInset;
-			backgroundRect2.height = backgroundHeight;
+			backgroundRect2.height = Mathf.Min( Screen.height - hMargin * 3 , 768 * FontSizeHelper.fontScale );
 			this.background.pixelInset = backgroundRect2;
 		}
 		
 		if ( this.hero.mobileButtonArea ) 
 		{
-			float newHeight = this.background.pixelInset.height - Screen.height * 0.05f;
 			Rect backgroundRect2 = this.background.pixelInset;
-			backgroundRect2.height = newHeight;
+			backgroundRect2.height = this.background.pixelInset.height - Screen.height * 0.05f;
 			this.background.pixelInset = backgroundRect2;
 		}
 		
-		float tempX = Screen.width * 0.5f - this.background.pixelInset.width * 0.5f;
 		Rect backgroundRect3 = this.background.pixelInset;
-		backgroundRect3.x = tempX;
+		backgroundRect3.x = Screen.width * 0.5f - this.background.pixelInset.width * 0.5f;
 		this.background.pixelInset = backgroundRect3;
-		float tempY = Screen.height * 0.5f - this.background.pixelInset.height * 0.5f;
 		Rect backgroundRect4 = this.background.pixelInset;
-		backgroundRect4.y = tempY;
+		backgroundRect4.y = Screen.height * 0.5f - this.background.pixelInset.height * 0.5f;
 		this.background.pixelInset = backgroundRect4;
 		
 		if ( this.hero.mobileButtonArea ) 
 		{
-			float newY = this.background.pixelInset.y + Screen.height * 0.025f;
 			Rect backgroundRect2 = this.background.pixelInset;
-			backgroundRect2.y = newY;
+			backgroundRect2.y = this.background.pixelInset.y + Screen.height * 0.025f;
 			this.background.pixelInset = backgroundRect2;
 		}
 		
-		float tempTop = this.background.pixelInset.y + this.background.pixelInset.height;
 		Rect borderTopRect = this.borderTop.pixelInset;
-		borderTopRect.y = tempTop;
+		borderTopRect.y = this.background.pixelInset.y + this.background.pixelInset.height;
 		this.borderTop.pixelInset = borderTopRect;
 		
-		float tempLeft = this.background.pixelInset.x - this.borderLeft.pixelInset.width;
 		Rect borderTopRect2 = this.borderTop.pixelInset;
-		borderTopRect2.x = tempLeft;
+		borderTopRect2.x = this.background.pixelInset.x - this.borderLeft.pixelInset.width;
 		this.borderTop.pixelInset = borderTopRect2;
 		
-		float tempWidth = this.background.pixelInset.width + this.borderLeft.pixelInset.width * 2;
 		Rect borderTopRect3 = this.borderTop.pixelInset;
-		borderTopRect3.width = tempWidth;
+		borderTopRect3.width = this.background.pixelInset.width + this.borderLeft.pixelInset.width * 2;
 		this.borderTop.pixelInset = borderTopRect3;
 		
-		float tempCornerRight = this.background.pixelInset.x + this.background.pixelInset.width;
 		Rect borderRightRect = this.borderRight.pixelInset;
-		borderRightRect.x = tempCornerRight;
+		borderRightRect.x = this.background.pixelInset.x + this.background.pixelInset.width;
 		this.borderRight.pixelInset = borderRightRect;
 		
-		float tempY2 = this.background.pixelInset.y;
 		Rect borderRightRect2 = this.borderRight.pixelInset;
-		borderRightRect2.y = tempY2;
+		borderRightRect2.y = this.background.pixelInset.y;
 		this.borderRight.pixelInset = borderRightRect2;
 		
-		float tempHeight = this.background.pixelInset.height;
 		Rect borderRightRect3 = this.borderRight.pixelInset;
-		borderRightRect3.height = tempHeight;
+		borderRightRect3.height = this.background.pixelInset.height;
 		this.borderRight.pixelInset = borderRightRect3;
 
-		float tempY3 = this.background.pixelInset.y;
 		Rect borderBottomRect = this.borderBottom.pixelInset;
-		borderBottomRect.y = tempY3;
+		borderBottomRect.y = this.background.pixelInset.y;
 		this.borderBottom.pixelInset = borderBottomRect;
 		
-		float tempTLeftCorner = this.background.pixelInset.x + this.background.pixelInset.width;
 		Rect borderBottomRect2 = this.borderBottom.pixelInset;
-		borderBottomRect2.x = tempTLeftCorner;
+		borderBottomRect2.x = this.background.pixelInset.x + this.background.pixelInset.width;
 		this.borderBottom.pixelInset = borderBottomRect2;
 		
-		float tempWidth2 = this.background.pixelInset.width * -1;
 		Rect borderBottomRect3 = this.borderBottom.pixelInset;
-		borderBottomRect3.width = tempWidth2;
+		borderBottomRect3.width = this.background.pixelInset.width * -1;
 		this.borderBottom.pixelInset = borderBottomRect3;
 
-		float tempLeft2 = this.background.pixelInset.x - this.borderLeft.pixelInset.width;
 		Rect borderLeftRect = this.borderLeft.pixelInset;
-		borderLeftRect.x = tempLeft2;
+		borderLeftRect.x = this.background.pixelInset.x - this.borderLeft.pixelInset.width;
 		this.borderLeft.pixelInset = borderLeftRect;
 		
-		float tempY4 = this.background.pixelInset.y + this.background.pixelInset.height;
 		Rect borderLeftRect2 = this.borderLeft.pixelInset;
-		borderLeftRect2.y = tempY4;
+		borderLeftRect2.y = this.background.pixelInset.y + this.background.pixelInset.height;
 		this.borderLeft.pixelInset = borderLeftRect2;
 		
-		float tempHeight2 = this.background.pixelInset.height * -1;
 		Rect borderLeftRect3 = this.borderLeft.pixelInset;
-		borderLeftRect3.height = tempHeight2;
+		borderLeftRect3.height = this.background.pixelInset.height * -1;
 		this.borderLeft.pixelInset = borderLeftRect3;
 
-		float tempInnerShadowTopY = this.background.pixelInset.y + this.background.pixelInset.height - this.innerShadowTop.pixelInset.height;
 		Rect shadowTopRect = this.innerShadowTop.pixelInset;
-		shadowTopRect.y = tempInnerShadowTopY;
+		shadowTopRect.y = this.background.pixelInset.y + this.background.pixelInset.height - this.innerShadowTop.pixelInset.height;
 		this.innerShadowTop.pixelInset = shadowTopRect;
 		
-		float tempInnerShadowTopX = this.background.pixelInset.x;
 		Rect shadowTopRect2 = this.innerShadowTop.pixelInset;
-		shadowTopRect2.x = tempInnerShadowTopX;
+		shadowTopRect2.x = this.background.pixelInset.x;
 		this.innerShadowTop.pixelInset = shadowTopRect2;
 
-		float tempInnerShadowTopWidth = this.background.pixelInset.width;
 		Rect shadowTopRect3 = this.innerShadowTop.pixelInset;
-		shadowTopRect3.width = tempInnerShadowTopWidth;
+		shadowTopRect3.width = this.background.pixelInset.width;
 		this.innerShadowTop.pixelInset = shadowTopRect3;
 		
-		float tempInnerShadowRightCorner = this.background.pixelInset.x + this.background.pixelInset.width;
 		Rect shadowRightRect = this.innerShadowRight.pixelInset;
-		shadowRightRect.x = tempInnerShadowRightCorner;
+		shadowRightRect.x = this.background.pixelInset.x + this.background.pixelInset.width;
 		this.innerShadowRight.pixelInset = shadowRightRect;
 
-		float tempInnerShadowRightY = this.background.pixelInset.y + this.borderBottom.pixelInset.height;
 		Rect shadowRightRect2 = this.innerShadowRight.pixelInset;
-		shadowRightRect2.y = tempInnerShadowRightY;
+		shadowRightRect2.y = this.background.pixelInset.y + this.borderBottom.pixelInset.height;
 		this.innerShadowRight.pixelInset = shadowRightRect2;
 		
-		float tempInnerShadowRightHeight = this.background.pixelInset.height - this.borderBottom.pixelInset.height;
 		Rect shadowRightRect3 = this.innerShadowRight.pixelInset;
-		shadowRightRect3.height = tempInnerShadowRightHeight;
+		shadowRightRect3.height = this.background.pixelInset.height - this.borderBottom.pixelInset.height;
 		this.innerShadowRight.pixelInset = shadowRightRect3;
 		
-		float tempShadowBottomWidth = this.background.pixelInset.width;
 		Rect shadowBottomRect = this.innerShadowBottom.pixelInset;
-		shadowBottomRect.width = tempShadowBottomWidth;
+		shadowBottomRect.width = this.background.pixelInset.width;
 		this.innerShadowBottom.pixelInset = shadowBottomRect;
 		
-		float tempInnerShadowBottomY = this.background.pixelInset.y + this.borderBottom.pixelInset.height;
 		Rect shadowBottomRect2 = this.innerShadowBottom.pixelInset;
-		shadowBottomRect2.y = tempInnerShadowBottomY;
+		shadowBottomRect2.y = this.background.pixelInset.y + this.borderBottom.pixelInset.height;
 		this.innerShadowBottom.pixelInset = shadowBottomRect2;
 		
-		float tempInnerShadowBottomX = this.background.pixelInset.x;
 		Rect shadowBottomRect3 = this.innerShadowBottom.pixelInset;
-		shadowBottomRect3.x = tempInnerShadowBottomX;
+		shadowBottomRect3.x = this.background.pixelInset.x;
 		this.innerShadowBottom.pixelInset = shadowBottomRect3;
 
-		float tempInnerShadowLeftX = this.background.pixelInset.x;
 		Rect shadowLeftRect = this.innerShadowLeft.pixelInset;
-		shadowLeftRect.x = tempInnerShadowLeftX;
+		shadowLeftRect.x = this.background.pixelInset.x;
 		this.innerShadowLeft.pixelInset = shadowLeftRect;
 
-		float tempInnerShadowLeftY = this.background.pixelInset.y + this.borderBottom.pixelInset.height;
 		Rect shadowLeftRect2 = this.innerShadowLeft.pixelInset;
-		shadowLeftRect2.y = tempInnerShadowLeftY;
+		shadowLeftRect2.y = this.background.pixelInset.y + this.borderBottom.pixelInset.height;
 		this.innerShadowLeft.pixelInset = shadowLeftRect2;
 		
-		float tempInnerShadowLeftHeight = this.background.pixelInset.height - this.borderBottom.pixelInset.height;
 		Rect shadowLeftRect3 = this.innerShadowLeft.pixelInset;
-		shadowLeftRect3.height = tempInnerShadowLeftHeight;
+		shadowLeftRect3.height = this.background.pixelInset.height - this.borderBottom.pixelInset.height;
 		this.innerShadowLeft.pixelInset = shadowLeftRect3;
 		
-		float tempOuterShadowTopY = this.borderTop.pixelInset.y + this.borderTop.pixelInset.height;
 		Rect shadowOuterTopRect = this.outerShadowTop.pixelInset;
-		shadowOuterTopRect.y = tempOuterShadowTopY;
+		shadowOuterTopRect.y = this.borderTop.pixelInset.y + this.borderTop.pixelInset.height;
 		this.outerShadowTop.pixelInset = shadowOuterTopRect;
 		
-		float tempOuterShadowTopX = this.borderTop.pixelInset.x;
 		Rect shadowOuterTopRect2 = this.outerShadowTop.pixelInset;
-		shadowOuterTopRect2.x = tempOuterShadowTopX;
+		shadowOuterTopRect2.x = this.borderTop.pixelInset.x;
 		this.outerShadowTop.pixelInset = shadowOuterTopRect2;
 		
-		float tempOuterShadowTopWidth = this.borderTop.pixelInset.width;
 		Rect shadowOuterTopRect3 = this.outerShadowTop.pixelInset;
-		shadowOuterTopRect3.width = tempOuterShadowTopWidth;
+		shadowOuterTopRect3.width = this.borderTop.pixelInset.width;
 		this.outerShadowTop.pixelInset = shadowOuterTopRect3;
 		
-		float tempOuterShadowRightX = this.borderRight.pixelInset.x + this.borderRight.pixelInset.width;
 		Rect shadowOuterRightRect = this.outerShadowRight.pixelInset;
-		shadowOuterRightRect.x = tempOuterShadowRightX;
+		shadowOuterRightRect.x = this.borderRight.pixelInset.x + this.borderRight.pixelInset.width;
 		this.outerShadowRight.pixelInset = shadowOuterRightRect;
 		
-		float tempOuterShadowRightY = this.borderRight.pixelInset.y;
 		Rect shadowOuterRightRect2 = this.outerShadowRight.pixelInset;
-		shadowOuterRightRect2.y = tempOuterShadowRightY;
+		shadowOuterRightRect2.y = this.borderRight.pixelInset.y;
 		this.outerShadowRight.pixelInset = shadowOuterRightRect2;
 		
-		float tempOuterShadowRightHeight = this.borderRight.pixelInset.height + this.borderTop.pixelInset.height;
 		Rect shadowOuterRightRect3 = this.outerShadowRight.pixelInset;
-		shadowOuterRightRect3.height = tempOuterShadowRightHeight;
+		shadowOuterRightRect3.height = this.borderRight.pixelInset.height + this.borderTop.pixelInset.height;
 		this.outerShadowRight.pixelInset = shadowOuterRightRect3;
 
-		float tempOuterShadowBottomY = this.borderBottom.pixelInset.y - this.outerShadowBottom.pixelInset.height;
 		Rect shadowOuterBottomRect = this.outerShadowBottom.pixelInset;
-		shadowOuterBottomRect.y = tempOuterShadowBottomY;
+		shadowOuterBottomRect.y = this.borderBottom.pixelInset.y - this.outerShadowBottom.pixelInset.height;
 		this.outerShadowBottom.pixelInset = shadowOuterBottomRect;
 		
-		float tempOuterShadowBottomX = this.borderBottom.pixelInset.x - Mathf.Abs( this.borderBottom.pixelInset.width ) - this.borderLeft.pixelInset.width;
 		Rect shadowOuterBottomRect2 = this.outerShadowBottom.pixelInset;
-		shadowOuterBottomRect2.x = tempOuterShadowBottomX;
+		shadowOuterBottomRect2.x = this.borderBottom.pixelInset.x - Mathf.Abs( this.borderBottom.pixelInset.width ) - this.borderLeft.pixelInset.width;
 		this.outerShadowBottom.pixelInset = shadowOuterBottomRect2;
 		
-		float tempOuterShadowBottomWidth = Mathf.Abs( this.borderBottom.pixelInset.width ) + this.borderLeft.pixelInset.width * 2;
 		Rect shadowOuterBottomRect3 = this.outerShadowBottom.pixelInset;
-		shadowOuterBottomRect3.width = tempOuterShadowBottomWidth;
+		shadowOuterBottomRect3.width = Mathf.Abs( this.borderBottom.pixelInset.width ) + this.borderLeft.pixelInset.width * 2;
 		this.outerShadowBottom.pixelInset = shadowOuterBottomRect3;
 		
-		float tempOuterShadowLeftHeight = Mathf.Abs( this.borderLeft.pixelInset.height ) + this.borderBottom.pixelInset.height * 1;
 		Rect shadowOuterLeftRect = this.outerShadowLeft.pixelInset;
-		shadowOuterLeftRect.height = tempOuterShadowLeftHeight;
+		shadowOuterLeftRect.height = Mathf.Abs( this.borderLeft.pixelInset.height ) + this.borderBottom.pixelInset.height * 1;
 		this.outerShadowLeft.pixelInset = shadowOuterLeftRect;
 		
-		float tempOuterShadowLeftX = this.borderLeft.pixelInset.x - this.outerShadowLeft.pixelInset.width;
 		Rect shadowOuterLeftRect2 = this.outerShadowLeft.pixelInset;
-		shadowOuterLeftRect2.x = tempOuterShadowLeftX;
+		shadowOuterLeftRect2.x = this.borderLeft.pixelInset.x - this.outerShadowLeft.pixelInset.width;
 		this.outerShadowLeft.pixelInset = shadowOuterLeftRect2;
 		
-		float tempOuterShadowLeftY = this.background.pixelInset.y;
 		Rect shadowOuterLeftRect3 = this.outerShadowLeft.pixelInset;
-		shadowOuterLeftRect3.y = tempOuterShadowLeftY;
+		shadowOuterLeftRect3.y = this.background.pixelInset.y;
 		this.outerShadowLeft.pixelInset = shadowOuterLeftRect3;
 		
-		float tempCornerShadowRightX = this.borderTop.pixelInset.x + this.borderTop.pixelInset.width;
 		Rect cornerRightRect = this.cornerShadowTopRight.pixelInset;
-		cornerRightRect.x = tempCornerShadowRightX;
+		cornerRightRect.x = this.borderTop.pixelInset.x + this.borderTop.pixelInset.width;
 		this.cornerShadowTopRight.pixelInset = cornerRightRect;
 		
-		float tempCornerShadowRightY = this.borderTop.pixelInset.y + this.borderTop.pixelInset.height;
 		Rect cornerRightRect2 = this.cornerShadowTopRight.pixelInset;
-		cornerRightRect2.y = tempCornerShadowRightY;
+		cornerRightRect2.y = this.borderTop.pixelInset.y + this.borderTop.pixelInset.height;
 		this.cornerShadowTopRight.pixelInset = cornerRightRect2;
 		
-		float tempCornerShadowBottomRight = this.cornerShadowTopRight.pixelInset.x;
 		Rect cornerShadowBottomRightRect = this.cornerShadowBottomRight.pixelInset;
-		cornerShadowBottomRightRect.x = tempCornerShadowBottomRight;
+		cornerShadowBottomRightRect.x = this.cornerShadowTopRight.pixelInset.x;
 		this.cornerShadowBottomRight.pixelInset = cornerShadowBottomRightRect;
 		
-		float tempCornerShadowBottomRightY = this.borderBottom.pixelInset.y - this.cornerShadowBottomRight.pixelInset.height;
 		Rect cornerShadowBottomRightRect2 = this.cornerShadowBottomRight.pixelInset;
-		cornerShadowBottomRightRect2.y = tempCornerShadowBottomRightY;
+		cornerShadowBottomRightRect2.y = this.borderBottom.pixelInset.y - this.cornerShadowBottomRight.pixelInset.height;
 		this.cornerShadowBottomRight.pixelInset = cornerShadowBottomRightRect2;
 		
-		float tempCornerLeftX = this.borderLeft.pixelInset.x - this.cornerShadowBottomLeft.pixelInset.width;
 		Rect cornerShadowBottomLeftRect = this.cornerShadowBottomLeft.pixelInset;
-		cornerShadowBottomLeftRect.x = tempCornerLeftX;
+		cornerShadowBottomLeftRect.x = this.borderLeft.pixelInset.x - this.cornerShadowBottomLeft.pixelInset.width;
 		this.cornerShadowBottomLeft.pixelInset = cornerShadowBottomLeftRect;
 		
-		float tempCornerLeftY = this.cornerShadowBottomRight.pixelInset.y;
 		Rect cornerShadowBottomLeftRect2 = this.cornerShadowBottomLeft.pixelInset;
-		cornerShadowBottomLeftRect2.y = tempCornerLeftY;
+		cornerShadowBottomLeftRect2.y = this.cornerShadowBottomRight.pixelInset.y;
 		this.cornerShadowBottomLeft.pixelInset = cornerShadowBottomLeftRect2;
 		
-		float tempCornerTopLeftX = this.cornerShadowBottomLeft.pixelInset.x;
-		Rect cornerShadowTopLeft = this.cornerShadowTopLeft.pixelInset;
-		cornerShadowTopLeft.x = tempCornerTopLeftX;
-		this.cornerShadowTopLeft.pixelInset = cornerShadowTopLeft;
+		Rect cornerShadowTopLeftRect = this.cornerShadowTopLeft.pixelInset;
+		cornerShadowTopLeftRect.x = this.cornerShadowBottomLeft.pixelInset.x;
+		this.cornerShadowTopLeft.pixelInset = cornerShadowTopLeftRect;
 		
-		float tempCornerTopLeftY = this.outerShadowTop.pixelInset.y;
-		Rect cornerShadowTopLeft2 = this.cornerShadowTopLeft.pixelInset;
-		cornerShadowTopLeft2.y = tempCornerTopLeftY;
-		this.cornerShadowTopLeft.pixelInset = cornerShadowTopLeft2;
+		Rect cornerShadowTopLeftRect2 = this.cornerShadowTopLeft.pixelInset;
+		cornerShadowTopLeftRect2.y = this.outerShadowTop.pixelInset.y;
+		this.cornerShadowTopLeft.pixelInset = cornerShadowTopLeftRect2;
 		
 		int breadcrumbH = 15;
-		float tempY5 = this.borderTop.pixelInset.y - breadcrumbH;
 		Vector2 pixelOffsetBreadcrumbTrail = this.breadcrumbTrail.text.pixelOffset;
-		pixelOffsetBreadcrumbTrail.y = tempY5;
+		pixelOffsetBreadcrumbTrail.y = this.borderTop.pixelInset.y - breadcrumbH;
 		this.breadcrumbTrail.text.pixelOffset = pixelOffsetBreadcrumbTrail;
 		
-		float tempInnerXLeftPanel = this.leftPanel.background.pixelInset.x;
 		Vector2 pixelOffsetBreadcrumbTrail2 = this.breadcrumbTrail.text.pixelOffset;
-		pixelOffsetBreadcrumbTrail2.x = tempInnerXLeftPanel;
+		pixelOffsetBreadcrumbTrail2.x = this.leftPanel.background.pixelInset.x;
 		this.breadcrumbTrail.text.pixelOffset = pixelOffsetBreadcrumbTrail2;
 		
 		int titleH = 30;
-		float tempTitleY = this.breadcrumbTrail.text.pixelOffset.y - this.breadcrumbTrail.text.GetScreenRect().height - breadcrumbH + 2;
 		Vector2 pixelOffsetTitleText = this.titleText.pixelOffset;
-		pixelOffsetTitleText.y = tempTitleY;
+		pixelOffsetTitleText.y = this.breadcrumbTrail.text.pixelOffset.y - this.breadcrumbTrail.text.GetScreenRect().height - breadcrumbH + 2;
 		this.titleText.pixelOffset = pixelOffsetTitleText;
 		
-		float tempTitleX = this.background.pixelInset.x + 57;
 		Vector2 pixelOffsetTitleText2 = this.titleText.pixelOffset;
-		pixelOffsetTitleText2.x = tempTitleX;
+		pixelOffsetTitleText2.x = this.background.pixelInset.x + 57;
 		this.titleText.pixelOffset = pixelOffsetTitleText2;
 		
-		float tempLeftPanelW = this.background.pixelInset.width * 0.33f - hMargin;
 		Rect leftPanelRect = this.leftPanel.background.pixelInset;
-		leftPanelRect.width = tempLeftPanelW;
+		leftPanelRect.width = this.background.pixelInset.width * 0.33f - hMargin;
 		this.leftPanel.background.pixelInset = leftPanelRect;
 		
-		float tempInnerXLeftPanel2 = this.background.pixelInset.x + hMargin;
 		Rect leftPanelRect2 = this.leftPanel.background.pixelInset;
-		leftPanelRect2.x = tempInnerXLeftPanel2;
+		leftPanelRect2.x = this.background.pixelInset.x + hMargin;
 		this.leftPanel.background.pixelInset = leftPanelRect2;
 
-		float tempLeftPanelH = this.background.pixelInset.height - titleH - this.titleText.GetScreenRect().height - titleH - hMargin;
 		Rect leftPanelRect3 = this.leftPanel.background.pixelInset;
-		leftPanelRect3.height = tempLeftPanelH;
+		leftPanelRect3.height = this.background.pixelInset.height - titleH - this.titleText.GetScreenRect().height - titleH - hMargin;
 		this.leftPanel.background.pixelInset = leftPanelRect3;
 
-		float tempLeftPanelY = this.background.pixelInset.y + hMargin;
 		Rect leftPanelRect4 = this.leftPanel.background.pixelInset;
-		leftPanelRect4.y = tempLeftPanelY;
+		leftPanelRect4.y = this.background.pixelInset.y + hMargin;
 		this.leftPanel.background.pixelInset = leftPanelRect4;
 
-		float tempTopBorderLeftPanelY = this.leftPanel.background.pixelInset.y + this.leftPanel.background.pixelInset.height;
 		Rect leftPanelTopRect = this.leftPanel.borderTop.pixelInset;
-		leftPanelTopRect.y = tempTopBorderLeftPanelY;
+		leftPanelTopRect.y = this.leftPanel.background.pixelInset.y + this.leftPanel.background.pixelInset.height;
 		this.leftPanel.borderTop.pixelInset = leftPanelTopRect;
 
-		float tempTopBorderLeftPanelW = this.leftPanel.background.pixelInset.width + this.leftPanel.borderRight.pixelInset.width * 2;
 		Rect leftPanelTopRect2 = this.leftPanel.borderTop.pixelInset;
-		leftPanelTopRect2.width = tempTopBorderLeftPanelW;
+		leftPanelTopRect2.width = this.leftPanel.background.pixelInset.width + this.leftPanel.borderRight.pixelInset.width * 2;
 		this.leftPanel.borderTop.pixelInset = leftPanelTopRect2;
 
-		float tempTopBorderLeftPanelX = this.leftPanel.background.pixelInset.x - this.leftPanel.borderRight.pixelInset.width;
 		Rect leftPanelTopRect3 = this.leftPanel.borderTop.pixelInset;
-		leftPanelTopRect3.x = tempTopBorderLeftPanelX;
+		leftPanelTopRect3.x = this.leftPanel.background.pixelInset.x - this.leftPanel.borderRight.pixelInset.width;
 		this.leftPanel.borderTop.pixelInset = leftPanelTopRect3;
 
-		float tempRightBorderLeftPanelX = this.leftPanel.background.pixelInset.x + this.leftPanel.background.pixelInset.width;
 		Rect leftPanelRightRect = this.leftPanel.borderRight.pixelInset;
-		leftPanelRightRect.x = tempRightBorderLeftPanelX;
+		leftPanelRightRect.x = this.leftPanel.background.pixelInset.x + this.leftPanel.background.pixelInset.width;
 		this.leftPanel.borderRight.pixelInset = leftPanelRightRect;
 		
-		float tempRightBorderLeftPanelH = this.leftPanel.background.pixelInset.height;
 		Rect leftPanelRightRect2 = this.leftPanel.borderRight.pixelInset;
-		leftPanelRightRect2.height = tempRightBorderLeftPanelH;
+		leftPanelRightRect2.height = this.leftPanel.background.pixelInset.height;
 		this.leftPanel.borderRight.pixelInset = leftPanelRightRect2;
 
-		float tempRightBorderLeftPanelY = this.leftPanel.background.pixelInset.y;
 		Rect leftPanelRightRect3 = this.leftPanel.borderRight.pixelInset;
-		leftPanelRightRect3.y = tempRightBorderLeftPanelY;
+		leftPanelRightRect3.y = this.leftPanel.background.pixelInset.y;
 		this.leftPanel.borderRight.pixelInset = leftPanelRightRect3;
 
-		float tempBottomBorderLeftPanelX = this.leftPanel.background.pixelInset.x + this.leftPanel.background.pixelInset.width;
 		Rect leftPanelBottomRect = this.leftPanel.borderBottom.pixelInset;
-		leftPanelBottomRect.x = tempBottomBorderLeftPanelX;
+		leftPanelBottomRect.x = this.leftPanel.background.pixelInset.x + this.leftPanel.background.pixelInset.width;
 		this.leftPanel.borderBottom.pixelInset = leftPanelBottomRect;
 		
-		float tempBottomBorderLeftPanelW = this.leftPanel.background.pixelInset.width * -1;
 		Rect leftPanelBottomRect2 = this.leftPanel.borderBottom.pixelInset;
-		leftPanelBottomRect2.width = tempBottomBorderLeftPanelW;
+		leftPanelBottomRect2.width = this.leftPanel.background.pixelInset.width * -1;
 		this.leftPanel.borderBottom.pixelInset = leftPanelBottomRect2;
 
-		float tempBottomBorderLeftPanelY = this.leftPanel.background.pixelInset.y;
 		Rect leftPanelBottomRect3 = this.leftPanel.borderBottom.pixelInset;
-		leftPanelBottomRect3.y = tempBottomBorderLeftPanelY;
+		leftPanelBottomRect3.y = this.leftPanel.background.pixelInset.y;
 		this.leftPanel.borderBottom.pixelInset = leftPanelBottomRect3;
 
-		float tempLeftBorderLeftPanelX = this.leftPanel.background.pixelInset.x - this.leftPanel.borderLeft.pixelInset.width;
 		Rect leftPanelLeftRect = this.leftPanel.borderLeft.pixelInset;
-		leftPanelLeftRect.x = tempLeftBorderLeftPanelX;
+		leftPanelLeftRect.x = this.leftPanel.background.pixelInset.x - this.leftPanel.borderLeft.pixelInset.width;
 		this.leftPanel.borderLeft.pixelInset = leftPanelLeftRect;
 		
-		float tempLeftBorderLeftPanelH = this.leftPanel.background.pixelInset.height * -1;
 		Rect leftPanelLeftRect2 = this.leftPanel.borderLeft.pixelInset;
-		leftPanelLeftRect2.height = tempLeftBorderLeftPanelH;
+		leftPanelLeftRect2.height = this.leftPanel.background.pixelInset.height * -1;
 		this.leftPanel.borderLeft.pixelInset = leftPanelLeftRect2;
 
-		float tempLeftBorderLeftPanelY = this.leftPanel.background.pixelInset.y + this.leftPanel.background.pixelInset.height;
 		Rect leftPanelLeftRect3 = this.leftPanel.borderLeft.pixelInset;
-		leftPanelLeftRect3.y = tempLeftBorderLeftPanelY;
+		leftPanelLeftRect3.y = this.leftPanel.background.pixelInset.y + this.leftPanel.background.pixelInset.height;
 		this.leftPanel.borderLeft.pixelInset = leftPanelLeftRect3;
 		
-		float tempShadowTopY = this.leftPanel.borderTop.pixelInset.y + this.leftPanel.borderTop.pixelInset.height;
 		Rect shadowTopRect4 = this.leftPanel.shadowTop.pixelInset;
-		shadowTopRect4.y = tempShadowTopY;
+		shadowTopRect4.y = this.leftPanel.borderTop.pixelInset.y + this.leftPanel.borderTop.pixelInset.height;
 		this.leftPanel.shadowTop.pixelInset = shadowTopRect4;
 		
-		float tempShadowTopW = this.leftPanel.borderTop.pixelInset.width;
 		Rect shadowTopRect5 = this.leftPanel.shadowTop.pixelInset;
-		shadowTopRect5.width = tempShadowTopW;
+		shadowTopRect5.width = this.leftPanel.borderTop.pixelInset.width;
 		this.leftPanel.shadowTop.pixelInset = shadowTopRect5;
 		
-		float tempShadowTopX = this.leftPanel.borderTop.pixelInset.x;
 		Rect shadowTopRect6 = this.leftPanel.shadowTop.pixelInset;
-		shadowTopRect6.x = tempShadowTopX;
+		shadowTopRect6.x = this.leftPanel.borderTop.pixelInset.x;
 		this.leftPanel.shadowTop.pixelInset = shadowTopRect6;
 
-		float tempShadowRightY = this.leftPanel.borderRight.pixelInset.y;
 		Rect shadowRightRect4 = this.leftPanel.shadowRight.pixelInset;
-		shadowRightRect4.y = tempShadowRightY;
+		shadowRightRect4.y = this.leftPanel.borderRight.pixelInset.y;
 		this.leftPanel.shadowRight.pixelInset = shadowRightRect4;
 		
-		float tempShadowRightH = this.leftPanel.borderRight.pixelInset.height;
 		Rect shadowRightRect5 = this.leftPanel.shadowRight.pixelInset;
-		shadowRightRect5.height = tempShadowRightH;
+		shadowRightRect5.height = this.leftPanel.borderRight.pixelInset.height;
 		this.leftPanel.shadowRight.pixelInset = shadowRightRect5;
 		
-		float tempShadowRightX = this.leftPanel.borderRight.pixelInset.x + this.leftPanel.borderRight.pixelInset.width;
 		Rect shadowRightRect6 = this.leftPanel.shadowRight.pixelInset;
-		shadowRightRect6.x = tempShadowRightX;
+		shadowRightRect6.x = this.leftPanel.borderRight.pixelInset.x + this.leftPanel.borderRight.pixelInset.width;
 		this.leftPanel.shadowRight.pixelInset = shadowRightRect6;
 		
-		float tempShadowBottomX = this.leftPanel.borderBottom.pixelInset.x - Mathf.Abs( this.leftPanel.borderBottom.pixelInset.width );
 		Rect shadowBottomRect4 = this.leftPanel.shadowBottom.pixelInset;
-		shadowBottomRect4.x = tempShadowBottomX;
+		shadowBottomRect4.x = this.leftPanel.borderBottom.pixelInset.x - Mathf.Abs( this.leftPanel.borderBottom.pixelInset.width );
 		this.leftPanel.shadowBottom.pixelInset = shadowBottomRect4;
 
-		float tempShadowBottomW = Mathf.Abs( this.leftPanel.borderBottom.pixelInset.width );
 		Rect shadowBottomRect5 = this.leftPanel.shadowBottom.pixelInset;
-		shadowBottomRect5.width = tempShadowBottomW;
+		shadowBottomRect5.width = Mathf.Abs( this.leftPanel.borderBottom.pixelInset.width );
 		this.leftPanel.shadowBottom.pixelInset = shadowBottomRect5;
 
-		float tempShadowBottomY = this.leftPanel.background.pixelInset.y - this.leftPanel.shadowBottom.pixelInset.height;
 		Rect shadowBottomRect6 = this.leftPanel.shadowBottom.pixelInset;
-		shadowBottomRect6.y = tempShadowBottomY;
+		shadowBottomRect6.y = this.leftPanel.background.pixelInset.y - this.leftPanel.shadowBottom.pixelInset.height;
 		this.leftPanel.shadowBottom.pixelInset = shadowBottomRect6;
 
-		float tempShadowLeftX = this.leftPanel.borderLeft.pixelInset.x - this.leftPanel.shadowLeft.pixelInset.width;
 		Rect shadowLeftRect4 = this.leftPanel.shadowLeft.pixelInset;
-		shadowLeftRect4.x = tempShadowLeftX;
+		shadowLeftRect4.x = this.leftPanel.borderLeft.pixelInset.x - this.leftPanel.shadowLeft.pixelInset.width;
 		this.leftPanel.shadowLeft.pixelInset = shadowLeftRect4;
 		
-		float tempShadowLeftH = Mathf.Abs( this.leftPanel.borderLeft.pixelInset.height );
 		Rect shadowLeftRect5 = this.leftPanel.shadowLeft.pixelInset;
-		shadowLeftRect5.height = tempShadowLeftH;
+		shadowLeftRect5.height = Mathf.Abs( this.leftPanel.borderLeft.pixelInset.height );
 		this.leftPanel.shadowLeft.pixelInset = shadowLeftRect5;
 		
-		float tempShadowLeftY = this.leftPanel.borderLeft.pixelInset.y - Mathf.Abs( this.leftPanel.borderLeft.pixelInset.height );
 		Rect shadowLeftRect6 = this.leftPanel.shadowLeft.pixelInset;
-		shadowLeftRect6.y = tempShadowLeftY;
+		shadowLeftRect6.y = this.leftPanel.borderLeft.pixelInset.y - Mathf.Abs( this.leftPanel.borderLeft.pixelInset.height );
 		this.leftPanel.shadowLeft.pixelInset = shadowLeftRect6;
 		
-		float tempRightPanelW = this.background.pixelInset.width - this.leftPanel.background.pixelInset.width - hMargin * 3;
 		Rect rightPanelRect = this.rightPanel.background.pixelInset;
-		rightPanelRect.width = tempRightPanelW;
+		rightPanelRect.width = this.background.pixelInset.width - this.leftPanel.background.pixelInset.width - hMargin * 3;
 		this.rightPanel.background.pixelInset = rightPanelRect;
 
-		float tempRightPanelX = this.borderRight.pixelInset.x - hMargin - this.rightPanel.background.pixelInset.width;
 		Rect rightPanelRect2 = this.rightPanel.background.pixelInset;
-		rightPanelRect2.x = tempRightPanelX;
+		rightPanelRect2.x = this.borderRight.pixelInset.x - hMargin - this.rightPanel.background.pixelInset.width;
 		this.rightPanel.background.pixelInset = rightPanelRect2;
 		
-		float tempRightPanelY = this.leftPanel.background.pixelInset.y;
 		Rect rightPanelRect3 = this.rightPanel.background.pixelInset;
-		rightPanelRect3.y = tempRightPanelY;
+		rightPanelRect3.y = this.leftPanel.background.pixelInset.y;
 		this.rightPanel.background.pixelInset = rightPanelRect3;
 		
-		float tempRightPanelH = this.leftPanel.background.pixelInset.height;
 		Rect rightPanelRect4 = this.rightPanel.background.pixelInset;
-		rightPanelRect4.height = tempRightPanelH;
+		rightPanelRect4.height = this.leftPanel.background.pixelInset.height;
 		this.rightPanel.background.pixelInset = rightPanelRect4;
 		
-		float tempRightBorderTopW = this.rightPanel.background.pixelInset.width + this.rightPanel.borderRight.pixelInset.width;
 		Rect rightPanelRect5 = this.rightPanel.borderTop.pixelInset;
-		rightPanelRect5.width = tempRightBorderTopW;
+		rightPanelRect5.width = this.rightPanel.background.pixelInset.width + this.rightPanel.borderRight.pixelInset.width;
 		this.rightPanel.borderTop.pixelInset = rightPanelRect5;
 		
-		float tempRightBorderTopX = this.rightPanel.background.pixelInset.x;
 		Rect rightPanelRect6 = this.rightPanel.borderTop.pixelInset;
-		rightPanelRect6.x = tempRightBorderTopX;
+		rightPanelRect6.x = this.rightPanel.background.pixelInset.x;
 		this.rightPanel.borderTop.pixelInset = rightPanelRect6;
 		
-		float tempRightBorderTopY = this.leftPanel.borderTop.pixelInset.y;
 		Rect rightPanelRect7 = this.rightPanel.borderTop.pixelInset;
-		rightPanelRect7.y = tempRightBorderTopY;
+		rightPanelRect7.y = this.leftPanel.borderTop.pixelInset.y;
 		this.rightPanel.borderTop.pixelInset = rightPanelRect7;
 		
-		float tempRightBorderRightX = this.rightPanel.background.pixelInset.x + this.rightPanel.background.pixelInset.width;
 		Rect rightPanelRect8 = this.rightPanel.borderRight.pixelInset;
-		rightPanelRect8.x = tempRightBorderRightX;
+		rightPanelRect8.x = this.rightPanel.background.pixelInset.x + this.rightPanel.background.pixelInset.width;
 		this.rightPanel.borderRight.pixelInset = rightPanelRect8;
 		
-		float tempRightBorderRightH = this.leftPanel.borderRight.pixelInset.height;
 		Rect rightPanelRect9 = this.rightPanel.borderRight.pixelInset;
-		rightPanelRect9.height = tempRightBorderRightH;
+		rightPanelRect9.height = this.leftPanel.borderRight.pixelInset.height;
 		this.rightPanel.borderRight.pixelInset = rightPanelRect9;
 		
-		float tempRightBorderRightY = this.leftPanel.borderRight.pixelInset.y;
 		Rect rightPanelRect10 = this.rightPanel.borderRight.pixelInset;
-		rightPanelRect10.y = tempRightBorderRightY;
+		rightPanelRect10.y = this.leftPanel.borderRight.pixelInset.y;
 		this.rightPanel.borderRight.pixelInset = rightPanelRect10;
 		
-		float tempRightBorderBottomY = this.leftPanel.borderBottom.pixelInset.y;
 		Rect rightPanelRect11 = this.rightPanel.borderBottom.pixelInset;
-		rightPanelRect11.y = tempRightBorderBottomY;
+		rightPanelRect11.y = this.leftPanel.borderBottom.pixelInset.y;
 		this.rightPanel.borderBottom.pixelInset = rightPanelRect11;
 		
-		float tempRightBorderBottomX = this.rightPanel.borderRight.pixelInset.x;
 		Rect rightPanelRect12 = this.rightPanel.borderBottom.pixelInset;
-		rightPanelRect12.x = tempRightBorderBottomX;
+		rightPanelRect12.x = this.rightPanel.borderRight.pixelInset.x;
 		this.rightPanel.borderBottom.pixelInset = rightPanelRect12;
 		
-		float tempRightBorderBottomW = this.rightPanel.borderTop.pixelInset.width * -1 + this.rightPanel.borderLeft.pixelInset.width;
 		Rect rightPanelRect13 = this.rightPanel.borderBottom.pixelInset;
-		rightPanelRect13.width = tempRightBorderBottomW;
+		rightPanelRect13.width = this.rightPanel.borderTop.pixelInset.width * -1 + this.rightPanel.borderLeft.pixelInset.width;
 		this.rightPanel.borderBottom.pixelInset = rightPanelRect13;
 		
-		float tempRightBorderLeftX = this.rightPanel.background.pixelInset.x;
 		Rect rightPanelRect14 = this.rightPanel.borderLeft.pixelInset;
-		rightPanelRect14.x = tempRightBorderLeftX;
+		rightPanelRect14.x = this.rightPanel.background.pixelInset.x;
 		this.rightPanel.borderLeft.pixelInset = rightPanelRect14;
 		
-		float tempRightBorderLeftH = this.rightPanel.borderRight.pixelInset.height * -1;
 		Rect rightPanelRect15 = this.rightPanel.borderLeft.pixelInset;
-		rightPanelRect15.height = tempRightBorderLeftH;
+		rightPanelRect15.height = this.rightPanel.borderRight.pixelInset.height * -1;
 		this.rightPanel.borderLeft.pixelInset = rightPanelRect15;
 		
-		float tempRightBorderLeftY = this.leftPanel.borderLeft.pixelInset.y;
 		Rect rightPanelRect16 = this.rightPanel.borderLeft.pixelInset;
-		rightPanelRect16.y = tempRightBorderLeftY;
+		rightPanelRect16.y = this.leftPanel.borderLeft.pixelInset.y;
 		this.rightPanel.borderLeft.pixelInset = rightPanelRect16;
 		
-		float tempShadowTopRightY = this.leftPanel.shadowTop.pixelInset.y;
 		Rect rightPanelRect17 = this.rightPanel.shadowTop.pixelInset;
-		rightPanelRect17.y = tempShadowTopRightY;
+		rightPanelRect17.y = this.leftPanel.shadowTop.pixelInset.y;
 		this.rightPanel.shadowTop.pixelInset = rightPanelRect17;
 		
-		float tempShadowTopRightW = this.rightPanel.borderTop.pixelInset.width;
 		Rect rightPanelRect18 = this.rightPanel.shadowTop.pixelInset;
-		rightPanelRect18.width = tempShadowTopRightW;
+		rightPanelRect18.width = this.rightPanel.borderTop.pixelInset.width;
 		this.rightPanel.shadowTop.pixelInset = rightPanelRect18;
 		
-		float tempShadowTopRightX = this.rightPanel.borderTop.pixelInset.x;
 		Rect rightPanelRect19 = this.rightPanel.shadowTop.pixelInset;
-		rightPanelRect19.x = tempShadowTopRightX;
+		rightPanelRect19.x = this.rightPanel.borderTop.pixelInset.x;
 		this.rightPanel.shadowTop.pixelInset = rightPanelRect19;
 
-		float tempShadowRightRightX = this.rightPanel.borderRight.pixelInset.x + this.rightPanel.borderRight.pixelInset.width;
 		Rect rightPanelRect20 = this.rightPanel.shadowRight.pixelInset;
-		rightPanelRect20.x = tempShadowRightRightX;
+		rightPanelRect20.x = this.rightPanel.borderRight.pixelInset.x + this.rightPanel.borderRight.pixelInset.width;
 		this.rightPanel.shadowRight.pixelInset = rightPanelRect20;
 
-		float tempShadowRightRightH = this.rightPanel.borderRight.pixelInset.height;
 		Rect rightPanelRect21 = this.rightPanel.shadowRight.pixelInset;
-		rightPanelRect21.height = tempShadowRightRightH;
+		rightPanelRect21.height = this.rightPanel.borderRight.pixelInset.height;
 		this.rightPanel.shadowRight.pixelInset = rightPanelRect21;
 		
-		float tempShadowRightRightY = this.leftPanel.borderRight.pixelInset.y;
 		Rect rightPanelRect22 = this.rightPanel.shadowRight.pixelInset;
-		rightPanelRect22.y = tempShadowRightRightY;
+		rightPanelRect22.y = this.leftPanel.borderRight.pixelInset.y;
 		this.rightPanel.shadowRight.pixelInset = rightPanelRect22;
 
-		float tempShadowBottomRightX = this.rightPanel.shadowTop.pixelInset.x;
 		Rect rightPanelRect23 = this.rightPanel.shadowBottom.pixelInset;
-		rightPanelRect23.x = tempShadowBottomRightX;
+		rightPanelRect23.x = this.rightPanel.shadowTop.pixelInset.x;
 		this.rightPanel.shadowBottom.pixelInset = rightPanelRect23;
 
-		float tempShadowBottomRightW = this.rightPanel.shadowTop.pixelInset.width;
 		Rect rightPanelRect24 = this.rightPanel.shadowBottom.pixelInset;
-		rightPanelRect24.width = tempShadowBottomRightW;
+		rightPanelRect24.width = this.rightPanel.shadowTop.pixelInset.width;
 		this.rightPanel.shadowBottom.pixelInset = rightPanelRect24;
 
-		float tempShadowBottomRightY = this.leftPanel.shadowBottom.pixelInset.y;
 		Rect rightPanelRect25 = this.rightPanel.shadowBottom.pixelInset;
-		rightPanelRect25.y = tempShadowBottomRightY;
+		rightPanelRect25.y = this.leftPanel.shadowBottom.pixelInset.y;
 		this.rightPanel.shadowBottom.pixelInset = rightPanelRect25;
 		
-		float tempShadowLeftRightX = this.rightPanel.borderLeft.pixelInset.x - this.rightPanel.shadowLeft.pixelInset.width;
 		Rect rightPanelRect26 = this.rightPanel.shadowLeft.pixelInset;
-		rightPanelRect26.x = tempShadowLeftRightX;
+		rightPanelRect26.x = this.rightPanel.borderLeft.pixelInset.x - this.rightPanel.shadowLeft.pixelInset.width;
 		this.rightPanel.shadowLeft.pixelInset = rightPanelRect26;
 		
-		float tempShadowLeftRightY = this.leftPanel.shadowLeft.pixelInset.y;
 		Rect rightPanelRect27 = this.rightPanel.shadowLeft.pixelInset;
-		rightPanelRect27.y = tempShadowLeftRightY;
+		rightPanelRect27.y = this.leftPanel.shadowLeft.pixelInset.y;
 		this.rightPanel.shadowLeft.pixelInset = rightPanelRect27;
 		
-		float tempShadowLeftRightH = this.leftPanel.shadowLeft.pixelInset.height;
 		Rect rightPanelRect28 = this.rightPanel.shadowLeft.pixelInset;
-		rightPanelRect28.height = tempShadowLeftRightH;
+		rightPanelRect28.height = this.leftPanel.shadowLeft.pixelInset.height;
 		this.rightPanel.shadowLeft.pixelInset = rightPanelRect28;
 		
-		float tempTitleIconX = this.leftPanel.background.pixelInset.x;
 		Rect titleIconRect = this.titleIcon.pixelInset;
-		titleIconRect.x = tempTitleIconX;
+		titleIconRect.x = this.leftPanel.background.pixelInset.x;
 		this.titleIcon.pixelInset = titleIconRect;
 		
-		float tempTitleIconY = this.titleText.pixelOffset.y - 34;
 		Rect titleIconRect2 = this.titleIcon.pixelInset;
-		titleIconRect2.y = tempTitleIconY;
+		titleIconRect2.y = this.titleText.pixelOffset.y - 34;
 		this.titleIcon.pixelInset = titleIconRect2;
 		
 		if ( this.currentCategory.iconTexture == this.titleTextureInventory )
 		{
-			float tempIconTextX = this.titleText.pixelOffset.x + 16;
 			Vector2 pixelOffsetTitleText3 = this.titleText.pixelOffset;
-			pixelOffsetTitleText3.x = tempIconTextX;
+			pixelOffsetTitleText3.x = this.titleText.pixelOffset.x + 16;
 			this.titleText.pixelOffset = pixelOffsetTitleText3;
 		}
 		else if ( this.currentCategory.iconTexture == this.titleTextureShields )
 		{
-			float tempIconTextX = this.titleIcon.pixelInset.x - 9;
 			Rect titleIconRect4 = this.titleIcon.pixelInset;
-			titleIconRect4.x = tempIconTextX;
+			titleIconRect4.x = this.titleIcon.pixelInset.x - 9;
 			this.titleIcon.pixelInset = titleIconRect4;
 		}
 		else if ( this.currentCategory.iconTexture == this.titleTextureWeapons )
 		{
-			float tempIconTextX = this.titleText.pixelOffset.x + 16;
 			Vector2 pixelOffsetTitleText4 = this.titleText.pixelOffset;
-			pixelOffsetTitleText4.x = tempIconTextX;
+			pixelOffsetTitleText4.x = this.titleText.pixelOffset.x + 16;
 			this.titleText.pixelOffset = pixelOffsetTitleText4;
 		}
 		else 
 		{
-			float tempIconTextX = this.breadcrumbTrail.text.pixelOffset.x;
 			Vector2 pixelOffsetTitleText5 = this.titleText.pixelOffset;
-			pixelOffsetTitleText5.x = tempIconTextX;
+			pixelOffsetTitleText5.x = this.breadcrumbTrail.text.pixelOffset.x;
 			this.titleText.pixelOffset = pixelOffsetTitleText5;
 		}
-		float tempTitleTextX = this.titleText.pixelOffset.x + this.currentCategory.titleTextXOffset;
 		Vector2 pixelOffsetTitleText6 = this.titleText.pixelOffset;
-		pixelOffsetTitleText6.x = tempTitleTextX;
+		pixelOffsetTitleText6.x = this.titleText.pixelOffset.x + this.currentCategory.titleTextXOffset;
 		this.titleText.pixelOffset = pixelOffsetTitleText6;
-		float tempTitleIconX2 = this.titleIcon.pixelInset.x + this.currentCategory.titleIconXOffset;
 		Rect titleIconRect3 = this.titleIcon.pixelInset;
-		titleIconRect3.x = tempTitleIconX2;
+		titleIconRect3.x = this.titleIcon.pixelInset.x + this.currentCategory.titleIconXOffset;
 		this.titleIcon.pixelInset = titleIconRect3;
-		float tempTitleShadowY = this.titleText.pixelOffset.y - 2;
 		Vector2 pixelOffsetTitleTextShadow = this.titleTextShadow.pixelOffset;
-		pixelOffsetTitleTextShadow.y = tempTitleShadowY;
+		pixelOffsetTitleTextShadow.y = this.titleText.pixelOffset.y - 2;
 		this.titleTextShadow.pixelOffset = pixelOffsetTitleTextShadow;
-		float tempTitleShadowX = this.titleText.pixelOffset.x + 2;
 		Vector2 pixelOffsetTitleTextShadow2 = this.titleTextShadow.pixelOffset;
-		pixelOffsetTitleTextShadow2.x = tempTitleShadowX;
+		pixelOffsetTitleTextShadow2.x = this.titleText.pixelOffset.x + 2;
 		this.titleTextShadow.pixelOffset = pixelOffsetTitleTextShadow2;
 		
 		this.leftPanel.UpdateItemPositions();
 		this.leftPanel.selector.UpdatePosition();
 		
-		float tempActionsX = this.rightPanel.borderRight.pixelInset.x + 15;
 		Vector2 pixelOffsetActions = this.actions.pixelOffset;
-		pixelOffsetActions.x = tempActionsX;
+		pixelOffsetActions.x = this.rightPanel.borderRight.pixelInset.x + 15;
 		this.actions.pixelOffset = pixelOffsetActions;
 		
-		float tempActionsY = this.leftPanel.borderRight.pixelInset.y + this.leftPanel.borderRight.pixelInset.height + breadcrumbH + 4;
 		Vector2 pixelOffsetActions2 = this.actions.pixelOffset;
-		pixelOffsetActions2.y = tempActionsY;
+		pixelOffsetActions2.y = this.leftPanel.borderRight.pixelInset.y + this.leftPanel.borderRight.pixelInset.height + breadcrumbH + 4;
 		this.actions.pixelOffset = pixelOffsetActions2;
 		
-		float tempActionsX2 = this.actions.pixelOffset.x + 2;
 		Vector2 pixelOffsetActions3 = this.actions.pixelOffset;
-		pixelOffsetActions3.x = tempActionsX2;
+		pixelOffsetActions3.x = this.actions.pixelOffset.x + 2;
 		this.actions.pixelOffset = pixelOffsetActions3;
 		
-		float tempActionsShadowX = this.actions.pixelOffset.x;
 		Vector2 pixelOffsetActionsShadow = this.actionsShadow.pixelOffset;
-		pixelOffsetActionsShadow.x = tempActionsShadowX;
+		pixelOffsetActionsShadow.x = this.actions.pixelOffset.x;
 		this.actionsShadow.pixelOffset = pixelOffsetActionsShadow;
 		
-		float tempActionsY2 = this.actions.pixelOffset.y - 2;
 		Vector2 pixelOffsetActions4 = this.actions.pixelOffset;
-		pixelOffsetActions4.y = tempActionsY2;
+		pixelOffsetActions4.y = this.actions.pixelOffset.y - 2;
 		this.actions.pixelOffset = pixelOffsetActions4;
 		
-		float tempShadowActionsY = this.actions.pixelOffset.y;
 		Vector2 pixelOffsetActionsShadow2 = this.actionsShadow.pixelOffset;
-		pixelOffsetActionsShadow2.y = tempShadowActionsY;
+		pixelOffsetActionsShadow2.y = this.actions.pixelOffset.y;
 		this.actionsShadow.pixelOffset = pixelOffsetActionsShadow2;
 		
 		if ( !this.background.gameObject.activeSelf ) this.background.gameObject.SetActive(true); // so title sequence shows behind

@@ -10,13 +10,11 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 
 	public override void UpdateItemPositions()
 	{
-		var top = background.pixelInset.y + 17f;
 		var pos = this.pageIndicator.pixelOffset;
-		pos.y = top;
+		pos.y = background.pixelInset.y + 17f;
 		this.pageIndicator.pixelOffset = pos;
-		var centerX = background.GetScreenRect().center.x;
 		var pos2 = this.pageIndicator.pixelOffset;
-		pos2.x = centerX;
+		pos2.x = background.GetScreenRect().center.x;
 		this.pageIndicator.pixelOffset = pos2;
 
 
@@ -28,30 +26,25 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 		var numItems = 0;
 		var page = 0;
 		var perPage = -1;
-		MassiveGuiPanelItem mgpi = null;
 		
-		foreach(MassiveGuiPanelItem mgpi2 in massiveGui.currentCategory.items)
+		foreach(MassiveGuiPanelItem mgpi in massiveGui.currentCategory.items)
 		{
-			mgpi = mgpi2;
 			mgpi.page = page;
 			mgpi.text.text = mgpi.textOrig;
 			mgpi.textShadow.text = mgpi.textOrig;
 			
-			var width = (background.pixelInset.width - spacingX*2f - padding*2f);
 			var rect = mgpi.background.pixelInset;
-			rect.width = width;
+			rect.width = (background.pixelInset.width - spacingX*2f - padding*2f);
 			mgpi.background.pixelInset = rect;
 
-			var x = background.pixelInset.x + spacingX + padding;
 			var rect2 = mgpi.background.pixelInset;
-			rect2.x = x;
+			rect2.x = background.pixelInset.x + spacingX + padding;
 			mgpi.background.pixelInset = rect2;
 
 			itemHeight = (int)(mgpi.background.pixelInset.height + spacingY);
 
-			var y = background.pixelInset.y + background.pixelInset.height - ((numItems+1) * itemHeight) - padding;
 			var rect3 = mgpi.background.pixelInset;
-			rect3.y = y;
+			rect3.y = background.pixelInset.y + background.pixelInset.height - ((numItems+1) * itemHeight) - padding;
 			mgpi.background.pixelInset = rect3;
 
 			var rect4 = mgpi.background.pixelInset;
@@ -172,19 +165,17 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 		
 		if(massiveGui.currentCategory.selectedItem)
 		{
-			var startPos = massiveGui.currentCategory.selectedItem.page;
-			foreach(MassiveGuiPanelItem mgpi3 in massiveGui.currentCategory.items)
+			var selectedPage = massiveGui.currentCategory.selectedItem.page;
+			foreach(MassiveGuiPanelItem mgpi in massiveGui.currentCategory.items)
 			{
-				mgpi = mgpi3;
-
-				if(mgpi.page == startPos)
+				if(mgpi.page == selectedPage)
 				{
 					if(mgpi.action == MassiveGuiPanelItemAction.SelectAttributeForItemComparison)
 					{
-						var cechoToShow = (EquipmentAttributeType)UnityEngine.PlayerPrefs.GetInt("ChosenItemComparisonAttributeType", (int)EquipmentAttributeType.INTERNAL_TotalAttributePoints);
+						var chosenAttributeType = (EquipmentAttributeType)UnityEngine.PlayerPrefs.GetInt("ChosenItemComparisonAttributeType", (int)EquipmentAttributeType.INTERNAL_TotalAttributePoints);
 						var unselectedString = string.Empty;
 						var selectedString = string.Empty;
-						if(cechoToShow == mgpi.autoEquip_EquipmentAttributeType)
+						if(chosenAttributeType == mgpi.autoEquip_EquipmentAttributeType)
 						{
 							unselectedString = "<color=#05cb00>•</color> " + mgpi.defaultTextString;
 							selectedString = "• " + mgpi.defaultTextString;
@@ -216,7 +207,7 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 					}
 					
 					
-					while(((UnityEngine.GUIElement)mgpi.text).GetScreenRect().xMax > ((UnityEngine.GUIElement)mgpi.background).GetScreenRect().xMax - 7 && mgpi.text.text.Length >= 5)
+					while(mgpi.text.GetScreenRect().xMax > mgpi.background.GetScreenRect().xMax - 7 && mgpi.text.text.Length >= 5)
 					{
 						if(mgpi.text.text.Substring(mgpi.text.text.Length - 3) == "...")
 							mgpi.text.text = mgpi.text.text.Substring(0, mgpi.text.text.Length - 4) + "...";
@@ -305,14 +296,14 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 					}
 					else if(mgpi.localAchievementIndex >= 0)
 					{
-						var tll = LocalAchievementManager.Get().achievements[mgpi.localAchievementIndex];
-						if(tll.timeAchieved >= 1)
-							mgpi.text.text = "<color=#05cb00>✓</color> " + tll.title;
+						var localAchievement = LocalAchievementManager.Get().achievements[mgpi.localAchievementIndex];
+						if(localAchievement.timeAchieved >= 1)
+							mgpi.text.text = "<color=#05cb00>✓</color> " + localAchievement.title;
 						else
-							mgpi.text.text = tll.title;
+							mgpi.text.text = localAchievement.title;
 						mgpi.textShadow.text = mgpi.text.text;
 					}
-					else if(mgpi.challenge.type != 0)
+					else if(mgpi.challenge.type != ChallengeType.None)
 					{
 						if(mgpi.challenge.timeAchieved > 1)
 							mgpi.text.text = "<color=#05cb00>✓</color> " + mgpi.challenge.title;
@@ -490,7 +481,7 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 			{
 				for(var p=0; p<numPages; p++)
 				{
-					if(p == startPos)
+					if(p == selectedPage)
 						pageIndicator.text += "• ";
 					else
 						pageIndicator.text += "<color=#545454>•</color> ";
@@ -503,17 +494,16 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 
 	public override MassiveGuiPanelItem CreateItem(string itemName, string itemNameColor, string detailText, UnityEngine.GameObject correspondingObject, MassiveGuiCategory category, Hero cgoBelongsToHero)
 	{
-		MassiveGuiPanelItem mgpi2 = (MassiveGuiPanelItem)UnityEngine.Object.Instantiate(itemPrefab).GetComponent(typeof(MassiveGuiPanelItem));
+		MassiveGuiPanelItem mgpi = (MassiveGuiPanelItem)UnityEngine.Object.Instantiate(itemPrefab).GetComponent(typeof(MassiveGuiPanelItem));
 		
-		mgpi2.transform.parent = category.transform;
+		mgpi.transform.parent = category.transform;
 		
-		var startPos = 0;
-		var localPos = mgpi2.transform.localPosition;
-		localPos.y = startPos;
-		mgpi2.transform.localPosition = localPos;
+		var localPos = mgpi.transform.localPosition;
+		localPos.y = 0;
+		mgpi.transform.localPosition = localPos;
 		
-		mgpi2.stars = 0;
-		mgpi2.localAchievementIndex = -1;
+		mgpi.stars = 0;
+		mgpi.localAchievementIndex = -1;
 		
 		
 		var rarityToCheck = 1;
@@ -525,7 +515,7 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 			if(cgoAttrs)
 			{
 				rarityToCheck = cgoAttrs.rarity;
-				mgpi2.stars = cgoAttrs.rarity;
+				mgpi.stars = cgoAttrs.rarity;
 			}
 		}
 
@@ -533,32 +523,32 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 		if(rarityColor > massiveGui.panelItemBackgroundRarityColors.Count-1)
 			rarityColor = massiveGui.panelItemBackgroundRarityColors.Count-1;
 		rarityColor = 0;
-		mgpi2.background.color = massiveGui.panelItemBackgroundRarityColors[rarityColor];
+		mgpi.background.color = massiveGui.panelItemBackgroundRarityColors[rarityColor];
 
-		mgpi2.correspondingGameObject = correspondingObject;
+		mgpi.correspondingGameObject = correspondingObject;
 
-		mgpi2.SetText(itemName, itemNameColor);
-		mgpi2.detailText = detailText;
+		mgpi.SetText(itemName, itemNameColor);
+		mgpi.detailText = detailText;
 		
 		
-		category.items.Add(mgpi2);
+		category.items.Add(mgpi);
 		
 		if(category.items.Count == 1)
-			category.SetSelectedItem(mgpi2);
+			category.SetSelectedItem(mgpi);
 
 		if(correspondingObject)
 		{
-			var ii = (MassiveGuiPanelItemVars)correspondingObject.GetComponent(typeof(MassiveGuiPanelItemVars));
-			if(ii)
+			var vars = (MassiveGuiPanelItemVars)correspondingObject.GetComponent(typeof(MassiveGuiPanelItemVars));
+			if(vars)
 			{
-				if(ii.iconTexture)
+				if(vars.iconTexture)
 				{
-					mgpi2.icon.texture = ii.iconTexture;
-					mgpi2.icon.gameObject.SetActive(true);
+					mgpi.icon.texture = vars.iconTexture;
+					mgpi.icon.gameObject.SetActive(true);
 				}
 			}
 		}
 
-		return mgpi2;
+		return mgpi;
 	}
 }

@@ -120,58 +120,54 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 			}
 			else if (item == massiveGui.statsPanelItem) {
 				List<string> stats_statTitles = new List<string>();
-				List<string> stats_statTitles2 = new List<string>();
+				List<string> stats_statValues = new List<string>();
 				
 				text.text += "\n";
 				text2.text = "\n";
 				
 				stats_statTitles.Add("Attacks blocked");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.shieldBlocks));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.shieldBlocks));
 				
 				stats_statTitles.Add("Attacks performed");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.attacksPerformed));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.attacksPerformed));
 				
 				stats_statTitles.Add("Chests opened");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.treasureChestsOpened));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.treasureChestsOpened));
 
 				stats_statTitles.Add("Coins earned");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.coinsEarned));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.coinsEarned));
 				
 				stats_statTitles.Add("Coins spent");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.coinsSpent));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.coinsSpent));
 				
 				stats_statTitles.Add("Damage dealt");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.damageDealt));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.damageDealt));
 
 				stats_statTitles.Add("Damage received");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.damageTaken));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.damageTaken));
 				
 				stats_statTitles.Add("Enemies slain");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.enemiesSlain));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.enemiesSlain));
 				
 				stats_statTitles.Add("Jumps performed");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.jumps));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.jumps));
 				
 				stats_statTitles.Add("Health recovered");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.healthRecovered));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.healthRecovered));
 				
 				stats_statTitles.Add("Items from chests");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.itemsGainedFromChests));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.itemsGainedFromChests));
 				
 				stats_statTitles.Add("Items purchased");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.itemsPurchased));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.itemsPurchased));
 				
 				stats_statTitles.Add("Items sold");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.itemsSold));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.itemsSold));
 				
 				stats_statTitles.Add("Souls acquired");
-				stats_statTitles2.Add(NumberHelper.NumberFormat(hero.stats.soulsEarned));
+				stats_statValues.Add(NumberHelper.NumberFormat(hero.stats.soulsEarned));
 								
-				String line = null;
-				
-				foreach (string line_ in stats_statTitles) {
-					line = line_;
-					
+				foreach (string line in stats_statTitles) {
 					if (line != "") {
 						text.text += "\n    " + line + ":";
 					}
@@ -180,9 +176,7 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 					}
 				}
 				
-				foreach (string line_ in stats_statTitles2) {
-					line = line_;
-					
+				foreach (string line in stats_statValues) {
 					text2.text += "\n" + line;
 				}
 				
@@ -196,55 +190,51 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 			}
 			else if (item == massiveGui.traitsPanelItem) {
 				List<string> stats_statTitles = new List<string>();
-				List<string> stats_statTitles2 = new List<string>();
+				List<string> stats_statValues = new List<string>();
 				
 				text.text += "\n";
 				text2.text = "\n\n";
 				
 				stats_statTitles.Add("Max health");
-				stats_statTitles2.Add(String.Empty + hero.maxHealth);
+				stats_statValues.Add(String.Empty + hero.maxHealth);
 				
 				stats_statTitles.Add("Base damage");
-				stats_statTitles2.Add("+" + (hero.baseDamage + hero.passives.gear_baseDamage));
+				stats_statValues.Add("+" + (hero.baseDamage + hero.passives.gear_baseDamage));
 				
 				stats_statTitles.Add("Coin find");
-				stats_statTitles2.Add("+" + (hero.passives.extraCoins + hero.passives.gear_extraCoins));
+				stats_statValues.Add("+" + (hero.passives.extraCoins + hero.passives.gear_extraCoins));
 
 				stats_statTitles.Add("Crit chance");
-				stats_statTitles2.Add("+" + (hero.passives.critChance + hero.passives.gear_critChance) + "%");
+				stats_statValues.Add("+" + (hero.passives.critChance + hero.passives.gear_critChance) + "%");
 				
 				stats_statTitles.Add("Health find");
-				stats_statTitles2.Add("+" + (hero.passives.extraHealthDropChance + hero.passives.gear_extraHealthDropChance) + "%");
+				stats_statValues.Add("+" + (hero.passives.extraHealthDropChance + hero.passives.gear_extraHealthDropChance) + "%");
 				
 				stats_statTitles.Add("Health regen");
-				stats_statTitles2.Add("+" + (hero.passives.healthRegen + hero.passives.gear_healthRegen));
+				stats_statValues.Add("+" + (hero.passives.healthRegen + hero.passives.gear_healthRegen));
 				
 				stats_statTitles.Add("Stun durations");
-				stats_statTitles2.Add("-" + (hero.passives.reducedStunDuration + hero.passives.gear_reducedStunDuration) + "%");
+				stats_statValues.Add("-" + (hero.passives.reducedStunDuration + hero.passives.gear_reducedStunDuration) + "%");
 				
 				stats_statTitles.Add("Health on kill");
-				stats_statTitles2.Add("+" + (hero.passives.healthOnKill + hero.passives.gear_healthOnKill));
+				stats_statValues.Add("+" + (hero.passives.healthOnKill + hero.passives.gear_healthOnKill));
 				
 				stats_statTitles.Add(String.Empty);
-				stats_statTitles2.Add(String.Empty);
+				stats_statValues.Add(String.Empty);
 				
 				stats_statTitles.Add("Physical resist");
-				stats_statTitles2.Add(String.Empty + (hero.passives.physicalResistance + hero.passives.resistAll + hero.passives.gear_physicalResistance + hero.passives.gear_resistAll));
+				stats_statValues.Add(String.Empty + (hero.passives.physicalResistance + hero.passives.resistAll + hero.passives.gear_physicalResistance + hero.passives.gear_resistAll));
 				
 				stats_statTitles.Add("Acid resist");
-				stats_statTitles2.Add(String.Empty + (hero.passives.acidResistance + hero.passives.resistAll + hero.passives.gear_acidResistance + hero.passives.gear_resistAll));
+				stats_statValues.Add(String.Empty + (hero.passives.acidResistance + hero.passives.resistAll + hero.passives.gear_acidResistance + hero.passives.gear_resistAll));
 				
 				stats_statTitles.Add("Fire resist");
-				stats_statTitles2.Add(String.Empty + (hero.passives.fireResistance + hero.passives.resistAll + hero.passives.gear_fireResistance + hero.passives.gear_resistAll));
+				stats_statValues.Add(String.Empty + (hero.passives.fireResistance + hero.passives.resistAll + hero.passives.gear_fireResistance + hero.passives.gear_resistAll));
 
 				stats_statTitles.Add("Lightning resist");
-				stats_statTitles2.Add(String.Empty + (hero.passives.lightningResistance + hero.passives.resistAll + hero.passives.gear_lightningResistance + hero.passives.gear_resistAll));
+				stats_statValues.Add(String.Empty + (hero.passives.lightningResistance + hero.passives.resistAll + hero.passives.gear_lightningResistance + hero.passives.gear_resistAll));
 								
-				String line = null;
-				
-				foreach (string line_ in stats_statTitles) {
-					line = line_;
-					
+				foreach (string line in stats_statTitles) {
 					if (line != "") {
 						text.text += "\n    " + line + ":";
 					}
@@ -253,9 +243,7 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 					}
 				}
 				
-				foreach (string line_ in stats_statTitles2) {
-					line = line_;
-					
+				foreach (string line in stats_statValues) {
 					text2.text += "\n" + line;
 				}
 				
@@ -279,9 +267,7 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 				
 				var localAchievementDatetTime = LocalAchievementManager.GetDateTimeFromUnixTimestamp(localAchievement.timeAchieved);
 				
-				var canvasText = String.Format("<size=20>{0}</size>\n\n<size=12>{1}</size>\n\n<size=16><color=#e3e3e3>{2}</color></size>", localAchievement.title, localAchievement.timeAchieved < 1 ? "<color=#a47400>NOT YET EARNED</color>" : "<color=#0094b4>EARNED ON " + localAchievementDatetTime.ToString("dd MMMM yyyy").ToUpper() + "</color>", localAchievement.description);
-				
-				text.text = canvasText;
+				text.text = String.Format("<size=20>{0}</size>\n\n<size=12>{1}</size>\n\n<size=16><color=#e3e3e3>{2}</color></size>", localAchievement.title, localAchievement.timeAchieved < 1 ? "<color=#a47400>NOT YET EARNED</color>" : "<color=#0094b4>EARNED ON " + localAchievementDatetTime.ToString("dd MMMM yyyy").ToUpper() + "</color>", localAchievement.description);
 				
 				canvasImage.sprite = localAchievement.sprite;
 				
@@ -300,9 +286,7 @@ public class MassiveGuiPanelRight : MassiveGuiPanel
 			if (challenge.type != ChallengeType.None) {
 				var challengeAchievementDatetTime = LocalAchievementManager.GetDateTimeFromUnixTimestamp(challenge.timeAchieved);
 				
-				var canvasText = String.Format("{0}\n\n{1}\n\n{2}\n\n{3}\n\n{4}", "<size=28><color=" + challenge.titleHexColor + ">" + challenge.title + "</color></size>", "<size=14>HIGHEST ROOM REACHED: <color=" + challenge.titleHexColor + ">" + challenge.highestRoomReached + "</color></size>", "<size=12>" + (challenge.timeAchieved < 1 ? "<color=#a47400>NOT YET COMPLETED</color>" : "<color=#0094b4>COMPLETED ON " + challengeAchievementDatetTime.ToString("dd MMMM yyyy").ToUpper() + "</color>") + "</size>", (challenge.description), "<size=14><color=#7c7570>" + "NOTE: Starting this challenge will begin a new game." + "</color></size>");
-				
-				text.text = canvasText;
+				text.text = String.Format("{0}\n\n{1}\n\n{2}\n\n{3}\n\n{4}", "<size=28><color=" + challenge.titleHexColor + ">" + challenge.title + "</color></size>", "<size=14>HIGHEST ROOM REACHED: <color=" + challenge.titleHexColor + ">" + challenge.highestRoomReached + "</color></size>", "<size=12>" + (challenge.timeAchieved < 1 ? "<color=#a47400>NOT YET COMPLETED</color>" : "<color=#0094b4>COMPLETED ON " + challengeAchievementDatetTime.ToString("dd MMMM yyyy").ToUpper() + "</color>") + "</size>", (challenge.description), "<size=14><color=#7c7570>" + "NOTE: Starting this challenge will begin a new game." + "</color></size>");
 			}
 			
 			GameObject obj = massiveGui.currentCategory.selectedItem.correspondingGameObject;

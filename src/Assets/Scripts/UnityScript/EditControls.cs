@@ -263,23 +263,21 @@ public class EditControls : MonoBehaviour
                 }
                 else if (hero.GetPlayerInputType() == LocalCoopSetupInputType.Keyboard)
                 {
-                    KeyCode kc;
                     bool isGamepad;
                     string keyCodeString;
                     foreach (KeyCode key in bigListOfKeyCodes)
                     {
-                        kc = key;
-                        if (Input.GetKeyDown(kc))
+                        if (Input.GetKeyDown(key))
                         {
                             isGamepad = false;
-                            keyCodeString = kc.ToString();
+                            keyCodeString = key.ToString();
                             if (keyCodeString.Length >= 8 && keyCodeString.Substring(0, 8) == "Joystick")
                             {
                                 isGamepad = true;
                             }
                             else
                             {
-                                keybindOptions[keybindIndex].GetHeroInputOption().keyboardKeyCode = kc;
+                                keybindOptions[keybindIndex].GetHeroInputOption().keyboardKeyCode = key;
                             }
 
                             if (isGamepad)
@@ -515,8 +513,6 @@ public class EditControls : MonoBehaviour
             
             string buttonName;
             buttonName = null;
-           Material m;
-            m = null;
             bool success;
             success = true;
             KeyBind kb;
@@ -583,8 +579,7 @@ public class EditControls : MonoBehaviour
                 guiText.text = RuntimeServices.op_Addition(prefix, buttonName);
                 if (keybindOption.buttonIcon)
                 {
-                    m = HeroInput.GetButtonMaterialFromButtonName(RuntimeServices.op_Addition(controllerPrefix, buttonName), hero);
-                    keybindOption.buttonIcon.material = m;
+                    keybindOption.buttonIcon.material = HeroInput.GetButtonMaterialFromButtonName(RuntimeServices.op_Addition(controllerPrefix, buttonName), hero);
                 }
                 
                 ps3ButtonsHaveBeenShown = true;
