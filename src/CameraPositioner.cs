@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Declared as a RoomCreator field (vialsCameraPositioner); nothing in src uses it.
+// Declared as a RoomCreator field (vialsCameraPositioner); nothing uses it.
 [System.Serializable]
 public class CameraPositioner : MonoBehaviour {
 }

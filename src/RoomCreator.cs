@@ -127,8 +127,7 @@ public class RoomCreator : MonoBehaviour
 	{
 		if (monster.isElite && !hero.ui.punisher.finalPunishments.NoTreasureChests())
 		{
-			Vector3 spawnPosition = spawnableVector*lc.scale-new Vector2(0, 1.5f);
-			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, spawnPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, spawnableVector*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 			chest.transform.parent = lc.currentLevelContainer.transform;
 			chest.lockedByElite = true;
 			monster.eliteChest = chest;
@@ -177,9 +176,9 @@ public class RoomCreator : MonoBehaviour
 					else lc.roomToCreate.monstersToSpawn = new Vector2(newMonstersToSpawn, newMonstersToSpawn);
 				}
 				lc.roomToCreate.CreateFloorVectors();
-				foreach (Vector2 floorVector0 in lc.roomToCreate.floorVectors)
+				foreach (Vector2 floorVector in lc.roomToCreate.floorVectors)
 				{
-					lc.floorVectors.Add(floorVector0);
+					lc.floorVectors.Add(floorVector);
 				}
 				lc.UpdateRoomNameGUI();
 			}
@@ -189,17 +188,17 @@ public class RoomCreator : MonoBehaviour
 			{
 				spawnZaeries = false;
 				extraFloorVectors.Clear();
-				foreach (Vector2 extraFloorVector in lc.floorVectors)
+				foreach (Vector2 baseFloorVector in lc.floorVectors)
 				{
-					extraFloorVectors.Add(extraFloorVector+new Vector2(0, 1));
-					extraFloorVectors.Add(extraFloorVector+new Vector2(0, 2));
-					extraFloorVectors.Add(extraFloorVector+new Vector2(0, 3));
+					extraFloorVectors.Add(baseFloorVector+new Vector2(0, 1));
+					extraFloorVectors.Add(baseFloorVector+new Vector2(0, 2));
+					extraFloorVectors.Add(baseFloorVector+new Vector2(0, 3));
 				}
-				foreach (Vector2 extraFloorVector3 in extraFloorVectors)
+				foreach (Vector2 extraFloorVector in extraFloorVectors)
 				{
-					if (!lc.floorVectors.Contains(extraFloorVector3))
+					if (!lc.floorVectors.Contains(extraFloorVector))
 					{
-						lc.floorVectors.Add(extraFloorVector3);
+						lc.floorVectors.Add(extraFloorVector);
 					}
 				}
 				for (int i = 0; i < 10; i++)
@@ -222,11 +221,11 @@ public class RoomCreator : MonoBehaviour
 		}
 		else if (currentStep == 1)
 		{
-			foreach (Vector2 floorVector2 in lc.floorVectors)
+			foreach (Vector2 floorVector in lc.floorVectors)
 			{
-				if (!lc.floorVectors.Contains(floorVector2+new Vector2(0, -1)))
+				if (!lc.floorVectors.Contains(floorVector+new Vector2(0, -1)))
 				{
-					lc.spawnableVectors.Add(floorVector2);
+					lc.spawnableVectors.Add(floorVector);
 				}
 			}
 			step++;
@@ -234,11 +233,11 @@ public class RoomCreator : MonoBehaviour
 		else if (currentStep == 2)
 		{
 			if (lc.roomToCreate) heroVector = lc.GetLeftMostSpawnableVector();
-			foreach (Hero hero0 in hero.ui.gameInfo.heroes)
+			foreach (Hero thisHero in hero.ui.gameInfo.heroes)
 			{
-				(hero0.GetComponent<Rigidbody2D>() as Rigidbody2D).isKinematic = true;
-				(hero0.GetComponent<Rigidbody2D>() as Rigidbody2D).velocity = Vector2.zero;
-				hero0.transform.position = heroVector*lc.scale-new Vector2(0, 0.25f);
+				thisHero.GetComponent<Rigidbody2D>().isKinematic = true;
+				thisHero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+				thisHero.transform.position = heroVector*lc.scale-new Vector2(0, 0.25f);
 			}
 			hero.ui.cameraContainer.transform.position = hero.transform.position;
 			lc.spawnableVectors.Remove(heroVector);
@@ -249,21 +248,21 @@ public class RoomCreator : MonoBehaviour
 		{
 			if (lc.roomToCreate && lc.roomToCreate.requiredObjects.Count!=0)
 			{
-				foreach (GameObject requiredObject0 in lc.roomToCreate.requiredObjects)
+				foreach (GameObject requiredObject in lc.roomToCreate.requiredObjects)
 				{
 					if (lc.spawnableVectors.Count == 0)
 					{
-						UnityEngine.Debug.LogWarning("Can't spawn "+requiredObject0.name);
+						UnityEngine.Debug.LogWarning("Can't spawn "+requiredObject.name);
 						continue;
 					}
 					spawnableVector = lc.spawnableVectors[UnityEngine.Random.Range(0, lc.spawnableVectors.Count)];
-					string tag0 = requiredObject0.tag;
-					if (tag0 == "LevelUpStatue")
+					string requiredTag = requiredObject.tag;
+					if (requiredTag == "LevelUpStatue")
 					{
 						bool anyHeroCanLevelUp = false;
-						foreach (Hero hero1 in hero.ui.gameInfo.heroes)
+						foreach (Hero thisHero in hero.ui.gameInfo.heroes)
 						{
-							if (hero1.soulGroups.Count>0 || !(hero1.souls<hero1.maxSouls*0.5f))
+							if (thisHero.soulGroups.Count>0 || !(thisHero.souls<thisHero.maxSouls*0.5f))
 							{
 								anyHeroCanLevelUp = true;
 								break;
@@ -271,95 +270,95 @@ public class RoomCreator : MonoBehaviour
 						}
 						if (anyHeroCanLevelUp)
 						{
-							LevelUpStatue statue0 = ((GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(LevelUpStatue)) as LevelUpStatue;
-							statue0.transform.parent = lc.currentLevelContainer.transform;
+							LevelUpStatue statue = ((GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(LevelUpStatue)) as LevelUpStatue;
+							statue.transform.parent = lc.currentLevelContainer.transform;
 							lc.spawnableVectors.Remove(spawnableVector);
 						}
 					}
-					else if (tag0 == "MerchantJailPlaceholder")
+					else if (requiredTag == "MerchantJailPlaceholder")
 					{
 						if (lc.roomsCreated.Count+lc.roomsClearedInPreviousGame>=2 && hero.coins>=100 && !hero.ui.punisher.finalPunishments.NoMerchants())
 						{
 							List<Vector2> leftWalls = new List<Vector2>();
 							List<Vector2> viableWalls = new List<Vector2>();
-							foreach (Vector2 floorVector1 in lc.floorVectors)
+							foreach (Vector2 floorVector in lc.floorVectors)
 							{
-								if (!lc.floorVectors.Contains(floorVector1+new Vector2(1, 0)))
+								if (!lc.floorVectors.Contains(floorVector+new Vector2(1, 0)))
 								{
-									leftWalls.Add(floorVector1);
+									leftWalls.Add(floorVector);
 								}
 							}
 							List<Vector2> extraChecks = new List<Vector2>();
-							foreach (Vector2 leftWall0 in leftWalls)
+							foreach (Vector2 leftWall in leftWalls)
 							{
 								extraChecks.Clear();
-								extraChecks.Add(leftWall0+new Vector2(1, 0));
-								extraChecks.Add(leftWall0+new Vector2(1, 1));
-								extraChecks.Add(leftWall0+new Vector2(1, -1));
-								extraChecks.Add(leftWall0+new Vector2(2, 0));
-								extraChecks.Add(leftWall0+new Vector2(2, 1));
-								extraChecks.Add(leftWall0+new Vector2(2, -1));
-								extraChecks.Add(leftWall0+new Vector2(3, 0));
-								bool doesNotBlockFloor0 = true;
-								foreach (Vector2 extraCheck0 in extraChecks)
+								extraChecks.Add(leftWall+new Vector2(1, 0));
+								extraChecks.Add(leftWall+new Vector2(1, 1));
+								extraChecks.Add(leftWall+new Vector2(1, -1));
+								extraChecks.Add(leftWall+new Vector2(2, 0));
+								extraChecks.Add(leftWall+new Vector2(2, 1));
+								extraChecks.Add(leftWall+new Vector2(2, -1));
+								extraChecks.Add(leftWall+new Vector2(3, 0));
+								bool doesNotBlockFloor = true;
+								foreach (Vector2 extraCheck in extraChecks)
 								{
-									if (lc.floorVectors.Contains(extraCheck0))
+									if (lc.floorVectors.Contains(extraCheck))
 									{
-										doesNotBlockFloor0 = false;
+										doesNotBlockFloor = false;
 										break;
 									}
 								}
-								if (doesNotBlockFloor0 && !rows.Contains((int)leftWall0.y))
+								if (doesNotBlockFloor && !rows.Contains((int)leftWall.y))
 								{
-									foreach (Vector2 passageFloorVector0 in lc.passageFloorVectors)
+									foreach (Vector2 passageFloorVector in lc.passageFloorVectors)
 									{
-										if (passageFloorVector0.y>leftWall0.y+3 || !(passageFloorVector0.y>=leftWall0.y-3))
+										if (passageFloorVector.y>leftWall.y+3 || !(passageFloorVector.y>=leftWall.y-3))
 										{
 										}
 										else
 										{
-											doesNotBlockFloor0 = false;
+											doesNotBlockFloor = false;
 											break;
 										}
 									}
-									if (doesNotBlockFloor0)
+									if (doesNotBlockFloor)
 									{
-										viableWalls.Add(leftWall0);
+										viableWalls.Add(leftWall);
 									}
 								}
 							}
 							if (viableWalls.Count!=0)
 							{
-								Vector2 chosenWall0 = viableWalls[UnityEngine.Random.Range(0, viableWalls.Count)];
-								lc.floorVectors.Add(chosenWall0+new Vector2(1, 0));
-								lc.floorVectors.Add(chosenWall0+new Vector2(2, 0));
-								lc.passageFloorVectors.Add(chosenWall0+new Vector2(1, 0));
-								lc.passageFloorVectors.Add(chosenWall0+new Vector2(2, 0));
-								lc.passageWallVectors.Add(chosenWall0+new Vector2(1, 1));
-								lc.passageWallVectors.Add(chosenWall0+new Vector2(1, -1));
-								lc.passageWallVectors.Add(chosenWall0+new Vector2(2, 1));
-								lc.passageWallVectors.Add(chosenWall0+new Vector2(2, -1));
-								lc.passageWallVectors.Add(chosenWall0+new Vector2(3, 0));
-								lockedBlock = (GameObject)UnityEngine.Object.Instantiate(lc.lockedBlockPrefab, (chosenWall0+new Vector2(1, 0))*lc.scale, Quaternion.identity);
+								Vector2 chosenWall = viableWalls[UnityEngine.Random.Range(0, viableWalls.Count)];
+								lc.floorVectors.Add(chosenWall+new Vector2(1, 0));
+								lc.floorVectors.Add(chosenWall+new Vector2(2, 0));
+								lc.passageFloorVectors.Add(chosenWall+new Vector2(1, 0));
+								lc.passageFloorVectors.Add(chosenWall+new Vector2(2, 0));
+								lc.passageWallVectors.Add(chosenWall+new Vector2(1, 1));
+								lc.passageWallVectors.Add(chosenWall+new Vector2(1, -1));
+								lc.passageWallVectors.Add(chosenWall+new Vector2(2, 1));
+								lc.passageWallVectors.Add(chosenWall+new Vector2(2, -1));
+								lc.passageWallVectors.Add(chosenWall+new Vector2(3, 0));
+								lockedBlock = (GameObject)UnityEngine.Object.Instantiate(lc.lockedBlockPrefab, (chosenWall+new Vector2(1, 0))*lc.scale, Quaternion.identity);
 								lockedBlock.name = "JailedMerchantDoor";
 								lockedBlock.transform.parent = lc.currentLevelContainer.transform;
-								GameObject merchant0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.wanderingMerchant, (chosenWall0+new Vector2(2, 0))*lc.scale, Quaternion.identity);
-								Vector3 merchantScale = merchant0.transform.localScale;
+								GameObject merchant = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.wanderingMerchant, (chosenWall+new Vector2(2, 0))*lc.scale, Quaternion.identity);
+								Vector3 merchantScale = merchant.transform.localScale;
 								merchantScale.x *= -1;
-								merchant0.transform.localScale = merchantScale;
-								merchant0.transform.parent = lc.currentLevelContainer.transform;
-								(merchant0.GetComponent(typeof(Merchant)) as Merchant).InitWithType(MerchantType.Jail, hero);
+								merchant.transform.localScale = merchantScale;
+								merchant.transform.parent = lc.currentLevelContainer.transform;
+								(merchant.GetComponent(typeof(Merchant)) as Merchant).InitWithType(MerchantType.Jail, hero);
 								needToCreateKeyForJailedMerchant = true;
-								lc.pinwheelYs.Add((int)chosenWall0.y);
+								lc.pinwheelYs.Add((int)chosenWall.y);
 							}
 						}
 					}
-					else if (tag0 == "TreasureShopPlaceholder")
+					else if (requiredTag == "TreasureShopPlaceholder")
 					{
 						spawnableVector = lc.GetRightMostSpawnableVector();
 						spawnZaeries = false;
 					}
-					else if (tag0 == "FinaleRoom")
+					else if (requiredTag == "FinaleRoom")
 					{
 						spawnableVector = lc.GetRightMostSpawnableVector();
 						spawnZaeries = false;
@@ -382,17 +381,17 @@ public class RoomCreator : MonoBehaviour
 						lc.floorVectors.Remove(spawnableVector+new Vector2(9, 3));
 						lc.floorVectors.Remove(spawnableVector+new Vector2(5, 1));
 						lc.floorVectors.Remove(spawnableVector+new Vector2(9, 1));
-						FinaleManager manager0 = ((GameObject)Instantiate(lc.prefabMaster.finaleManager)).GetComponent(typeof(FinaleManager)) as FinaleManager;
-						manager0.transform.parent = lc.currentLevelContainer.transform;
-						manager0.hero = hero;
-						manager0.monsterSpawnPoints.Add(spawnableVector+new Vector2(5, 6));
-						manager0.monsterSpawnPoints.Add(spawnableVector+new Vector2(9, 6));
-						manager0.monsterSpawnPoints.Add(spawnableVector+new Vector2(5, 4));
-						manager0.monsterSpawnPoints.Add(spawnableVector+new Vector2(9, 4));
-						manager0.monsterSpawnPoints.Add(spawnableVector+new Vector2(5, 2));
-						manager0.monsterSpawnPoints.Add(spawnableVector+new Vector2(9, 2));
-						GameObject lockedBlock0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.lockedBlock, (spawnableVector+new Vector2(3, 0))*lc.scale, Quaternion.identity);
-						lockedBlock0.transform.parent = lc.currentLevelContainer.transform;
+						FinaleManager finaleManager = ((GameObject)Instantiate(lc.prefabMaster.finaleManager)).GetComponent(typeof(FinaleManager)) as FinaleManager;
+						finaleManager.transform.parent = lc.currentLevelContainer.transform;
+						finaleManager.hero = hero;
+						finaleManager.monsterSpawnPoints.Add(spawnableVector+new Vector2(5, 6));
+						finaleManager.monsterSpawnPoints.Add(spawnableVector+new Vector2(9, 6));
+						finaleManager.monsterSpawnPoints.Add(spawnableVector+new Vector2(5, 4));
+						finaleManager.monsterSpawnPoints.Add(spawnableVector+new Vector2(9, 4));
+						finaleManager.monsterSpawnPoints.Add(spawnableVector+new Vector2(5, 2));
+						finaleManager.monsterSpawnPoints.Add(spawnableVector+new Vector2(9, 2));
+						GameObject finaleLockedBlock = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.lockedBlock, (spawnableVector+new Vector2(3, 0))*lc.scale, Quaternion.identity);
+						finaleLockedBlock.transform.parent = lc.currentLevelContainer.transform;
 						poisonlessRows.Add((int)(spawnableVector.y+10));
 						poisonlessCols.Add((int)(spawnableVector.x+3));
 						poisonlessCols.Add((int)(spawnableVector.x+3+3));
@@ -407,26 +406,26 @@ public class RoomCreator : MonoBehaviour
 						lc.pinwheelXs.Add((int)(spawnableVector.x+3+5));
 						lc.pinwheelYs.Add((int)(spawnableVector.y+0));
 						lc.pinwheelYs.Add((int)(spawnableVector.y+10));
-						FinaleCC cc0 = ((GameObject)Instantiate(lc.prefabMaster.finaleCutsceneController)).GetComponent(typeof(FinaleCC)) as FinaleCC;
-						cc0.transform.parent = lc.currentLevelContainer.transform;
-						QuestGiver ladyT1 = (((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.questGiver, (spawnableVector+new Vector2(7, 8))*lc.scale, Quaternion.identity)).GetComponent(typeof(QuestGiver))) as QuestGiver;
-						ladyT1.conversation.gameObject.SetActive(false);
-						ladyT1.transform.parent = lc.currentLevelContainer.transform;
-						ladyT1.finaleTrigger.SetActive(true);
-						(ladyT1.GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).enabled = false;
-						Vector3 ladyTScale = ladyT1.transform.localScale;
+						FinaleCC finaleCC = ((GameObject)Instantiate(lc.prefabMaster.finaleCutsceneController)).GetComponent(typeof(FinaleCC)) as FinaleCC;
+						finaleCC.transform.parent = lc.currentLevelContainer.transform;
+						QuestGiver finaleLadyT = (((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.questGiver, (spawnableVector+new Vector2(7, 8))*lc.scale, Quaternion.identity)).GetComponent(typeof(QuestGiver))) as QuestGiver;
+						finaleLadyT.conversation.gameObject.SetActive(false);
+						finaleLadyT.transform.parent = lc.currentLevelContainer.transform;
+						finaleLadyT.finaleTrigger.SetActive(true);
+						(finaleLadyT.GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).enabled = false;
+						Vector3 ladyTScale = finaleLadyT.transform.localScale;
 						ladyTScale.x = -1;
-						ladyT1.transform.localScale = ladyTScale;
-						ladyT1.Init(hero);
-						OldMan1 oldman0 = (((GameObject)UnityEngine.Object.Instantiate(lc.oldMan1Prefab, (spawnableVector+new Vector2(6, 8))*lc.scale, Quaternion.identity)).GetComponent(typeof(OldMan1))) as OldMan1;
-						oldman0.conversation.gameObject.SetActive(false);
-						cc0.oldMan = oldman0;
-						oldman0.transform.parent = lc.currentLevelContainer.transform;
-						(oldman0.GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).enabled = false;
-						oldman0.Init(hero);
-						cc0.ladyT = ladyT1;
+						finaleLadyT.transform.localScale = ladyTScale;
+						finaleLadyT.Init(hero);
+						OldMan1 finaleOldMan = (((GameObject)UnityEngine.Object.Instantiate(lc.oldMan1Prefab, (spawnableVector+new Vector2(6, 8))*lc.scale, Quaternion.identity)).GetComponent(typeof(OldMan1))) as OldMan1;
+						finaleOldMan.conversation.gameObject.SetActive(false);
+						finaleCC.oldMan = finaleOldMan;
+						finaleOldMan.transform.parent = lc.currentLevelContainer.transform;
+						(finaleOldMan.GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).enabled = false;
+						finaleOldMan.Init(hero);
+						finaleCC.ladyT = finaleLadyT;
 					}
-					else if (tag0 == "KidnappingBossRoom")
+					else if (requiredTag == "KidnappingBossRoom")
 					{
 						spawnableVector = lc.GetRightMostSpawnableVector();
 						spawnZaeries = false;
@@ -479,11 +478,11 @@ public class RoomCreator : MonoBehaviour
 						(mrBigguns.GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).enabled = false;
 						((mrBigguns.GetComponent(typeof(RhinoCat)) as RhinoCat).conversation.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D).enabled = false;
 						(mrBigguns.GetComponent(typeof(RhinoCat)) as RhinoCat).Init(hero);
-						ExclamationMark exclamationMark0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.exclamationMark)).GetComponent(typeof(ExclamationMark)) as ExclamationMark;
-						exclamationMark0.transform.parent = mrBigguns.transform;
-						exclamationMark0.talkingPoint = (mrBigguns.transform.Find("TalkingPoint").GetComponent(typeof(TalkingPoint)) as TalkingPoint);
-						(exclamationMark0.gameObject as GameObject).SetActive(false);
-						(exclamationMark0.gameObject as GameObject).SetActive(true);
+						ExclamationMark exclamationMark = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.exclamationMark)).GetComponent(typeof(ExclamationMark)) as ExclamationMark;
+						exclamationMark.transform.parent = mrBigguns.transform;
+						exclamationMark.talkingPoint = (mrBigguns.transform.Find("TalkingPoint").GetComponent(typeof(TalkingPoint)) as TalkingPoint);
+						exclamationMark.gameObject.SetActive(false);
+						exclamationMark.gameObject.SetActive(true);
 						leaperGibs = (GameObject)UnityEngine.Object.Instantiate((lc.prefabMaster.leaper.GetComponent(typeof(Monster)) as Monster).gibs, (spawnableVector+new Vector2(10, 7.8f))*lc.scale, Quaternion.identity);
 						(leaperGibs.GetComponent(typeof(GibContainer)) as GibContainer).hero = hero;
 						leaperGibs.SetActive(true);
@@ -496,7 +495,7 @@ public class RoomCreator : MonoBehaviour
 						hero.ui.prefabMaster.CreateBloodSplat(leaperGibs.transform.position+new Vector3(UnityEngine.Random.Range(-3f, 3f), UnityEngine.Random.Range(-3f, 3f), 0));
 						ladyT = UnityEngine.Object.Instantiate(lc.prefabMaster.questGiver);
 						(ladyT.GetComponent(typeof(QuestGiver)) as QuestGiver).Init(hero);
-						UnityEngine.Object.Destroy(ladyT.GetComponent<Rigidbody2D>() as Rigidbody2D);
+						UnityEngine.Object.Destroy(ladyT.GetComponent<Rigidbody2D>());
 						(ladyT.GetComponent(typeof(BoxCollider2D)) as BoxCollider2D).enabled = false;
 						(ladyT.GetComponent(typeof(ObjectAlwaysFacesHero)) as ObjectAlwaysFacesHero).requireLineOfSight = false;
 						ladyT.transform.parent = humanCage.transform.Find("TheCage");
@@ -510,16 +509,16 @@ public class RoomCreator : MonoBehaviour
 						goGetLaxativeFromTownCC.mrBigguns = (mrBigguns.GetComponent(typeof(RhinoCat)) as RhinoCat);
 						goGetLaxativeFromTownCC.humanCage = humanCage;
 						goGetLaxativeFromTownCC.leaperGibs = leaperGibs;
-						goGetLaxativeFromTownCC.exclamationMark = exclamationMark0;
+						goGetLaxativeFromTownCC.exclamationMark = exclamationMark;
 						goGetLaxativeFromTownCC.trigger.transform.position = (spawnableVector+new Vector2(10.5f, 7.5f))*lc.scale;
 						if (!hero.ui.punisher.finalPunishments.NoTreasureChests())
 						{
 							TreasureChest chest0 = null;
-							Vector2 pos0 = default(Vector2);
-							for (int i0 = 0; i0 < hero.ui.gameInfo.heroes.Count; i0++)
+							Vector2 chestPosition = default(Vector2);
+							for (int i = 0; i < hero.ui.gameInfo.heroes.Count; i++)
 							{
-								pos0 = (spawnableVector+new Vector2(12-i0, 6)-new Vector2(0, 1.5f))*lc.scale;
-								chest0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, pos0, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+								chestPosition = (spawnableVector+new Vector2(12-i, 6)-new Vector2(0, 1.5f))*lc.scale;
+								chest0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, chestPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 								chest0.transform.parent = lc.currentLevelContainer.transform;
 								chest0.lockedByBoss = true;
 								chest0.Init(hero);
@@ -527,7 +526,7 @@ public class RoomCreator : MonoBehaviour
 						}
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "KidnappingScene")
+					else if (requiredTag == "KidnappingScene")
 					{
 						spawnableVector = lc.GetRightMostSpawnableVector();
 						lc.floorVectors.Add(spawnableVector+new Vector2(1, 0));
@@ -540,7 +539,7 @@ public class RoomCreator : MonoBehaviour
 						mrBigguns = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.rhinoCat, (spawnableVector+new Vector2(1, 0))*lc.scale+new Vector2(1.5f, 0), Quaternion.identity);
 						mrBigguns.transform.parent = lc.currentLevelContainer.transform;
 						(mrBigguns.GetComponent(typeof(RhinoCat)) as RhinoCat).Init(hero);
-						kidnapping = ((GameObject)UnityEngine.Object.Instantiate((lc.prefabMaster.kidnappingCutsceneController as GameObject))).GetComponent(typeof(Kidnapping)) as Kidnapping;
+						kidnapping = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.kidnappingCutsceneController)).GetComponent(typeof(Kidnapping)) as Kidnapping;
 						kidnapping.transform.parent = lc.currentLevelContainer.transform;
 						kidnapping.trigger.transform.parent = ladyT.transform;
 						kidnapping.trigger.transform.localPosition = Vector3.zero;
@@ -550,7 +549,7 @@ public class RoomCreator : MonoBehaviour
 						hero.ui.homeTownManager.showMrBigguns = false;
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "ElevatorShaft")
+					else if (requiredTag == "ElevatorShaft")
 					{
 						spawnableVector = lc.GetRightMostSpawnableVector();
 						lc.floorVectors.Add(spawnableVector+new Vector2(2, 1));
@@ -586,7 +585,7 @@ public class RoomCreator : MonoBehaviour
 						hasElevatorPassageVector = true;
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "JazzaLair")
+					else if (requiredTag == "JazzaLair")
 					{
 						jazza = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.jazza, (spawnableVector+new Vector2(5, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(Jazza)) as Jazza;
 						jazza.hero = hero;
@@ -667,55 +666,55 @@ public class RoomCreator : MonoBehaviour
 						if (!hero.ui.punisher.finalPunishments.NoTreasureChests())
 						{
 							TreasureChest chest1 = null;
-							Vector2 pos1 = default(Vector2);
-							int i1 = 0;
+							Vector2 chestPosition = default(Vector2);
+							int i = 0;
 							switch (hero.ui.gameInfo.heroes.Count)
 							{
 								case 1:
-									pos1 = (spawnableVector+new Vector2(5.5f, -3)-new Vector2(0, 1.5f))*lc.scale;
-									chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, pos1, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+									chestPosition = (spawnableVector+new Vector2(5.5f, -3)-new Vector2(0, 1.5f))*lc.scale;
+									chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, chestPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 									chest1.transform.parent = lc.currentLevelContainer.transform;
 									chest1.lockedByBoss = true;
 									jazza.treasureChests.Add(chest1);
 									chest1.Init(hero);
 									break;
 								case 2:
-									i1 = 0;
-									while (i1<2)
+									i = 0;
+									while (i<2)
 									{
-										pos1 = (spawnableVector+new Vector2(5+i1, -3)-new Vector2(0, 1.5f))*lc.scale;
-										chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, pos1, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+										chestPosition = (spawnableVector+new Vector2(5+i, -3)-new Vector2(0, 1.5f))*lc.scale;
+										chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, chestPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 										chest1.transform.parent = lc.currentLevelContainer.transform;
 										chest1.lockedByBoss = true;
 										jazza.treasureChests.Add(chest1);
 										chest1.Init(hero);
-										i1++;
+										i++;
 									}
 									break;
 								case 3:
-									i1 = 0;
-									while (i1<3)
+									i = 0;
+									while (i<3)
 									{
-										pos1 = (spawnableVector+new Vector2(4.5f+i1, -3)-new Vector2(0, 1.5f))*lc.scale;
-										chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, pos1, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+										chestPosition = (spawnableVector+new Vector2(4.5f+i, -3)-new Vector2(0, 1.5f))*lc.scale;
+										chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, chestPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 										chest1.transform.parent = lc.currentLevelContainer.transform;
 										chest1.lockedByBoss = true;
 										jazza.treasureChests.Add(chest1);
 										chest1.Init(hero);
-										i1++;
+										i++;
 									}
 									break;
 								case 4:
-									i1 = 0;
-									while (i1<4)
+									i = 0;
+									while (i<4)
 									{
-										pos1 = (spawnableVector+new Vector2(4+i1, -3)-new Vector2(0, 1.5f))*lc.scale;
-										chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, pos1, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+										chestPosition = (spawnableVector+new Vector2(4+i, -3)-new Vector2(0, 1.5f))*lc.scale;
+										chest1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, chestPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 										chest1.transform.parent = lc.currentLevelContainer.transform;
 										chest1.lockedByBoss = true;
 										jazza.treasureChests.Add(chest1);
 										chest1.Init(hero);
-										i1++;
+										i++;
 									}
 									break;
 
@@ -732,11 +731,11 @@ public class RoomCreator : MonoBehaviour
 						jazza.SetNewTargetPosition();
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "TreasureChest")
+					else if (requiredTag == "TreasureChest")
 					{
 						if (!hero.ui.punisher.finalPunishments.NoTreasureChests()) if ((lc.roomsCreated.Count+lc.roomsClearedInPreviousGame>=3 && !(lc.roomsCreated[lc.roomsCreated.Count-1]).containsATreasureChest) || (lc.roomsCreated.Count+lc.roomsClearedInPreviousGame>=2 && !(UnityEngine.Random.Range(0, 1f)>0.666f)))
 						{
-							treasureChest = ((GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+							treasureChest = ((GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 							treasureChest.Init(hero);
 							treasureChest.transform.parent = lc.currentLevelContainer.transform;
 							lc.spawnableVectors.Remove(spawnableVector);
@@ -748,7 +747,7 @@ public class RoomCreator : MonoBehaviour
 							}
 						}
 					}
-					else if (tag0 == "VialsArea")
+					else if (requiredTag == "VialsArea")
 					{
 						topMostFloorVector = lc.GetTopMostFloorVector();
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(0, 1));
@@ -766,14 +765,14 @@ public class RoomCreator : MonoBehaviour
 						lockedBlock = (GameObject)UnityEngine.Object.Instantiate(lc.lockedBlockPrefab, (topMostFloorVector+new Vector2(3, 3))*lc.scale, Quaternion.identity);
 						lockedBlock.name = "Soul Door";
 						lockedBlock.transform.parent = lc.currentLevelContainer.transform;
-						((lockedBlock.transform.Find("InteractionTrigger") as Transform).gameObject.GetComponent(typeof(BoxCollider2D)) as BoxCollider2D).enabled = false;
+						(lockedBlock.transform.Find("InteractionTrigger").gameObject.GetComponent(typeof(BoxCollider2D)) as BoxCollider2D).enabled = false;
 						(lockedBlock.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = lc.lockedDoorDesaturatedSprite;
 						Vector3 soulDoorPosition = lockedBlock.transform.position;
 						soulDoorPosition.y += 2.66f;
 						lockedBlock.transform.position = soulDoorPosition;
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(4, 3));
-						LevelUpStatue statue1 = ((GameObject)UnityEngine.Object.Instantiate((hero.ui.prefabMaster.levelUpStatue as GameObject), (topMostFloorVector+new Vector2(4, 3))*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(LevelUpStatue)) as LevelUpStatue;
-						statue1.transform.parent = lc.currentLevelContainer.transform;
+						LevelUpStatue statue = ((GameObject)UnityEngine.Object.Instantiate(hero.ui.prefabMaster.levelUpStatue, (topMostFloorVector+new Vector2(4, 3))*lc.scale-new Vector2(0, 1.5f), Quaternion.identity)).GetComponent(typeof(LevelUpStatue)) as LevelUpStatue;
+						statue.transform.parent = lc.currentLevelContainer.transform;
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(0, 4));
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(0, 5));
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(1, 5));
@@ -786,7 +785,7 @@ public class RoomCreator : MonoBehaviour
 						basket.transform.parent = lc.currentLevelContainer.transform;
 						basket.Init(hero);
 						catLady.basket = basket;
-						foreach (Component buttons0 in lc.currentLevelContainer.GetComponentsInChildren(typeof(ControllerButtons))) (buttons0 as ControllerButtons).Init(hero);
+						foreach (Component buttons in lc.currentLevelContainer.GetComponentsInChildren(typeof(ControllerButtons))) (buttons as ControllerButtons).Init(hero);
 						for (int x0 = -3; x0 <= 3; x0++)
 						{
 							for (int j0 = -1; j0 <= 1; j0++)
@@ -804,116 +803,116 @@ public class RoomCreator : MonoBehaviour
 						lc.spawnableVectors.Add(topMostFloorVector+new Vector2(3, 0));
 						lc.spawnableVectors.Add(topMostFloorVector+new Vector2(4, 0));
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(4, 0));
-						Vector2 p0 = topMostFloorVector+new Vector2(0, 1);
-						Waypoint wp0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.waypoint, p0*lc.scale, Quaternion.identity)).GetComponent(typeof(Waypoint)) as Waypoint;
-						InitWaypoint(wp0, p0);
-						GameObject key0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.smallKey, (topMostFloorVector+new Vector2(-1, 1))*lc.scale-new Vector2(0, 1.1225f), Quaternion.identity);
-						(key0.GetComponent(typeof(SmallKey)) as SmallKey).Init(hero);
-						key0.transform.parent = lc.currentLevelContainer.transform;
-						(key0.GetComponent<Rigidbody2D>() as Rigidbody2D).fixedAngle = true;
-						(key0.GetComponent<AudioSource>() as AudioSource).volume = 0;
-						QuestGiver fortuneTeller0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.questGiver, (topMostFloorVector+new Vector2(1, 1))*lc.scale, Quaternion.identity)).GetComponent(typeof(QuestGiver)) as QuestGiver;
-						fortuneTeller0.Init(hero);
-						fortuneTeller0.transform.parent = lc.currentLevelContainer.transform;
-						Vector3 fortuneTellerScale = fortuneTeller0.transform.localScale;
+						Vector2 waypointVector = topMostFloorVector+new Vector2(0, 1);
+						Waypoint homeWaypoint = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.waypoint, waypointVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Waypoint)) as Waypoint;
+						InitWaypoint(homeWaypoint, waypointVector);
+						GameObject key = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.smallKey, (topMostFloorVector+new Vector2(-1, 1))*lc.scale-new Vector2(0, 1.1225f), Quaternion.identity);
+						(key.GetComponent(typeof(SmallKey)) as SmallKey).Init(hero);
+						key.transform.parent = lc.currentLevelContainer.transform;
+						key.GetComponent<Rigidbody2D>().fixedAngle = true;
+						key.GetComponent<AudioSource>().volume = 0;
+						QuestGiver fortuneTeller = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.questGiver, (topMostFloorVector+new Vector2(1, 1))*lc.scale, Quaternion.identity)).GetComponent(typeof(QuestGiver)) as QuestGiver;
+						fortuneTeller.Init(hero);
+						fortuneTeller.transform.parent = lc.currentLevelContainer.transform;
+						Vector3 fortuneTellerScale = fortuneTeller.transform.localScale;
 						fortuneTellerScale.x = 1;
-						fortuneTeller0.transform.localScale = fortuneTellerScale;
-						hero.ui.homeTownManager.ladyT = fortuneTeller0;
+						fortuneTeller.transform.localScale = fortuneTellerScale;
+						hero.ui.homeTownManager.ladyT = fortuneTeller;
 						if (!hero.mobileButtonArea)
 						{
-							GameObject vsyncTerminal0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.vsyncTerminal, (topMostFloorVector+new Vector2(0, -1))*lc.scale, Quaternion.identity);
-							vsyncTerminal0.transform.parent = lc.currentLevelContainer.transform;
+							GameObject vsyncTerminal = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.vsyncTerminal, (topMostFloorVector+new Vector2(0, -1))*lc.scale, Quaternion.identity);
+							vsyncTerminal.transform.parent = lc.currentLevelContainer.transform;
 						}
 						int punisherX = hero.mobileButtonArea?0:1;
-						Punisher punisher0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.punisher, (topMostFloorVector+new Vector2(punisherX, -1))*lc.scale, Quaternion.identity)).GetComponent(typeof(Punisher)) as Punisher;
-						punisher0.transform.parent = lc.currentLevelContainer.transform;
-						hero.ui.punisher = punisher0;
-						punisher0.Init(hero);
+						Punisher punisher = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.punisher, (topMostFloorVector+new Vector2(punisherX, -1))*lc.scale, Quaternion.identity)).GetComponent(typeof(Punisher)) as Punisher;
+						punisher.transform.parent = lc.currentLevelContainer.transform;
+						hero.ui.punisher = punisher;
+						punisher.Init(hero);
 						if (GameObject.FindWithTag("SHOW_VERSIONIA"))
 						{
-							GameObject versionia0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.versionia, (topMostFloorVector+new Vector2(-1, -1))*lc.scale, Quaternion.identity);
-							versionia0.transform.parent = lc.currentLevelContainer.transform;
+							GameObject versionia = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.versionia, (topMostFloorVector+new Vector2(-1, -1))*lc.scale, Quaternion.identity);
+							versionia.transform.parent = lc.currentLevelContainer.transform;
 						}
-						RhinoCat rhino0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.mrBigguns, (topMostFloorVector+new Vector2(-2, -1))*lc.scale, Quaternion.identity)).GetComponent(typeof(RhinoCat)) as RhinoCat;
-						rhino0.transform.parent = lc.currentLevelContainer.transform;
-						Vector3 rhinoScale = rhino0.transform.localScale;
+						RhinoCat rhino = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.mrBigguns, (topMostFloorVector+new Vector2(-2, -1))*lc.scale, Quaternion.identity)).GetComponent(typeof(RhinoCat)) as RhinoCat;
+						rhino.transform.parent = lc.currentLevelContainer.transform;
+						Vector3 rhinoScale = rhino.transform.localScale;
 						rhinoScale.x *= -1;
-						rhino0.transform.localScale = rhinoScale;
-						hero.ui.homeTownManager.mrBigguns = rhino0;
-						rhino0.Init(hero);
-						GameObject jailedMerchant0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.wanderingMerchant, (topMostFloorVector+new Vector2(2, -1))*lc.scale, Quaternion.identity);
-						jailedMerchant0.transform.parent = lc.currentLevelContainer.transform;
-						Vector3 homeMerchantScale = jailedMerchant0.transform.localScale;
+						rhino.transform.localScale = rhinoScale;
+						hero.ui.homeTownManager.mrBigguns = rhino;
+						rhino.Init(hero);
+						GameObject homeMerchant = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.wanderingMerchant, (topMostFloorVector+new Vector2(2, -1))*lc.scale, Quaternion.identity);
+						homeMerchant.transform.parent = lc.currentLevelContainer.transform;
+						Vector3 homeMerchantScale = homeMerchant.transform.localScale;
 						homeMerchantScale.x = -1;
-						jailedMerchant0.transform.localScale = homeMerchantScale;
-						(jailedMerchant0.GetComponent(typeof(Merchant)) as Merchant).InitWithType(MerchantType.Home, hero);
-						hero.homeTownMerchant = (jailedMerchant0.GetComponent(typeof(Merchant)) as Merchant);
-						GameObject blocker0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.lockedBlock, (topMostFloorVector+new Vector2(4, 0))*lc.scale, Quaternion.identity);
-						blocker0.transform.parent = lc.currentLevelContainer.transform;
+						homeMerchant.transform.localScale = homeMerchantScale;
+						(homeMerchant.GetComponent(typeof(Merchant)) as Merchant).InitWithType(MerchantType.Home, hero);
+						hero.homeTownMerchant = (homeMerchant.GetComponent(typeof(Merchant)) as Merchant);
+						GameObject blocker = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.lockedBlock, (topMostFloorVector+new Vector2(4, 0))*lc.scale, Quaternion.identity);
+						blocker.transform.parent = lc.currentLevelContainer.transform;
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(4, 0));
 						lc.floorVectors.Add(topMostFloorVector+new Vector2(5, 0));
-						GameObject guard0 = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.guard, (topMostFloorVector+new Vector2(9, -18))*lc.scale, Quaternion.identity);
-						guard0.transform.parent = lc.currentLevelContainer.transform;
-						GibContainer gibToSit0 = lc.prefabMaster.commonGibContainers[UnityEngine.Random.Range(0, lc.prefabMaster.commonGibContainers.Count)];
-						gibToSit0 = ((GameObject)UnityEngine.Object.Instantiate(gibToSit0.gameObject, (topMostFloorVector+new Vector2(9.75f, -18))*lc.scale, Quaternion.identity)).GetComponent(typeof(GibContainer)) as GibContainer;
-						gibToSit0.transform.parent = lc.currentLevelContainer.transform;
-						gibToSit0.hero = hero;
-						GameObject gibToSitObj0 = gibToSit0.gameObject;
-						(gibToSitObj0.GetComponent<AudioSource>() as AudioSource).volume = 0;
-						gibToSitObj0.SetActive(true);
-						UnityEngine.Object.Destroy(gibToSitObj0.GetComponent(typeof(GibContainer)) as GibContainer);
-						hero.ui.prefabMaster.CreateBloodSplat(gibToSit0.transform.position);
-						hero.ui.prefabMaster.CreateBloodSplat(gibToSit0.transform.position+new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-2f, 0), 0));
-						hero.ui.prefabMaster.CreateBloodSplat(gibToSit0.transform.position+new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-2f, 0), 0));
-						hero.ui.prefabMaster.CreateBloodSplat(gibToSit0.transform.position+new Vector3(UnityEngine.Random.Range(-3f, 3f), UnityEngine.Random.Range(-3f, 3f), 0));
-						hero.ui.prefabMaster.CreateBloodSplat(gibToSit0.transform.position+new Vector3(UnityEngine.Random.Range(-3f, 3f), UnityEngine.Random.Range(-3f, 3f), 0));
-						(guard0.GetComponent(typeof(ObjectAlwaysFacesObject)) as ObjectAlwaysFacesObject).targetObject = gibToSitObj0;
-						Component[] gibs0 = gibToSitObj0.GetComponentsInChildren(typeof(Gib), true);
-						for (int i2 = 0; i2 < gibs0.Length; i2++)
+						GameObject guard = (GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.guard, (topMostFloorVector+new Vector2(9, -18))*lc.scale, Quaternion.identity);
+						guard.transform.parent = lc.currentLevelContainer.transform;
+						GibContainer gibToSit = lc.prefabMaster.commonGibContainers[UnityEngine.Random.Range(0, lc.prefabMaster.commonGibContainers.Count)];
+						gibToSit = ((GameObject)UnityEngine.Object.Instantiate(gibToSit.gameObject, (topMostFloorVector+new Vector2(9.75f, -18))*lc.scale, Quaternion.identity)).GetComponent(typeof(GibContainer)) as GibContainer;
+						gibToSit.transform.parent = lc.currentLevelContainer.transform;
+						gibToSit.hero = hero;
+						GameObject gibToSitObj = gibToSit.gameObject;
+						gibToSitObj.GetComponent<AudioSource>().volume = 0;
+						gibToSitObj.SetActive(true);
+						UnityEngine.Object.Destroy(gibToSitObj.GetComponent(typeof(GibContainer)) as GibContainer);
+						hero.ui.prefabMaster.CreateBloodSplat(gibToSit.transform.position);
+						hero.ui.prefabMaster.CreateBloodSplat(gibToSit.transform.position+new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-2f, 0), 0));
+						hero.ui.prefabMaster.CreateBloodSplat(gibToSit.transform.position+new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-2f, 0), 0));
+						hero.ui.prefabMaster.CreateBloodSplat(gibToSit.transform.position+new Vector3(UnityEngine.Random.Range(-3f, 3f), UnityEngine.Random.Range(-3f, 3f), 0));
+						hero.ui.prefabMaster.CreateBloodSplat(gibToSit.transform.position+new Vector3(UnityEngine.Random.Range(-3f, 3f), UnityEngine.Random.Range(-3f, 3f), 0));
+						(guard.GetComponent(typeof(ObjectAlwaysFacesObject)) as ObjectAlwaysFacesObject).targetObject = gibToSitObj;
+						Component[] gibs = gibToSitObj.GetComponentsInChildren(typeof(Gib), true);
+						for (int i = 0; i < gibs.Length; i++)
 						{
-							(gibs0[i2].GetComponent(typeof(Gib)) as Gib).DestroyParticleSystems();
+							(gibs[i].GetComponent(typeof(Gib)) as Gib).DestroyParticleSystems();
 						}
 						lc.SetUpcomingRoomsFromRandomSequence();
 					}
-					else if (tag0 == "FlagBanner")
+					else if (requiredTag == "FlagBanner")
 					{
-						flag = (GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale, Quaternion.identity);
+						flag = (GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale, Quaternion.identity);
 						flag.transform.parent = lc.currentLevelContainer.transform;
 						(flag.GetComponent(typeof(FlagBanner)) as FlagBanner).Init(hero);
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "SmallKey")
+					else if (requiredTag == "SmallKey")
 					{
-						smallKey = (GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale+new Vector2(0, -1.114462f), Quaternion.identity);
-						(smallKey.GetComponent<Rigidbody2D>() as Rigidbody2D).fixedAngle = true;
-						(smallKey.GetComponent<AudioSource>() as AudioSource).volume = 0;
+						smallKey = (GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale+new Vector2(0, -1.114462f), Quaternion.identity);
+						smallKey.GetComponent<Rigidbody2D>().fixedAngle = true;
+						smallKey.GetComponent<AudioSource>().volume = 0;
 						smallKey.transform.parent = lc.currentLevelContainer.transform;
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "NPC")
+					else if (requiredTag == "NPC")
 					{
-						npc = (GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale, Quaternion.identity);
+						npc = (GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale, Quaternion.identity);
 						npc.transform.parent = lc.currentLevelContainer.transform;
 						Vector3 npcScale = npc.transform.localScale;
 						npcScale.x *= -1;
 						npc.transform.localScale = npcScale;
 						lc.spawnableVectors.Remove(spawnableVector);
 						if (lc.roomToCreate.prefab == LevelCreatorRoomPrefab.Encampment) if (npc.GetComponent(typeof(QuestGiver)) as QuestGiver) hero.ui.homeTownManager.ladyT = (npc.GetComponent(typeof(QuestGiver)) as QuestGiver); else if (npc.GetComponent(typeof(RhinoCat)) as RhinoCat) hero.ui.homeTownManager.mrBigguns = (npc.GetComponent(typeof(RhinoCat)) as RhinoCat);
-						QuestGiverApparition apparition0 = (QuestGiverApparition)npc.GetComponent(typeof(QuestGiverApparition));
-						if (apparition0) if (hero.ui.punisher.finalPunishments.NoHeartsFromSlainEnemies() || ChallengeManager.Get().currentChallenge.type==ChallengeType.OneHundredHealthChallenge) UnityEngine.Object.Destroy(npc); else apparition0.Init(hero);
+						QuestGiverApparition apparition = (QuestGiverApparition)npc.GetComponent(typeof(QuestGiverApparition));
+						if (apparition) if (hero.ui.punisher.finalPunishments.NoHeartsFromSlainEnemies() || ChallengeManager.Get().currentChallenge.type==ChallengeType.OneHundredHealthChallenge) UnityEngine.Object.Destroy(npc); else apparition.Init(hero);
 					}
-					else if (tag0 == "Door")
+					else if (requiredTag == "Door")
 					{
-						doorComponent = ((GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Door)) as Door;
+						doorComponent = ((GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Door)) as Door;
 						doorComponent.transform.parent = lc.currentLevelContainer.transform;
 						Vector3 doorPosition = doorComponent.transform.position;
 						doorPosition.y -= 0.1121213f;
 						doorComponent.transform.position = doorPosition;
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
-					else if (tag0 == "Passage")
+					else if (requiredTag == "Passage")
 					{
-						requiredPassage = UnityEngine.Object.Instantiate(requiredObject0).GetComponent(typeof(LevelCreatorPassage)) as LevelCreatorPassage;
+						requiredPassage = UnityEngine.Object.Instantiate(requiredObject).GetComponent(typeof(LevelCreatorPassage)) as LevelCreatorPassage;
 						requiredPassage.transform.parent = lc.currentLevelContainer.transform;
 						(lc.currentLevelContainer.GetComponent(typeof(LevelCreatorRoom)) as LevelCreatorRoom).passages.Add(requiredPassage);
 						if (requiredPassage.createSisterPassageFromPreviousRoom)
@@ -921,11 +920,11 @@ public class RoomCreator : MonoBehaviour
 							previousRoom = lc.roomsCreated[lc.roomsCreated.Count-1];
 							requiredPassage.nextRoom = previousRoom;
 							previousSideRequired = (requiredPassage.side!=LevelCreatorPassageSide.Left)?LevelCreatorPassageSide.Left:LevelCreatorPassageSide.Right;
-							foreach (LevelCreatorPassage passage0 in previousRoom.passages)
+							foreach (LevelCreatorPassage passage in previousRoom.passages)
 							{
-								if (passage0.side==previousSideRequired)
+								if (passage.side==previousSideRequired)
 								{
-									requiredPassage.sisterPassage = passage0;
+									requiredPassage.sisterPassage = passage;
 									requiredPassage.nextLevelContainer = requiredPassage.nextRoom.gameObject;
 									(requiredPassage.sisterPassage.GetComponent(typeof(LevelCreatorPassage)) as LevelCreatorPassage).sisterPassage = requiredPassage;
 									(requiredPassage.sisterPassage.GetComponent(typeof(LevelCreatorPassage)) as LevelCreatorPassage).nextLevelContainer = lc.currentLevelContainer;
@@ -937,32 +936,32 @@ public class RoomCreator : MonoBehaviour
 						switch (requiredPassage.side)
 						{
 							case LevelCreatorPassageSide.Right:
-								Vector2 rightMostFloorVector0 = default(Vector2);
-								bool isFirst0 = false;
-								foreach (Vector2 floorVector3 in lc.floorVectors)
+								Vector2 rightMostFloorVector = default(Vector2);
+								bool rightMostFound = false;
+								foreach (Vector2 floorVector in lc.floorVectors)
 								{
-									if ((!isFirst0 || !(floorVector3.x <= (rightMostFloorVector0).x)))
+									if ((!rightMostFound || !(floorVector.x <= (rightMostFloorVector).x)))
 									{
-										rightMostFloorVector0 = floorVector3;
-										isFirst0 = true;
+										rightMostFloorVector = floorVector;
+										rightMostFound = true;
 									}
 								}
-								if (lc.roomToCreate.prefab == LevelCreatorRoomPrefab.HydraLair) rightMostFloorVector0 += new Vector2(0, 2);
-								if (hasElevatorPassageVector) rightMostFloorVector0 = elevatorPassageVector;
-								lc.passageFloorVectors.Add(rightMostFloorVector0);
-								lc.pinwheelYs.Add((int)rightMostFloorVector0.y);
+								if (lc.roomToCreate.prefab == LevelCreatorRoomPrefab.HydraLair) rightMostFloorVector += new Vector2(0, 2);
+								if (hasElevatorPassageVector) rightMostFloorVector = elevatorPassageVector;
+								lc.passageFloorVectors.Add(rightMostFloorVector);
+								lc.pinwheelYs.Add((int)rightMostFloorVector.y);
 								for (x = 0; x < 3; x++)
 								{
-									lc.floorVectors.Add(rightMostFloorVector0+new Vector2(1+x, 0));
-									lc.passageFloorVectors.Add(rightMostFloorVector0+new Vector2(1+x, 0));
+									lc.floorVectors.Add(rightMostFloorVector+new Vector2(1+x, 0));
+									lc.passageFloorVectors.Add(rightMostFloorVector+new Vector2(1+x, 0));
 								}
-								lc.rightMostPassageFloorVector = rightMostFloorVector0+new Vector2(3, 0);
-								LevelCreatorRoom roomToCreate0 = null;
+								lc.rightMostPassageFloorVector = rightMostFloorVector+new Vector2(3, 0);
+								LevelCreatorRoom roomToCreate = null;
 								if (lc.upcomingRoomsToCreate.Count==0) lc.SetUpcomingRoomsFromRandomSequence();
-								roomToCreate0 = lc.upcomingRoomsToCreate[0];
+								roomToCreate = lc.upcomingRoomsToCreate[0];
 								lc.upcomingRoomsToCreate.RemoveAt(0);
-								requiredPassage.nextRoom = roomToCreate0;
-								pftb = ((GameObject)UnityEngine.Object.Instantiate(lc.passageFadeToBlackPrefab, (rightMostFloorVector0+new Vector2(2, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(PassageFadeToBlack)) as PassageFadeToBlack;
+								requiredPassage.nextRoom = roomToCreate;
+								pftb = ((GameObject)UnityEngine.Object.Instantiate(lc.passageFadeToBlackPrefab, (rightMostFloorVector+new Vector2(2, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(PassageFadeToBlack)) as PassageFadeToBlack;
 								pftb.gameObject.name = "PassageFadeToBlack Right";
 								pftb.transform.parent = lc.currentLevelContainer.transform;
 								Vector3 rightFadeAngles = pftb.transform.localEulerAngles;
@@ -972,53 +971,53 @@ public class RoomCreator : MonoBehaviour
 								lc.vectorsWithHiddenSprites.Add(lc.rightMostPassageFloorVector+new Vector2(1, 1));
 								lc.vectorsWithHiddenSprites.Add(lc.rightMostPassageFloorVector+new Vector2(1, 0));
 								lc.vectorsWithHiddenSprites.Add(lc.rightMostPassageFloorVector+new Vector2(1, -1));
-								requiredPassage.heroSpawnVector = rightMostFloorVector0+new Vector2(1, 0);
+								requiredPassage.heroSpawnVector = rightMostFloorVector+new Vector2(1, 0);
 								requiredPassage.fadeToBlack = pftb;
 								if (requiredPassage.startLocked)
 								{
-									lockedBlock = (GameObject)UnityEngine.Object.Instantiate(lc.lockedBlockPrefab, (rightMostFloorVector0+new Vector2(1, 0))*lc.scale, Quaternion.identity);
+									lockedBlock = (GameObject)UnityEngine.Object.Instantiate(lc.lockedBlockPrefab, (rightMostFloorVector+new Vector2(1, 0))*lc.scale, Quaternion.identity);
 									lockedBlock.transform.parent = lc.currentLevelContainer.transform;
 								}
-								InvisibleCoinWall icw0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.invisibleCoinWall, (rightMostFloorVector0+new Vector2(1, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(InvisibleCoinWall)) as InvisibleCoinWall;
+								InvisibleCoinWall icw0 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.invisibleCoinWall, (rightMostFloorVector+new Vector2(1, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(InvisibleCoinWall)) as InvisibleCoinWall;
 								icw0.sideOfRoom = "right";
 								icw0.transform.parent = lc.currentLevelContainer.transform;
-								rows.Add((int)rightMostFloorVector0.y);
+								rows.Add((int)rightMostFloorVector.y);
 								break;
 							case LevelCreatorPassageSide.Left:
-								Vector2 leftMostFloorVector0 = default(Vector2);
-								bool isFirst1 = false;
-								foreach (Vector2 floorVector4 in lc.floorVectors)
+								Vector2 leftMostFloorVector = default(Vector2);
+								bool leftMostFound = false;
+								foreach (Vector2 floorVector in lc.floorVectors)
 								{
-									if ((!isFirst1 || !(floorVector4.x >= (leftMostFloorVector0).x)))
+									if ((!leftMostFound || !(floorVector.x >= (leftMostFloorVector).x)))
 									{
-										leftMostFloorVector0 = floorVector4;
-										isFirst1 = true;
+										leftMostFloorVector = floorVector;
+										leftMostFound = true;
 									}
 								}
-								lc.passageFloorVectors.Add(leftMostFloorVector0);
+								lc.passageFloorVectors.Add(leftMostFloorVector);
 								for (x = 0; x < 3; x++)
 								{
-									lc.floorVectors.Add(leftMostFloorVector0-new Vector2(1+x, 0));
-									lc.passageFloorVectors.Add(leftMostFloorVector0-new Vector2(1+x, 0));
+									lc.floorVectors.Add(leftMostFloorVector-new Vector2(1+x, 0));
+									lc.passageFloorVectors.Add(leftMostFloorVector-new Vector2(1+x, 0));
 								}
-								lc.leftMostPassageFloorVector = leftMostFloorVector0-new Vector2(3, 0);
+								lc.leftMostPassageFloorVector = leftMostFloorVector-new Vector2(3, 0);
 								lc.pinwheelYs.Add((int)lc.leftMostPassageFloorVector.y);
-								pftb = ((GameObject)UnityEngine.Object.Instantiate(lc.passageFadeToBlackPrefab, (leftMostFloorVector0-new Vector2(2, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(PassageFadeToBlack)) as PassageFadeToBlack;
+								pftb = ((GameObject)UnityEngine.Object.Instantiate(lc.passageFadeToBlackPrefab, (leftMostFloorVector-new Vector2(2, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(PassageFadeToBlack)) as PassageFadeToBlack;
 								pftb.transform.parent = lc.currentLevelContainer.transform;
 								Vector3 leftFadeAngles = pftb.transform.localEulerAngles;
 								leftFadeAngles.z = 90;
 								pftb.transform.localEulerAngles = leftFadeAngles;
-								foreach (Hero hero2 in hero.ui.gameInfo.heroes)
+								foreach (Hero thisHero in hero.ui.gameInfo.heroes)
 								{
-									hero2.soulPassagePoint = pftb.soulPoint;
+									thisHero.soulPassagePoint = pftb.soulPoint;
 								}
 								pftb.passage = requiredPassage;
 								lc.vectorsWithHiddenSprites.Add(lc.leftMostPassageFloorVector+new Vector2(-1, 1));
 								lc.vectorsWithHiddenSprites.Add(lc.leftMostPassageFloorVector+new Vector2(-1, 0));
 								lc.vectorsWithHiddenSprites.Add(lc.leftMostPassageFloorVector+new Vector2(-1, -1));
-								requiredPassage.heroSpawnVector = leftMostFloorVector0-new Vector2(1, 0);
+								requiredPassage.heroSpawnVector = leftMostFloorVector-new Vector2(1, 0);
 								requiredPassage.fadeToBlack = pftb;
-								InvisibleCoinWall icw1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.invisibleCoinWall, (leftMostFloorVector0-new Vector2(1, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(InvisibleCoinWall)) as InvisibleCoinWall;
+								InvisibleCoinWall icw1 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.invisibleCoinWall, (leftMostFloorVector-new Vector2(1, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(InvisibleCoinWall)) as InvisibleCoinWall;
 								icw1.sideOfRoom = "left";
 								Vector3 coinWallScale = icw1.transform.localScale;
 								coinWallScale.x *= -1;
@@ -1028,23 +1027,23 @@ public class RoomCreator : MonoBehaviour
 
 						}
 					}
-					else if (tag0 == "Waypoint")
+					else if (requiredTag == "Waypoint")
 					{
 						if (lc.roomsCreated.Count==1 && lc.roomsClearedInPreviousGame==0)
 						{
 						}
 						else
 						{
-							waypoint = ((GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Waypoint)) as Waypoint;
+							waypoint = ((GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Waypoint)) as Waypoint;
 							InitWaypoint(waypoint, spawnableVector);
 						}
 					}
-					else if (tag0 == "Pinwheel")
+					else if (requiredTag == "Pinwheel")
 					{
-						pinwheel = UnityEngine.Object.Instantiate(requiredObject0).GetComponent(typeof(Pinwheel)) as Pinwheel;
+						pinwheel = UnityEngine.Object.Instantiate(requiredObject).GetComponent(typeof(Pinwheel)) as Pinwheel;
 						lc.InitialisePinwheel(pinwheel);
 					}
-					else if (tag0 == "HydraLair")
+					else if (requiredTag == "HydraLair")
 					{
 						spawnZaeries = false;
 						spawnableVector = lc.GetRightMostSpawnableVector();
@@ -1076,142 +1075,142 @@ public class RoomCreator : MonoBehaviour
 						lc.floorVectors.Add(spawnableVector+new Vector2(8, 0));
 						lc.floorVectors.Add(spawnableVector+new Vector2(8, 1));
 						lc.floorVectors.Add(spawnableVector+new Vector2(8, 2));
-						List<TreasureChest> chests0 = new List<TreasureChest>();
+						List<TreasureChest> chests = new List<TreasureChest>();
 						TreasureChest chest2 = null;
 						if (!hero.ui.punisher.finalPunishments.NoTreasureChests())
 						{
-							Vector2 pos2 = default(Vector2);
-							for (int i4 = 0; i4 < hero.ui.gameInfo.heroes.Count; i4++)
+							Vector2 chestPosition = default(Vector2);
+							for (int i = 0; i < hero.ui.gameInfo.heroes.Count; i++)
 							{
-								pos2 = (spawnableVector+new Vector2(3-i4, 1)-new Vector2(0, 1.5f))*lc.scale;
-								chest2 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, pos2, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
+								chestPosition = (spawnableVector+new Vector2(3-i, 1)-new Vector2(0, 1.5f))*lc.scale;
+								chest2 = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, chestPosition, Quaternion.identity)).GetComponent(typeof(TreasureChest)) as TreasureChest;
 								chest2.transform.parent = lc.currentLevelContainer.transform;
 								chest2.lockedByBoss = true;
 								chest2.Init(hero);
-								chests0.Add(chest2);
+								chests.Add(chest2);
 							}
 						}
-						HydraLairRoom room0 = (lc.roomToCreate.GetComponent(typeof(HydraLairRoom)) as HydraLairRoom);
-						GameObject topBlocker0 = (GameObject)UnityEngine.Object.Instantiate(room0.wallBlockPrefab, (spawnableVector+new Vector2(5, 3))*lc.scale, Quaternion.identity);
-						topBlocker0.name = "HydraCeilingBlock";
-						Vector3 blockerScale = topBlocker0.transform.localScale;
+						HydraLairRoom room = (lc.roomToCreate.GetComponent(typeof(HydraLairRoom)) as HydraLairRoom);
+						GameObject topBlocker = (GameObject)UnityEngine.Object.Instantiate(room.wallBlockPrefab, (spawnableVector+new Vector2(5, 3))*lc.scale, Quaternion.identity);
+						topBlocker.name = "HydraCeilingBlock";
+						Vector3 blockerScale = topBlocker.transform.localScale;
 						blockerScale.x = 5.25f;
-						topBlocker0.transform.localScale = blockerScale;
-						(topBlocker0.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = false;
-						topBlocker0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject grimeContainer0 = (GameObject)UnityEngine.Object.Instantiate(room0.grimeContainerPrefab, (spawnableVector+new Vector2(4, -1))*lc.scale, Quaternion.identity);
-						grimeContainer0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject grimeOnBlocks0 = (GameObject)UnityEngine.Object.Instantiate(room0.grimeOnBlocksPrefab, (spawnableVector+new Vector2(4, -1))*lc.scale+new Vector2(0.75f, 0), Quaternion.identity);
-						Vector3 leftGrimeAngles = grimeOnBlocks0.transform.localEulerAngles;
+						topBlocker.transform.localScale = blockerScale;
+						(topBlocker.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = false;
+						topBlocker.transform.parent = lc.currentLevelContainer.transform;
+						GameObject grimeContainer = (GameObject)UnityEngine.Object.Instantiate(room.grimeContainerPrefab, (spawnableVector+new Vector2(4, -1))*lc.scale, Quaternion.identity);
+						grimeContainer.transform.parent = lc.currentLevelContainer.transform;
+						GameObject grimeOnBlocks = (GameObject)UnityEngine.Object.Instantiate(room.grimeOnBlocksPrefab, (spawnableVector+new Vector2(4, -1))*lc.scale+new Vector2(0.75f, 0), Quaternion.identity);
+						Vector3 leftGrimeAngles = grimeOnBlocks.transform.localEulerAngles;
 						leftGrimeAngles.z = 270;
-						grimeOnBlocks0.transform.localEulerAngles = leftGrimeAngles;
-						grimeOnBlocks0.transform.parent = lc.currentLevelContainer.transform;
-						grimeOnBlocks0 = (GameObject)UnityEngine.Object.Instantiate(room0.grimeOnBlocksPrefab, (spawnableVector+new Vector2(9, -1))*lc.scale-new Vector2(0.75f, 0), Quaternion.identity);
-						Vector3 rightGrimeAngles = grimeOnBlocks0.transform.localEulerAngles;
+						grimeOnBlocks.transform.localEulerAngles = leftGrimeAngles;
+						grimeOnBlocks.transform.parent = lc.currentLevelContainer.transform;
+						grimeOnBlocks = (GameObject)UnityEngine.Object.Instantiate(room.grimeOnBlocksPrefab, (spawnableVector+new Vector2(9, -1))*lc.scale-new Vector2(0.75f, 0), Quaternion.identity);
+						Vector3 rightGrimeAngles = grimeOnBlocks.transform.localEulerAngles;
 						rightGrimeAngles.z = 90;
-						grimeOnBlocks0.transform.localEulerAngles = rightGrimeAngles;
-						grimeOnBlocks0.transform.parent = lc.currentLevelContainer.transform;
-						grimeOnBlocks0 = (GameObject)UnityEngine.Object.Instantiate(room0.grimeOnBlocksPrefab, (spawnableVector+new Vector2(6, -2))*lc.scale+new Vector2(1.5f, 0.75f), Quaternion.identity);
-						Vector3 bottomGrimeScale = grimeOnBlocks0.transform.localScale;
+						grimeOnBlocks.transform.localEulerAngles = rightGrimeAngles;
+						grimeOnBlocks.transform.parent = lc.currentLevelContainer.transform;
+						grimeOnBlocks = (GameObject)UnityEngine.Object.Instantiate(room.grimeOnBlocksPrefab, (spawnableVector+new Vector2(6, -2))*lc.scale+new Vector2(1.5f, 0.75f), Quaternion.identity);
+						Vector3 bottomGrimeScale = grimeOnBlocks.transform.localScale;
 						bottomGrimeScale.x = 12;
-						grimeOnBlocks0.transform.localScale = bottomGrimeScale;
-						grimeOnBlocks0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject splashCreatorObj0 = ((GameObject)Instantiate(room0.splashCreatorPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale, Quaternion.identity));
-						splashCreatorObj0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject waterBubbles0 = ((GameObject)Instantiate(room0.waterBubblesPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale+new Vector2(7.018991f, -4.224271f), Quaternion.identity));
-						waterBubbles0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject waterContainer0 = ((GameObject)Instantiate(room0.waterContainerPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale, Quaternion.identity));
-						waterContainer0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject waterPopper0 = ((GameObject)Instantiate(room0.waterSurfacePoppingPrefab, (spawnableVector+new Vector2(6, 0))*lc.scale+new Vector2(1.5f, -1.5f), Quaternion.identity));
-						waterPopper0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject blackFader0 = ((GameObject)Instantiate(room0.fadeToBlackPrefab, (spawnableVector+new Vector2(5, -1))*lc.scale, Quaternion.identity));
-						Vector3 leftFaderAngles = blackFader0.transform.localEulerAngles;
+						grimeOnBlocks.transform.localScale = bottomGrimeScale;
+						grimeOnBlocks.transform.parent = lc.currentLevelContainer.transform;
+						GameObject splashCreatorObj = ((GameObject)Instantiate(room.splashCreatorPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale, Quaternion.identity));
+						splashCreatorObj.transform.parent = lc.currentLevelContainer.transform;
+						GameObject waterBubbles = ((GameObject)Instantiate(room.waterBubblesPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale+new Vector2(7.018991f, -4.224271f), Quaternion.identity));
+						waterBubbles.transform.parent = lc.currentLevelContainer.transform;
+						GameObject waterContainer = ((GameObject)Instantiate(room.waterContainerPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale, Quaternion.identity));
+						waterContainer.transform.parent = lc.currentLevelContainer.transform;
+						GameObject waterPopper = ((GameObject)Instantiate(room.waterSurfacePoppingPrefab, (spawnableVector+new Vector2(6, 0))*lc.scale+new Vector2(1.5f, -1.5f), Quaternion.identity));
+						waterPopper.transform.parent = lc.currentLevelContainer.transform;
+						GameObject blackFader = ((GameObject)Instantiate(room.fadeToBlackPrefab, (spawnableVector+new Vector2(5, -1))*lc.scale, Quaternion.identity));
+						Vector3 leftFaderAngles = blackFader.transform.localEulerAngles;
 						leftFaderAngles.z = -270;
-						blackFader0.transform.localEulerAngles = leftFaderAngles;
-						blackFader0.transform.parent = lc.currentLevelContainer.transform;
-						blackFader0 = ((GameObject)Instantiate(room0.fadeToBlackPrefab, (spawnableVector+new Vector2(8, -1))*lc.scale, Quaternion.identity));
-						Vector3 rightFaderAngles = blackFader0.transform.localEulerAngles;
+						blackFader.transform.localEulerAngles = leftFaderAngles;
+						blackFader.transform.parent = lc.currentLevelContainer.transform;
+						blackFader = ((GameObject)Instantiate(room.fadeToBlackPrefab, (spawnableVector+new Vector2(8, -1))*lc.scale, Quaternion.identity));
+						Vector3 rightFaderAngles = blackFader.transform.localEulerAngles;
 						rightFaderAngles.z = 270;
-						blackFader0.transform.localEulerAngles = rightFaderAngles;
-						blackFader0.transform.parent = lc.currentLevelContainer.transform;
-						blackFader0 = ((GameObject)Instantiate(room0.fadeToBlackPrefab, (spawnableVector+new Vector2(6, -1))*lc.scale+new Vector2(1.5f, 0), Quaternion.identity));
-						Vector3 bottomFaderAngles = blackFader0.transform.localEulerAngles;
+						blackFader.transform.localEulerAngles = rightFaderAngles;
+						blackFader.transform.parent = lc.currentLevelContainer.transform;
+						blackFader = ((GameObject)Instantiate(room.fadeToBlackPrefab, (spawnableVector+new Vector2(6, -1))*lc.scale+new Vector2(1.5f, 0), Quaternion.identity));
+						Vector3 bottomFaderAngles = blackFader.transform.localEulerAngles;
 						bottomFaderAngles.z = 180;
-						blackFader0.transform.localEulerAngles = bottomFaderAngles;
-						Vector3 bottomFaderScale = blackFader0.transform.localScale;
+						blackFader.transform.localEulerAngles = bottomFaderAngles;
+						Vector3 bottomFaderScale = blackFader.transform.localScale;
 						bottomFaderScale.x = 12;
-						blackFader0.transform.localScale = bottomFaderScale;
-						blackFader0.transform.parent = lc.currentLevelContainer.transform;
-						GameObject waterDamageTrigger0 = ((GameObject)Instantiate(room0.waterDamageTriggerPrefab, (spawnableVector+new Vector2(6, -1))*lc.scale+new Vector2(1.5f, 0), Quaternion.identity));
-						Vector3 triggerAngles = waterDamageTrigger0.transform.localEulerAngles;
+						blackFader.transform.localScale = bottomFaderScale;
+						blackFader.transform.parent = lc.currentLevelContainer.transform;
+						GameObject waterDamageTrigger = ((GameObject)Instantiate(room.waterDamageTriggerPrefab, (spawnableVector+new Vector2(6, -1))*lc.scale+new Vector2(1.5f, 0), Quaternion.identity));
+						Vector3 triggerAngles = waterDamageTrigger.transform.localEulerAngles;
 						triggerAngles.z = -180;
-						waterDamageTrigger0.transform.localEulerAngles = triggerAngles;
-						waterDamageTrigger0.transform.parent = lc.currentLevelContainer.transform;
-						(waterDamageTrigger0.GetComponent(typeof(HydraWaterDamageTrigger)) as HydraWaterDamageTrigger).damage = lc.hydraStats.damage;
-						GameObject waterGlow0 = (GameObject)Instantiate(room0.waterGlowPrefab, (spawnableVector+new Vector2(6, 0))*lc.scale+new Vector2(1.5f, -1.432495f), Quaternion.identity);
-						waterGlow0.transform.parent = lc.currentLevelContainer.transform;
-						HydraManager manager0 = ((GameObject)Instantiate(room0.managerPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(HydraManager)) as HydraManager;
-						manager0.transform.parent = lc.currentLevelContainer.transform;
-						float healthAverage0 = 0.666f;
-						Hydra hydra0 = null;
-						hydra0 = ((GameObject)Instantiate(room0.hydraPrefab, (spawnableVector+new Vector2(6, -2))*lc.scale+new Vector2(-0.87f, 0.8f), Quaternion.identity)).GetComponent(typeof(Hydra)) as Hydra;
-						hydra0.hero = hero;
-						hydra0.number = 1;
-						hydra0.head.hydra = hydra0;
-						hydra0.baseDamage = lc.hydraStats.damage;
-						hydra0.maxHealth = (int)(lc.hydraStats.health*hero.ui.gameInfo.heroes.Count*healthAverage0);
-						hydra0.health = hydra0.maxHealth;
-						hydra0.transform.parent = lc.currentLevelContainer.transform;
-						Vector3 firstHeadSpotPosition = hydra0.head.headSpot.transform.localPosition;
+						waterDamageTrigger.transform.localEulerAngles = triggerAngles;
+						waterDamageTrigger.transform.parent = lc.currentLevelContainer.transform;
+						(waterDamageTrigger.GetComponent(typeof(HydraWaterDamageTrigger)) as HydraWaterDamageTrigger).damage = lc.hydraStats.damage;
+						GameObject waterGlow = (GameObject)Instantiate(room.waterGlowPrefab, (spawnableVector+new Vector2(6, 0))*lc.scale+new Vector2(1.5f, -1.432495f), Quaternion.identity);
+						waterGlow.transform.parent = lc.currentLevelContainer.transform;
+						HydraManager hydraManager = ((GameObject)Instantiate(room.managerPrefab, (spawnableVector+new Vector2(4, 0))*lc.scale, Quaternion.identity)).GetComponent(typeof(HydraManager)) as HydraManager;
+						hydraManager.transform.parent = lc.currentLevelContainer.transform;
+						float healthAverage = 0.666f;
+						Hydra hydra = null;
+						hydra = ((GameObject)Instantiate(room.hydraPrefab, (spawnableVector+new Vector2(6, -2))*lc.scale+new Vector2(-0.87f, 0.8f), Quaternion.identity)).GetComponent(typeof(Hydra)) as Hydra;
+						hydra.hero = hero;
+						hydra.number = 1;
+						hydra.head.hydra = hydra;
+						hydra.baseDamage = lc.hydraStats.damage;
+						hydra.maxHealth = (int)(lc.hydraStats.health*hero.ui.gameInfo.heroes.Count*healthAverage);
+						hydra.health = hydra.maxHealth;
+						hydra.transform.parent = lc.currentLevelContainer.transform;
+						Vector3 firstHeadSpotPosition = hydra.head.headSpot.transform.localPosition;
 						firstHeadSpotPosition.y -= 2;
-						hydra0.head.headSpot.transform.localPosition = firstHeadSpotPosition;
-						foreach (TreasureChest chest3 in chests0)
+						hydra.head.headSpot.transform.localPosition = firstHeadSpotPosition;
+						foreach (TreasureChest chest3 in chests)
 						{
-							hydra0.treasureChests.Add(chest3);
+							hydra.treasureChests.Add(chest3);
 						}
-						manager0.hydras[0] = hydra0;
-						hydra0 = ((GameObject)Instantiate(room0.hydraPrefab, (spawnableVector+new Vector2(6, -2))*lc.scale+new Vector2(1.5f, 0.8f), Quaternion.identity)).GetComponent(typeof(Hydra)) as Hydra;
-						hydra0.hero = hero;
-						hydra0.number = 2;
-						hydra0.head.hydra = hydra0;
-						hydra0.baseDamage = lc.hydraStats.damage;
-						hydra0.maxHealth = (int)(lc.hydraStats.health*hero.ui.gameInfo.heroes.Count*healthAverage0);
-						hydra0.health = hydra0.maxHealth;
-						hydra0.transform.parent = lc.currentLevelContainer.transform;
-						foreach (TreasureChest chest4 in chests0)
+						hydraManager.hydras[0] = hydra;
+						hydra = ((GameObject)Instantiate(room.hydraPrefab, (spawnableVector+new Vector2(6, -2))*lc.scale+new Vector2(1.5f, 0.8f), Quaternion.identity)).GetComponent(typeof(Hydra)) as Hydra;
+						hydra.hero = hero;
+						hydra.number = 2;
+						hydra.head.hydra = hydra;
+						hydra.baseDamage = lc.hydraStats.damage;
+						hydra.maxHealth = (int)(lc.hydraStats.health*hero.ui.gameInfo.heroes.Count*healthAverage);
+						hydra.health = hydra.maxHealth;
+						hydra.transform.parent = lc.currentLevelContainer.transform;
+						foreach (TreasureChest chest4 in chests)
 						{
-							hydra0.treasureChests.Add(chest4);
+							hydra.treasureChests.Add(chest4);
 						}
-						manager0.hydras[1] = hydra0;
-						hydra0 = ((GameObject)Instantiate(room0.hydraPrefab, (spawnableVector+new Vector2(7, -2))*lc.scale+new Vector2(0.8f, 0.8f), Quaternion.identity)).GetComponent(typeof(Hydra)) as Hydra;
-						hydra0.hero = hero;
-						hydra0.number = 3;
-						hydra0.head.hydra = hydra0;
-						hydra0.baseDamage = lc.hydraStats.damage;
-						hydra0.maxHealth = (int)(lc.hydraStats.health*hero.ui.gameInfo.heroes.Count*healthAverage0);
-						hydra0.health = hydra0.maxHealth;
-						hydra0.transform.parent = lc.currentLevelContainer.transform;
-						Vector3 thirdHeadSpotPosition = hydra0.head.headSpot.transform.localPosition;
+						hydraManager.hydras[1] = hydra;
+						hydra = ((GameObject)Instantiate(room.hydraPrefab, (spawnableVector+new Vector2(7, -2))*lc.scale+new Vector2(0.8f, 0.8f), Quaternion.identity)).GetComponent(typeof(Hydra)) as Hydra;
+						hydra.hero = hero;
+						hydra.number = 3;
+						hydra.head.hydra = hydra;
+						hydra.baseDamage = lc.hydraStats.damage;
+						hydra.maxHealth = (int)(lc.hydraStats.health*hero.ui.gameInfo.heroes.Count*healthAverage);
+						hydra.health = hydra.maxHealth;
+						hydra.transform.parent = lc.currentLevelContainer.transform;
+						Vector3 thirdHeadSpotPosition = hydra.head.headSpot.transform.localPosition;
 						thirdHeadSpotPosition.y += 2;
-						hydra0.head.headSpot.transform.localPosition = thirdHeadSpotPosition;
-						foreach (TreasureChest chest5 in chests0)
+						hydra.head.headSpot.transform.localPosition = thirdHeadSpotPosition;
+						foreach (TreasureChest chest5 in chests)
 						{
-							hydra0.treasureChests.Add(chest5);
+							hydra.treasureChests.Add(chest5);
 						}
-						manager0.hydras[2] = hydra0;
-						manager0.Init(hero);
+						hydraManager.hydras[2] = hydra;
+						hydraManager.Init(hero);
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
 					else
 					{
-						GameObject monster1 = (GameObject)UnityEngine.Object.Instantiate(requiredObject0, spawnableVector*lc.scale, Quaternion.identity);
-						Monster monsterComponent0 = (monster1.GetComponent(typeof(Monster)) as Monster);
-						if (monsterComponent0)
+						GameObject monsterObject = (GameObject)UnityEngine.Object.Instantiate(requiredObject, spawnableVector*lc.scale, Quaternion.identity);
+						Monster monsterComponent = (monsterObject.GetComponent(typeof(Monster)) as Monster);
+						if (monsterComponent)
 						{
-							Monster.InitMonster(monsterComponent0, hero, true);
-							CreateEliteChestForMonster(monsterComponent0, spawnableVector);
+							Monster.InitMonster(monsterComponent, hero, true);
+							CreateEliteChestForMonster(monsterComponent, spawnableVector);
 						}
-						monster1.transform.parent = lc.currentLevelContainer.transform;
+						monsterObject.transform.parent = lc.currentLevelContainer.transform;
 						lc.spawnableVectors.Remove(spawnableVector);
 					}
 				}
@@ -1220,39 +1219,39 @@ public class RoomCreator : MonoBehaviour
 		}
 		else if (currentStep == 4)
 		{
-			foreach (Vector2 floorVector5 in lc.floorVectors)
+			foreach (Vector2 floorVector in lc.floorVectors)
 			{
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(0, 1));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(1, 1));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(1, 0));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(1, -1));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(0, -1));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(-1, -1));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(-1, 0));
-				lc.AddWallVectorIfNeeded(floorVector5, new Vector2(-1, 1));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(0, 1));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(1, 1));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(1, 0));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(1, -1));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(0, -1));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(-1, -1));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(-1, 0));
+				lc.AddWallVectorIfNeeded(floorVector, new Vector2(-1, 1));
 			}
 			step++;
 		}
 		else if (currentStep == 5)
 		{
-			foreach (Vector2 wallVector0 in lc.wallVectors)
+			foreach (Vector2 wallVector in lc.wallVectors)
 			{
-				wall = (GameObject)UnityEngine.Object.Instantiate(lc.wallPrefab, new Vector3(wallVector0.x*lc.scale, wallVector0.y*lc.scale, 0), Quaternion.identity);
+				wall = (GameObject)UnityEngine.Object.Instantiate(lc.wallPrefab, new Vector3(wallVector.x*lc.scale, wallVector.y*lc.scale, 0), Quaternion.identity);
 				wall.transform.parent = lc.currentLevelContainer.transform;
-				if (lc.vectorsWithHiddenSprites.Contains(wallVector0)) (wall.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = false;
-				WallBlock wallComponent0 = (wall.GetComponent(typeof(WallBlock)) as WallBlock);
-				if (lc.wallVectors.Contains(wallVector0+new Vector2(0, 1))) wallComponent0.boxColliders[1].enabled = true;
-				if (lc.wallVectors.Contains(wallVector0+new Vector2(1, 0))) wallComponent0.boxColliders[2].enabled = true;
-				if (lc.wallVectors.Contains(wallVector0+new Vector2(0, -1))) wallComponent0.boxColliders[3].enabled = true;
-				if (lc.wallVectors.Contains(wallVector0+new Vector2(-1, 0))) wallComponent0.boxColliders[4].enabled = true;
+				if (lc.vectorsWithHiddenSprites.Contains(wallVector)) (wall.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = false;
+				WallBlock wallComponent = (wall.GetComponent(typeof(WallBlock)) as WallBlock);
+				if (lc.wallVectors.Contains(wallVector+new Vector2(0, 1))) wallComponent.boxColliders[1].enabled = true;
+				if (lc.wallVectors.Contains(wallVector+new Vector2(1, 0))) wallComponent.boxColliders[2].enabled = true;
+				if (lc.wallVectors.Contains(wallVector+new Vector2(0, -1))) wallComponent.boxColliders[3].enabled = true;
+				if (lc.wallVectors.Contains(wallVector+new Vector2(-1, 0))) wallComponent.boxColliders[4].enabled = true;
 			}
 			step++;
 		}
 		else if (currentStep == 6)
 		{
-			foreach (Vector2 floorVector6 in lc.floorVectors)
+			foreach (Vector2 floorVector in lc.floorVectors)
 			{
-				floorTile = (GameObject)UnityEngine.Object.Instantiate(lc.backgroundRoomTilePrefab, new Vector3(floorVector6.x*lc.scale, floorVector6.y*lc.scale, 0), Quaternion.identity);
+				floorTile = (GameObject)UnityEngine.Object.Instantiate(lc.backgroundRoomTilePrefab, new Vector3(floorVector.x*lc.scale, floorVector.y*lc.scale, 0), Quaternion.identity);
 				floorTile.transform.parent = lc.currentLevelContainer.transform;
 			}
 			step++;
@@ -1275,23 +1274,23 @@ public class RoomCreator : MonoBehaviour
 					if (monster.tag == "Pinwheel") lc.InitialisePinwheel((UnityEngine.Object.Instantiate(monster).GetComponent(typeof(Pinwheel)) as Pinwheel)); else
 					{
 						Vector2 monsterVector = lc.spawnableVectors[UnityEngine.Random.Range(0, lc.spawnableVectors.Count)];
-						Monster monsterComponent1 = (((GameObject)UnityEngine.Object.Instantiate(monster, monsterVector*lc.scale-new Vector2(0, 0.25f), Quaternion.identity)).GetComponent(typeof(Monster)) as Monster);
-						Monster.InitMonster(monsterComponent1, hero, true);
-						monsterComponent1.transform.parent = lc.currentLevelContainer.transform;
-						CreateEliteChestForMonster(monsterComponent1, monsterVector);
+						Monster monsterComponent = (((GameObject)UnityEngine.Object.Instantiate(monster, monsterVector*lc.scale-new Vector2(0, 0.25f), Quaternion.identity)).GetComponent(typeof(Monster)) as Monster);
+						Monster.InitMonster(monsterComponent, hero, true);
+						monsterComponent.transform.parent = lc.currentLevelContainer.transform;
+						CreateEliteChestForMonster(monsterComponent, monsterVector);
 						lc.spawnableVectors.Remove(monsterVector);
 						totalMonsters += 1;
-						Vector3 monsterPosition = monsterComponent1.transform.position;
+						Vector3 monsterPosition = monsterComponent.transform.position;
 						monsterPosition.x += UnityEngine.Random.Range(-0.5f, 0.5f);
-						monsterComponent1.transform.position = monsterPosition;
+						monsterComponent.transform.position = monsterPosition;
 						if (!smallKeyHasBeenGivenToAMonster && lc.roomToCreate.giveSmallKeyToRandomMonster)
 						{
-							lc.GiveSmallKeyToMonster(monsterComponent1);
+							lc.GiveSmallKeyToMonster(monsterComponent);
 							smallKeyHasBeenGivenToAMonster = true;
 						}
 						else if (needToCreateKeyForJailedMerchant)
 						{
-							lc.GiveSmallKeyToMonster(monsterComponent1);
+							lc.GiveSmallKeyToMonster(monsterComponent);
 							needToCreateKeyForJailedMerchant = false;
 						}
 					}
@@ -1301,73 +1300,73 @@ public class RoomCreator : MonoBehaviour
 		}
 		else if (currentStep == 8)
 		{
-			foreach (Vector2 wallVector1 in lc.wallVectors)
+			foreach (Vector2 wallVector in lc.wallVectors)
 			{
-				GameObject s0 = null;
-				GameObject c0 = null;
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(0, 1)))
+				GameObject sideFader = null;
+				GameObject cornerFader = null;
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(0, 1)))
 				{
-					s0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector1*lc.scale+new Vector2(0, 2), Quaternion.identity));
-					Vector3 angles = s0.transform.localEulerAngles;
+					sideFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector*lc.scale+new Vector2(0, 2), Quaternion.identity));
+					Vector3 angles = sideFader.transform.localEulerAngles;
 					angles.z = 180;
-					s0.transform.localEulerAngles = angles;
-					s0.transform.parent = lc.currentLevelContainer.transform;
+					sideFader.transform.localEulerAngles = angles;
+					sideFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(1, 1)) && !lc.wallVectors.Contains(wallVector1+new Vector2(0, 1)) && !lc.wallVectors.Contains(wallVector1+new Vector2(1, 0)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(1, 1)) && !lc.wallVectors.Contains(wallVector+new Vector2(0, 1)) && !lc.wallVectors.Contains(wallVector+new Vector2(1, 0)))
 				{
-					c0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector1*lc.scale+new Vector2(2, 2), Quaternion.identity));
-					Vector3 angles = c0.transform.localEulerAngles;
+					cornerFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector*lc.scale+new Vector2(2, 2), Quaternion.identity));
+					Vector3 angles = cornerFader.transform.localEulerAngles;
 					angles.z = 270;
-					c0.transform.localEulerAngles = angles;
-					c0.transform.parent = lc.currentLevelContainer.transform;
+					cornerFader.transform.localEulerAngles = angles;
+					cornerFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(1, 0)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(1, 0)))
 				{
-					s0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector1*lc.scale+new Vector2(2, 0), Quaternion.identity));
-					Vector3 angles = s0.transform.localEulerAngles;
+					sideFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector*lc.scale+new Vector2(2, 0), Quaternion.identity));
+					Vector3 angles = sideFader.transform.localEulerAngles;
 					angles.z = 90;
-					s0.transform.localEulerAngles = angles;
-					s0.transform.parent = lc.currentLevelContainer.transform;
+					sideFader.transform.localEulerAngles = angles;
+					sideFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(1, -1)) && !lc.wallVectors.Contains(wallVector1+new Vector2(1, 0)) && !lc.wallVectors.Contains(wallVector1+new Vector2(0, -1)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(1, -1)) && !lc.wallVectors.Contains(wallVector+new Vector2(1, 0)) && !lc.wallVectors.Contains(wallVector+new Vector2(0, -1)))
 				{
-					c0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector1*lc.scale+new Vector2(2, -2), Quaternion.identity));
-					Vector3 angles = c0.transform.localEulerAngles;
+					cornerFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector*lc.scale+new Vector2(2, -2), Quaternion.identity));
+					Vector3 angles = cornerFader.transform.localEulerAngles;
 					angles.z = 180;
-					c0.transform.localEulerAngles = angles;
-					c0.transform.parent = lc.currentLevelContainer.transform;
+					cornerFader.transform.localEulerAngles = angles;
+					cornerFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(0, -1)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(0, -1)))
 				{
-					s0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector1*lc.scale+new Vector2(0, -2), Quaternion.identity));
-					Vector3 angles = s0.transform.localEulerAngles;
+					sideFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector*lc.scale+new Vector2(0, -2), Quaternion.identity));
+					Vector3 angles = sideFader.transform.localEulerAngles;
 					angles.z = 0;
-					s0.transform.localEulerAngles = angles;
-					s0.transform.parent = lc.currentLevelContainer.transform;
+					sideFader.transform.localEulerAngles = angles;
+					sideFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(-1, -1)) && !lc.wallVectors.Contains(wallVector1+new Vector2(0, -1)) && !lc.wallVectors.Contains(wallVector1+new Vector2(-1, 0)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(-1, -1)) && !lc.wallVectors.Contains(wallVector+new Vector2(0, -1)) && !lc.wallVectors.Contains(wallVector+new Vector2(-1, 0)))
 				{
-					c0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector1*lc.scale+new Vector2(-2, -2), Quaternion.identity));
-					Vector3 angles = c0.transform.localEulerAngles;
+					cornerFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector*lc.scale+new Vector2(-2, -2), Quaternion.identity));
+					Vector3 angles = cornerFader.transform.localEulerAngles;
 					angles.z = 90;
-					c0.transform.localEulerAngles = angles;
-					c0.transform.parent = lc.currentLevelContainer.transform;
+					cornerFader.transform.localEulerAngles = angles;
+					cornerFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(-1, 0)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(-1, 0)))
 				{
-					s0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector1*lc.scale+new Vector2(-2, 0), Quaternion.identity));
-					Vector3 angles = s0.transform.localEulerAngles;
+					sideFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackPrefab, wallVector*lc.scale+new Vector2(-2, 0), Quaternion.identity));
+					Vector3 angles = sideFader.transform.localEulerAngles;
 					angles.z = 270;
-					s0.transform.localEulerAngles = angles;
-					s0.transform.parent = lc.currentLevelContainer.transform;
+					sideFader.transform.localEulerAngles = angles;
+					sideFader.transform.parent = lc.currentLevelContainer.transform;
 				}
-				if (!lc.wallVectors.Contains(wallVector1+new Vector2(-1, 1)) && !lc.wallVectors.Contains(wallVector1+new Vector2(-1, 0)) && !lc.wallVectors.Contains(wallVector1+new Vector2(0, 1)))
+				if (!lc.wallVectors.Contains(wallVector+new Vector2(-1, 1)) && !lc.wallVectors.Contains(wallVector+new Vector2(-1, 0)) && !lc.wallVectors.Contains(wallVector+new Vector2(0, 1)))
 				{
-					c0 = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector1*lc.scale+new Vector2(-2, 2), Quaternion.identity));
-					Vector3 angles = c0.transform.localEulerAngles;
+					cornerFader = ((GameObject)UnityEngine.Object.Instantiate(lc.fadeToBlackCornerPrefab, wallVector*lc.scale+new Vector2(-2, 2), Quaternion.identity));
+					Vector3 angles = cornerFader.transform.localEulerAngles;
 					angles.z = 0;
-					c0.transform.localEulerAngles = angles;
-					c0.transform.parent = lc.currentLevelContainer.transform;
+					cornerFader.transform.localEulerAngles = angles;
+					cornerFader.transform.parent = lc.currentLevelContainer.transform;
 				}
 			}
 			step++;
@@ -1376,151 +1375,151 @@ public class RoomCreator : MonoBehaviour
 		{
 			if (lc.roomToCreate && lc.roomToCreate.spawnTraps)
 			{
-				GameObject spike0 = null;
-				GameObject spikes0 = null;
-				List<int> rows0 = new List<int>();
-				foreach (Vector2 passageFloorVector1 in lc.passageFloorVectors)
+				GameObject trapPrefab = null;
+				GameObject trap = null;
+				List<int> passageRows = new List<int>();
+				foreach (Vector2 passageFloorVector in lc.passageFloorVectors)
 				{
-					if (!rows0.Contains((int)passageFloorVector1.y))
+					if (!passageRows.Contains((int)passageFloorVector.y))
 					{
-						rows0.Add((int)passageFloorVector1.y);
+						passageRows.Add((int)passageFloorVector.y);
 					}
 				}
-				bool trapShouldBeCreated0 = false;
-				foreach (Vector2 wallVector2 in lc.wallVectors)
+				bool trapShouldBeCreated = false;
+				foreach (Vector2 wallVector in lc.wallVectors)
 				{
-					if (!lc.passageWallVectors.Contains(wallVector2))
+					if (!lc.passageWallVectors.Contains(wallVector))
 					{
-						spikes0 = null;
+						trap = null;
 						#region top
-						trapShouldBeCreated0 = lc.TrapShouldBeCreated();
-						if (lc.floorVectors.Contains(wallVector2+new Vector2(0, -1))) if (trapShouldBeCreated0 || attackOfTheZaeries)
+						trapShouldBeCreated = lc.TrapShouldBeCreated();
+						if (lc.floorVectors.Contains(wallVector+new Vector2(0, -1))) if (trapShouldBeCreated || attackOfTheZaeries)
 						{
-							if (attackOfTheZaeries) spike0 = lc.blockTrapPrefabs[0]; else if (trapShouldBeCreated0) spike0 = lc.GetRandomBlockTrap();
-							string tag1 = spike0.tag;
-							if (tag1 == "Spikes")
+							if (attackOfTheZaeries) trapPrefab = lc.blockTrapPrefabs[0]; else if (trapShouldBeCreated) trapPrefab = lc.GetRandomBlockTrap();
+							string trapTag = trapPrefab.tag;
+							if (trapTag == "Spikes")
 							{
-								spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(0, -1.5f), Quaternion.identity));
-								Vector3 angles = spikes0.transform.localEulerAngles;
+								trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(0, -1.5f), Quaternion.identity));
+								Vector3 angles = trap.transform.localEulerAngles;
 								angles.z = 180;
-								spikes0.transform.localEulerAngles = angles;
-								Vector3 scale = spikes0.transform.localScale;
+								trap.transform.localEulerAngles = angles;
+								Vector3 scale = trap.transform.localScale;
 								scale.x = -1;
-								spikes0.transform.localScale = scale;
-								(spikes0.GetComponent(typeof(Spikes)) as Spikes).damage = lc.spikeTrapStats.damage;
+								trap.transform.localScale = scale;
+								(trap.GetComponent(typeof(Spikes)) as Spikes).damage = lc.spikeTrapStats.damage;
 							}
-							else if (tag1 == "PoisonTrap") if (!poisonlessCols.Contains((int)wallVector2.x))
+							else if (trapTag == "PoisonTrap") if (!poisonlessCols.Contains((int)wallVector.x))
 							{
-								spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(0, -1.312637f), Quaternion.identity));
-								(spikes0.GetComponent(typeof(PoisonTrap)) as PoisonTrap).damage = lc.poisonTrapStats.damage;
-								(spikes0.GetComponent(typeof(PoisonTrap)) as PoisonTrap).Init(hero);
+								trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(0, -1.312637f), Quaternion.identity));
+								(trap.GetComponent(typeof(PoisonTrap)) as PoisonTrap).damage = lc.poisonTrapStats.damage;
+								(trap.GetComponent(typeof(PoisonTrap)) as PoisonTrap).Init(hero);
 							}
-							if (spikes0) spikes0.transform.parent = lc.currentLevelContainer.transform;
+							if (trap) trap.transform.parent = lc.currentLevelContainer.transform;
 						}
 						#endregion
 						#region left
-						trapShouldBeCreated0 = lc.TrapShouldBeCreated();
-						if (lc.floorVectors.Contains(wallVector2+new Vector2(-1, 0))) if (trapShouldBeCreated0 || attackOfTheZaeries)
+						trapShouldBeCreated = lc.TrapShouldBeCreated();
+						if (lc.floorVectors.Contains(wallVector+new Vector2(-1, 0))) if (trapShouldBeCreated || attackOfTheZaeries)
 						{
-							if (attackOfTheZaeries) spike0 = lc.blockTrapPrefabs[0]; else if (trapShouldBeCreated0) spike0 = lc.GetRandomBlockTrap();
-							string tag1 = spike0.tag;
-							if (tag1 == "Spikes")
+							if (attackOfTheZaeries) trapPrefab = lc.blockTrapPrefabs[0]; else if (trapShouldBeCreated) trapPrefab = lc.GetRandomBlockTrap();
+							string trapTag = trapPrefab.tag;
+							if (trapTag == "Spikes")
 							{
-								spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(-1.5f, 0), Quaternion.identity));
-								Vector3 angles = spikes0.transform.localEulerAngles;
+								trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(-1.5f, 0), Quaternion.identity));
+								Vector3 angles = trap.transform.localEulerAngles;
 								angles.z = 90;
-								spikes0.transform.localEulerAngles = angles;
-								Vector3 scale = spikes0.transform.localScale;
+								trap.transform.localEulerAngles = angles;
+								Vector3 scale = trap.transform.localScale;
 								scale.x = -1;
-								spikes0.transform.localScale = scale;
-								spikesComponent = (spikes0.GetComponent(typeof(Spikes)) as Spikes);
+								trap.transform.localScale = scale;
+								spikesComponent = (trap.GetComponent(typeof(Spikes)) as Spikes);
 								spikesComponent.damage = lc.spikeTrapStats.damage;
 								spikesComponent.facingWest = true;
 							}
-							else if (tag1 == "PoisonTrap") if (!rows0.Contains((int)wallVector2.y) && !poisonlessRows.Contains((int)wallVector2.y))
+							else if (trapTag == "PoisonTrap") if (!passageRows.Contains((int)wallVector.y) && !poisonlessRows.Contains((int)wallVector.y))
 							{
-								spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(-1.312637f, 0), Quaternion.identity));
-								Vector3 angles = spikes0.transform.localEulerAngles;
+								trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(-1.312637f, 0), Quaternion.identity));
+								Vector3 angles = trap.transform.localEulerAngles;
 								angles.z = 270;
-								spikes0.transform.localEulerAngles = angles;
-								(spikes0.GetComponent(typeof(PoisonTrap)) as PoisonTrap).damage = lc.poisonTrapStats.damage;
-								(spikes0.GetComponent(typeof(PoisonTrap)) as PoisonTrap).Init(hero);
+								trap.transform.localEulerAngles = angles;
+								(trap.GetComponent(typeof(PoisonTrap)) as PoisonTrap).damage = lc.poisonTrapStats.damage;
+								(trap.GetComponent(typeof(PoisonTrap)) as PoisonTrap).Init(hero);
 							}
-							if (spikes0) spikes0.transform.parent = lc.currentLevelContainer.transform;
+							if (trap) trap.transform.parent = lc.currentLevelContainer.transform;
 						}
 						#endregion
 						#region right
-						trapShouldBeCreated0 = lc.TrapShouldBeCreated();
-						if (lc.floorVectors.Contains(wallVector2+new Vector2(1, 0))) if (trapShouldBeCreated0 || attackOfTheZaeries)
+						trapShouldBeCreated = lc.TrapShouldBeCreated();
+						if (lc.floorVectors.Contains(wallVector+new Vector2(1, 0))) if (trapShouldBeCreated || attackOfTheZaeries)
 						{
-							if (attackOfTheZaeries) spike0 = lc.blockTrapPrefabs[0]; else if (trapShouldBeCreated0) spike0 = lc.GetRandomBlockTrap();
-							string tag2 = spike0.tag;
-							if (tag2 == "Spikes")
+							if (attackOfTheZaeries) trapPrefab = lc.blockTrapPrefabs[0]; else if (trapShouldBeCreated) trapPrefab = lc.GetRandomBlockTrap();
+							string trapTag = trapPrefab.tag;
+							if (trapTag == "Spikes")
 							{
-								spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(1.5f, 0), Quaternion.identity));
-								Vector3 angles = spikes0.transform.localEulerAngles;
+								trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(1.5f, 0), Quaternion.identity));
+								Vector3 angles = trap.transform.localEulerAngles;
 								angles.z = 270;
-								spikes0.transform.localEulerAngles = angles;
-								spikesComponent = (spikes0.GetComponent(typeof(Spikes)) as Spikes);
+								trap.transform.localEulerAngles = angles;
+								spikesComponent = (trap.GetComponent(typeof(Spikes)) as Spikes);
 								spikesComponent.damage = lc.spikeTrapStats.damage;
 								spikesComponent.facingEast = true;
 							}
-							else if (tag2 == "PoisonTrap") if (!rows0.Contains((int)wallVector2.y) && !poisonlessRows.Contains((int)wallVector2.y))
+							else if (trapTag == "PoisonTrap") if (!passageRows.Contains((int)wallVector.y) && !poisonlessRows.Contains((int)wallVector.y))
 							{
-								spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(1.312637f, 0), Quaternion.identity));
-								Vector3 angles = spikes0.transform.localEulerAngles;
+								trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(1.312637f, 0), Quaternion.identity));
+								Vector3 angles = trap.transform.localEulerAngles;
 								angles.z = 90;
-								spikes0.transform.localEulerAngles = angles;
-								(spikes0.GetComponent(typeof(PoisonTrap)) as PoisonTrap).damage = lc.poisonTrapStats.damage;
-								(spikes0.GetComponent(typeof(PoisonTrap)) as PoisonTrap).Init(hero);
+								trap.transform.localEulerAngles = angles;
+								(trap.GetComponent(typeof(PoisonTrap)) as PoisonTrap).damage = lc.poisonTrapStats.damage;
+								(trap.GetComponent(typeof(PoisonTrap)) as PoisonTrap).Init(hero);
 							}
-							if (spikes0) spikes0.transform.parent = lc.currentLevelContainer.transform;
+							if (trap) trap.transform.parent = lc.currentLevelContainer.transform;
 						}
 						#endregion
 						#region bottom
-						if (attackOfTheZaeries && lc.floorVectors.Contains(wallVector2+new Vector2(0, 1)))
+						if (attackOfTheZaeries && lc.floorVectors.Contains(wallVector+new Vector2(0, 1)))
 						{
-							spike0 = lc.blockTrapPrefabs[0];
-							spikes0 = ((GameObject)UnityEngine.Object.Instantiate(spike0, wallVector2*lc.scale+new Vector2(0, 1.5f), Quaternion.identity));
-							Vector3 angles = spikes0.transform.localEulerAngles;
+							trapPrefab = lc.blockTrapPrefabs[0];
+							trap = ((GameObject)UnityEngine.Object.Instantiate(trapPrefab, wallVector*lc.scale+new Vector2(0, 1.5f), Quaternion.identity));
+							Vector3 angles = trap.transform.localEulerAngles;
 							angles.z = 0;
-							spikes0.transform.localEulerAngles = angles;
-							Vector3 scale = spikes0.transform.localScale;
+							trap.transform.localEulerAngles = angles;
+							Vector3 scale = trap.transform.localScale;
 							scale.x = 1;
-							spikes0.transform.localScale = scale;
-							(spikes0.GetComponent(typeof(Spikes)) as Spikes).damage = lc.spikeTrapStats.damage;
-							spikes0.transform.parent = lc.currentLevelContainer.transform;
+							trap.transform.localScale = scale;
+							(trap.GetComponent(typeof(Spikes)) as Spikes).damage = lc.spikeTrapStats.damage;
+							trap.transform.parent = lc.currentLevelContainer.transform;
 						}
 						#endregion
 					}
 				}
-				Monster zaerie0 = null;
+				Monster zaerie = null;
 				if (spawnZaeries)
 				{
-					foreach (Vector2 floorVector7 in lc.floorVectors)
+					foreach (Vector2 floorVector in lc.floorVectors)
 					{
-						if (!lc.wallVectors.Contains(floorVector7-new Vector2(0, 1)) && lc.WeShouldSpawnAZaerie())
+						if (!lc.wallVectors.Contains(floorVector-new Vector2(0, 1)) && lc.WeShouldSpawnAZaerie())
 						{
-							zaerie0 = ((GameObject)UnityEngine.Object.Instantiate(lc.zaeriePrefab, floorVector7*lc.scale, Quaternion.identity)).GetComponent(typeof(Monster)) as Monster;
-							zaerie0.transform.parent = lc.currentLevelContainer.transform;
-							Monster.InitMonster((zaerie0.GetComponent(typeof(Monster)) as Monster), hero, true);
+							zaerie = ((GameObject)UnityEngine.Object.Instantiate(lc.zaeriePrefab, floorVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Monster)) as Monster;
+							zaerie.transform.parent = lc.currentLevelContainer.transform;
+							Monster.InitMonster((zaerie.GetComponent(typeof(Monster)) as Monster), hero, true);
 						}
 					}
 				}
 				if (attackOfTheZaeries)
 				{
-					List<Monster> zaeries0 = new List<Monster>();
-					foreach (Vector2 floorVector8 in lc.floorVectors)
+					List<Monster> zaeries = new List<Monster>();
+					foreach (Vector2 floorVector in lc.floorVectors)
 					{
-						if (!lc.wallVectors.Contains(floorVector8-new Vector2(0, 1)) && !(UnityEngine.Random.Range(0, 1f)>0.3f))
+						if (!lc.wallVectors.Contains(floorVector-new Vector2(0, 1)) && !(UnityEngine.Random.Range(0, 1f)>0.3f))
 						{
-							zaerie0 = ((GameObject)UnityEngine.Object.Instantiate(lc.zaeriePrefab, floorVector8*lc.scale, Quaternion.identity)).GetComponent(typeof(Monster)) as Monster;
-							zaeries0.Add(zaerie0);
-							zaerie0.transform.parent = lc.currentLevelContainer.transform;
-							Monster.InitMonster((zaerie0.GetComponent(typeof(Monster)) as Monster), hero, true);
+							zaerie = ((GameObject)UnityEngine.Object.Instantiate(lc.zaeriePrefab, floorVector*lc.scale, Quaternion.identity)).GetComponent(typeof(Monster)) as Monster;
+							zaeries.Add(zaerie);
+							zaerie.transform.parent = lc.currentLevelContainer.transform;
+							Monster.InitMonster((zaerie.GetComponent(typeof(Monster)) as Monster), hero, true);
 						}
 					}
-					lc.GiveSmallKeyToMonster(zaeries0[UnityEngine.Random.Range(0, zaeries0.Count)]);
+					lc.GiveSmallKeyToMonster(zaeries[UnityEngine.Random.Range(0, zaeries.Count)]);
 				}
 			}
 			step++;
@@ -1539,9 +1538,9 @@ public class RoomCreator : MonoBehaviour
 				combatLog.AddEntryWithTextures("You entered "+hero.ui.roomName.GetComponent<GUIText>().text+".", combatLog.wallTexture, combatLog.heroTexture, combatLog.wallTexture);
 			}
 			UnityEngine.Debug.Log("Entered "+hero.ui.roomName.GetComponent<GUIText>().text+".");
-			foreach (Hero hero3 in hero.ui.gameInfo.heroes)
+			foreach (Hero thisHero in hero.ui.gameInfo.heroes)
 			{
-				hero3.GetComponent<Rigidbody2D>().isKinematic = false;
+				thisHero.GetComponent<Rigidbody2D>().isKinematic = false;
 			}
 			hero.ui.loadingBar.Invoke("Hide", 0.1f);
 			hero.ui.cameraContainer.enabled = true;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Declared as a RoomCreator field (soulDoorSoul); nothing in src uses it.
+// Declared as a RoomCreator field (soulDoorSoul); nothing uses it.
 [System.Serializable]
 public class SoulDoorSoul : MonoBehaviour {
 }

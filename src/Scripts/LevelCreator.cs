@@ -82,7 +82,7 @@ public class LevelCreator : MonoBehaviour
 
 	public static LevelCreator GetLevelCreator()
 	{
-		GameObject go = GameObject.Find("/LevelCreator") as GameObject;
+		GameObject go = GameObject.Find("/LevelCreator");
 		if (go != null)
 		{
 			return go.GetComponent(typeof(LevelCreator)) as LevelCreator;
@@ -110,8 +110,6 @@ public class LevelCreator : MonoBehaviour
 	public virtual int AssignRandomDamage(bool forTrap, ElementType element)
 	{
 		float randomnessMultiplier = UnityEngine.Random.Range(0.25f, 0.75f);
-		// Calculate hero health bonus
-		int heroHealthBonus = 0;
 		// Grab max health
 		int heroMaxHealth = hero.maxHealth;
 		// Overwrite this as per the new system for calculating enemy health
@@ -130,7 +128,7 @@ public class LevelCreator : MonoBehaviour
 		if (enemyHealthDamagePerc < 1)
 			enemyHealthDamagePerc = 1;
 		
-		return (int)enemyHealthDamagePerc;
+		return enemyHealthDamagePerc;
 	}
 
 	public virtual int AssignRandomHealth(bool forBoss)
@@ -211,7 +209,7 @@ public class LevelCreator : MonoBehaviour
 		numberOfTimesEnemiesHaveLevelledUp = 0;
 		prefabMaster = PrefabMaster.GetPrefabMaster();
 		
-		GameObject checker = (GameObject)GameObject.FindGameObjectWithTag("VersionChecker");
+		GameObject checker = GameObject.FindGameObjectWithTag("VersionChecker");
 		if (checker)
 			versionChecker = (VersionChecker)checker.GetComponent(typeof(VersionChecker));
 		else
@@ -240,8 +238,7 @@ public class LevelCreator : MonoBehaviour
 
 		if(!PlayerPrefs.HasKey("ChosenItemComparisonAttributeType"))
 		{
-			int itemComparisonAttributeType = 501;
-			PlayerPrefs.SetInt("ChosenItemComparisonAttributeType", itemComparisonAttributeType);
+			PlayerPrefs.SetInt("ChosenItemComparisonAttributeType", (int)EquipmentAttributeType.INTERNAL_TotalAttributePoints);
 			playerPrefsSaveNeeded = true;
 		}
 		
@@ -433,8 +430,7 @@ public class LevelCreator : MonoBehaviour
 
 		// Say we've arrived
 		hero.ui.combatLog.AddEntry(string.Empty);
-		string tempRoomName = hero.ui.roomName.GetComponent<GUIText>().text == "Home" ? "You returned " : "You returned to ";
-		hero.ui.combatLog.AddEntryWithTextures(tempRoomName + hero.ui.roomName.GetComponent<GUIText>().text + ".", hero.ui.combatLog.wallTexture, null, null);
+		hero.ui.combatLog.AddEntryWithTextures((hero.ui.roomName.GetComponent<GUIText>().text == "Home" ? "You returned " : "You returned to ") + hero.ui.roomName.GetComponent<GUIText>().text + ".", hero.ui.combatLog.wallTexture, null, null);
 
 		// Now that we've fully switched over to the new level, reveal the room
 		RevealRoom();
@@ -500,8 +496,8 @@ public class LevelCreator : MonoBehaviour
 		// Play music if we're not just quick resuming
 		if(!quickRestart && !currentLevelContainer.GetComponent<AudioSource>().isPlaying)
 		{
-			((AudioSource)currentLevelContainer.GetComponent<AudioSource>()).enabled = true;
-			hero.ui.vm.PlayMusic((AudioSource)currentLevelContainer.GetComponent<AudioSource>());
+			currentLevelContainer.GetComponent<AudioSource>().enabled = true;
+			hero.ui.vm.PlayMusic(currentLevelContainer.GetComponent<AudioSource>());
 		}
 		
 		// Show room number/name
@@ -577,20 +573,20 @@ public class LevelCreator : MonoBehaviour
 				lockedBlock.transform.parent.position = new Vector3(lockedBlock.transform.parent.position.x, lockedBlock.transform.parent.position.y + 2.66f, lockedBlock.transform.parent.position.z);
 
 				// Destroy now the amount of kittens the character had destroyed at the time they saved
-				int temp = ((QuickRestart)quickRestart.GetComponent(typeof(QuickRestart))).kittensToKill;
-				((PixelKittenBasket)UnityEngine.GameObject.FindWithTag("PixelKittenBasket").GetComponent(typeof(PixelKittenBasket))).DestroyKittensFromResumingGame(temp);
+				int kittensToKill = ((QuickRestart)quickRestart.GetComponent(typeof(QuickRestart))).kittensToKill;
+				((PixelKittenBasket)UnityEngine.GameObject.FindWithTag("PixelKittenBasket").GetComponent(typeof(PixelKittenBasket))).DestroyKittensFromResumingGame(kittensToKill);
 				// Update hero stats based on the kittens destroyed
 				foreach(object obj in hero.ui.gameInfo.heroes)
 				{
 					Hero heroObject = (Hero)obj;
-					heroObject.kittensSacrificed = temp;
-					heroObject.maxHealth += (temp * 10);
+					heroObject.kittensSacrificed = kittensToKill;
+					heroObject.maxHealth += (kittensToKill * 10);
 					heroObject.health = heroObject.maxHealth;
 				}
 
 				// Move the Elevator to the exact position as where the character left it before
 				Elevator elevatorObject = (Elevator)UnityEngine.GameObject.FindWithTag("Elevator").GetComponent(typeof(Elevator));
-				((Transform)elevatorObject.transform).position = elevatorObject.buttonPanel.elevatorTargetPosition;
+				elevatorObject.transform.position = elevatorObject.buttonPanel.elevatorTargetPosition;
 				elevatorObject.topDoor.playSound = false;
 				elevatorObject.topDoor.Close();
 				elevatorObject.bottomDoor.playSound = false;
@@ -630,10 +626,10 @@ public class LevelCreator : MonoBehaviour
 		LevelCreatorRoom room = currentLevelContainer.GetComponent(typeof(LevelCreatorRoom)) as LevelCreatorRoom;
 		if(room.introSpeechClips.Count != 0)
 		{
-			((Rigidbody2D)hero.GetComponent<Rigidbody2D> ()).isKinematic = true;
+			hero.GetComponent<Rigidbody2D> ().isKinematic = true;
 			AudioListener.volume = 0.25f;
-			((AudioSource)this.GetComponent<AudioSource>()).clip = room.introSpeechClips[0];
-			((AudioSource)GetComponent<AudioSource>()).ignoreListenerVolume = true;
+			this.GetComponent<AudioSource>().clip = room.introSpeechClips[0];
+			GetComponent<AudioSource>().ignoreListenerVolume = true;
 			hero.ui.vm.PlaySoundEffect(GetComponent<AudioSource> ());
 			hero.Invoke("RestoreAudioListenerVolume", GetComponent<AudioSource> ().clip.length + 0.15f);
 			((LevelCreator)GetComponent(typeof(LevelCreator))).enabled = true;
@@ -654,7 +650,7 @@ public class LevelCreator : MonoBehaviour
 					((LevelCreator)this.GetComponent(typeof(LevelCreator))).enabled = false;
 				else
 				{
-					((AudioSource)this.GetComponent<AudioSource>()).clip = room.introSpeechClips[index + 1];
+					this.GetComponent<AudioSource>().clip = room.introSpeechClips[index + 1];
 					hero.ui.vm.PlaySoundEffect(this.GetComponent<AudioSource>());
 				}
 			}
@@ -708,8 +704,7 @@ public class LevelCreator : MonoBehaviour
 			roomSequences.Remove(roomSequence);
 			foreach(object obj in roomSequence.rooms)
 			{
-				LevelCreatorRoom roomAssetBundle = (LevelCreatorRoom)obj;
-				upcomingRoomsToCreate.Add(roomAssetBundle);
+				upcomingRoomsToCreate.Add((LevelCreatorRoom)obj);
 			}
 		}
 	}
@@ -800,7 +795,7 @@ public class LevelCreator : MonoBehaviour
 		{
 			if(pinwheelXs.Contains((int)oppositeCoordsA.x))
 				// Because it's already in a row, delete it because it'll be breaking patterns to have it there
-				UnityEngine.Object.Destroy (((Component)pinwheel).gameObject);
+				UnityEngine.Object.Destroy (pinwheel.gameObject);
 			else
 				pinwheelXs.Add((int)oppositeCoordsA.x);
 		}
@@ -808,7 +803,7 @@ public class LevelCreator : MonoBehaviour
 		{
 			if(pinwheelYs.Contains((int)oppositeCoordsA.y))
 				// Because it's already in a row, delete it because it'll be breaking patterns to have it there
-				UnityEngine.Object.Destroy (((Component)pinwheel).gameObject);
+				UnityEngine.Object.Destroy (pinwheel.gameObject);
 			else
 				pinwheelYs.Add((int)oppositeCoordsA.y);
 		}
@@ -816,8 +811,7 @@ public class LevelCreator : MonoBehaviour
 
 	public virtual void GiveSmallKeyToMonster(Monster monster)
 	{
-		GameObject smallKey = (GameObject)UnityEngine.Object.Instantiate(smallKeyPrefab, monster.gameObject.transform.position, Quaternion.identity);
-		monster.AddLoot(smallKey);
+		monster.AddLoot((GameObject)UnityEngine.Object.Instantiate(smallKeyPrefab, monster.gameObject.transform.position, Quaternion.identity));
 	}
 
 	public virtual void AddWallVectorIfNeeded(Vector2 baseFloorVector, Vector2 offset)

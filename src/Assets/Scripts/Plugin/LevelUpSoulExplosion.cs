@@ -21,11 +21,11 @@ public class LevelUpSoulExplosion : MonoBehaviour
 	part3.Emit(1);
 	var radius = ((CircleCollider2D) this.GetComponent(typeof(UnityEngine.CircleCollider2D))).radius;
 	var colliders = Physics2D.OverlapCircleAll(transform.position, radius, 256);
-	foreach (var collider2 in colliders) {
-	((Monster) collider2.gameObject.GetComponent(typeof(Monster))).Slay(DamageImpactType.Explosion);
+	foreach (var collider in colliders) {
+	((Monster) collider.gameObject.GetComponent(typeof(Monster))).Slay(DamageImpactType.Explosion);
 	}
-	var rigidbody2Ds = Physics2D.OverlapCircleAll(transform.position, radius, 4325888);
-	PrefabMaster.PushRigidbodiesFromExplosion(rigidbody2Ds, gameObject, hero.baseDamage * 2, hero, true);
+	var hits = Physics2D.OverlapCircleAll(transform.position, radius, 4325888);
+	PrefabMaster.PushRigidbodiesFromExplosion(hits, gameObject, hero.baseDamage * 2, hero, true);
 	}
 	
 	public virtual void  LateUpdate (){

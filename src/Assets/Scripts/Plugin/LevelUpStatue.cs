@@ -36,7 +36,7 @@ public class LevelUpStatue : MonoBehaviour
 	}
 	}
 	attackPowerToGive = 0;
-	for (int index0 = 0; index0 < hero.soulGroups.Count; index0++) {
+	for (int index = 0; index < hero.soulGroups.Count; index++) {
 	attackPowerToGive += UnityEngine.Random.Range(3, 7);
 	}
 	if (hero.ui.punisher.finalPunishments.NoPurpleLevelUpVials()) {

@@ -27,7 +27,7 @@ public class LevelUpStatueSoul : Soul
 	hero.ui.vm.PlaySoundEffect(hero.soulDustSound);
 	hero.soulGradient.gameObject.SetActive(false);
 	hero.soulGradient.gameObject.SetActive(true);
-	var log2 = hero.ui.combatLog;
+	var combatLog = hero.ui.combatLog;
 	if (hero.isAlive) {
 	
 	switch (soulType) {
@@ -40,7 +40,7 @@ public class LevelUpStatueSoul : Soul
 	hero.ui.vm.PlaySoundEffect(hero.maxHealthIncreaseSound);
 	hero.ui.EmitMaxHealthIncreasedSparkles();
 	FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, "+1 Max Health", Color.white, FloatingText.HealthReceivedFontSize, hero);
-	hero.ui.combatLog.AddEntryWithTextures("You gained +1 Max Health.", log2.heartTexture, log2.plusTexture, log2.soulTexture);
+	hero.ui.combatLog.AddEntryWithTextures("You gained +1 Max Health.", combatLog.heartTexture, combatLog.plusTexture, combatLog.soulTexture);
 	break;
 	case 2:
 	hero.vibrator.AddVibration(0.25F, 0.1F);
@@ -49,14 +49,14 @@ public class LevelUpStatueSoul : Soul
 	hero.ui.EmitAttackPowerIncreasedSparkles();
 	hero.ui.vm.PlaySoundEffect(hero.maxHealthIncreaseSound);
 	FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, "+1 Attack Power", Color.white, FloatingText.HealthReceivedFontSize, hero);
-	hero.ui.combatLog.AddEntryWithTextures("You gained +1 Base Damage.", log2.plusTexture, log2.plusTexture, log2.soulTexture);
+	hero.ui.combatLog.AddEntryWithTextures("You gained +1 Base Damage.", combatLog.plusTexture, combatLog.plusTexture, combatLog.soulTexture);
 	break;
 	case 3:
 	hero.vibrator.AddVibration(0.25F, 0.1F);
 	hero.soulDustPurple.Emit(20);
 	FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, passiveText, Color.white, FloatingText.HealthReceivedFontSize, hero);
 	hero.ui.vm.PlaySoundEffect(hero.maxHealthIncreaseSound);
-	hero.ui.combatLog.AddEntryWithTextures("You gained " + (passiveText) + ".", log2.plusTexture, log2.plusTexture, log2.soulTexture);
+	hero.ui.combatLog.AddEntryWithTextures("You gained " + (passiveText) + ".", combatLog.plusTexture, combatLog.plusTexture, combatLog.soulTexture);
 	break;
 	}
 	}
@@ -68,7 +68,7 @@ public class LevelUpStatueSoul : Soul
 	}
 	else {
 	GetComponent<Rigidbody2D>().velocity *= (0.9F * Time.deltaTime);
-	GetComponent<Rigidbody2D>().position = ((Vector2) Vector3.MoveTowards(GetComponent<Rigidbody2D>().position, hero.GetComponent<Rigidbody2D>().position, speed * Time.fixedDeltaTime));
+	GetComponent<Rigidbody2D>().position = Vector3.MoveTowards(GetComponent<Rigidbody2D>().position, hero.GetComponent<Rigidbody2D>().position, speed * Time.fixedDeltaTime);
 	speed += (5 * Time.fixedDeltaTime);
 	}
 	}

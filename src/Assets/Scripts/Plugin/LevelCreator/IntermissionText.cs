@@ -6,8 +6,7 @@ public class IntermissionText : MonoBehaviour {
 	public float hideTime;
 
 	public virtual void ShowText(string text) {
-		GUIText t = GetComponent<GUIText>();
-		t.text = text;
+		GetComponent<GUIText>().text = text;
 		gameObject.SetActive(true);
 		hideTime = Time.time + 3;
 	}

@@ -108,8 +108,7 @@ public class LevelCreatorRoom : MonoBehaviour
 	
 	public virtual void  Update (){
 	for (; decals.Count > GameInfo.global.heroes[0].levelCreator.decalLimit; decals.RemoveAt(0)) {
-	var decal = decals[0];
-	decal.FadeOut();
+	decals[0].FadeOut();
 	}
 	}
 	
@@ -135,7 +134,6 @@ public class LevelCreatorRoom : MonoBehaviour
 	var currentVector = Vector2.zero;
 	floorVectors.Add(currentVector);
 	var numberOfVectorsToCreate = Mathf.RoundToInt(requiredObjects.Count + monstersToSpawn.y + extraDistance);
-	var numberOfRoomsCreated = 0;
 	var index = 0;
 	for (; spawnableVectors.Count < numberOfVectorsToCreate; ) {
 	index = 0;

@@ -17,9 +17,9 @@ public class PassageFadeToBlack : MonoBehaviour
 	if (levelCreator.state == LevelCreatorState.Idle) {
 	bool allHeroesAreInTheTriggerZone = true;
 	if (hero.ui.gameInfo.heroes.Count > 1) {
-	Bounds tempBounds = ((BoxCollider2D) this.GetComponent(typeof(UnityEngine.BoxCollider2D))).bounds;
+	Bounds triggerBounds = ((BoxCollider2D) this.GetComponent(typeof(UnityEngine.BoxCollider2D))).bounds;
 	foreach (Hero thisHero in hero.ui.gameInfo.heroes) {
-	if (hero != thisHero && !tempBounds.Intersects(((BoxCollider2D) thisHero.GetComponent(typeof(UnityEngine.BoxCollider2D))).bounds)) {
+	if (hero != thisHero && !triggerBounds.Intersects(((BoxCollider2D) thisHero.GetComponent(typeof(UnityEngine.BoxCollider2D))).bounds)) {
 	allHeroesAreInTheTriggerZone = false;
 	break;
 	}
