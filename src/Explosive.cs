@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // A rocket or a grenade in flight. A rocket (movementSpeed above 0) flies straight at its aim, as the Ice Wand's bolt does; a
-// grenade follows the arc of BaseballGrenade.GetDesiredVelocity for timeToLand seconds (moved here: the engine has no physics).
+// grenade follows the arc of BaseballGrenade.GetDesiredVelocity for timeToLand seconds (the engine has no physics).
 // Where it arrives it blows up: PrefabMaster's push and damage, a log line for each monster hit, and a hero caught in it is hurt
 // as by the weapon that fired it.
 [System.Serializable]

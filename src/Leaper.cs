@@ -100,13 +100,12 @@ public class Leaper : MonoBehaviour
                 {
                     attackReleased = !HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
                 }
-                bool attacked = attackReleased;
                 bool blockPressed = HeroInput.GetActionDown(MimAction.ShieldBlock, this.hero);
                 bool jumpPressed = HeroInput.GetActionDown(MimAction.Jump, this.hero);
-                if (attacked || blockPressed || jumpPressed && UnityEngine.Random.Range(0, 2) == 0) if (this.hero.CanDoStuff()) 
+                if (attackReleased || blockPressed || jumpPressed && UnityEngine.Random.Range(0, 2) == 0) if (this.hero.CanDoStuff()) 
                 {
                     this.CancelInvoke();
-                    Invoke("LeapTowardsHero", UnityEngine.Random.Range((float)0, 0.25f) * this.attackSpeed);
+                    Invoke("LeapTowardsHero", UnityEngine.Random.Range(0f, 0.25f) * this.attackSpeed);
                 }
             }
         }

@@ -84,7 +84,7 @@ public class LeaperArm : MonoBehaviour
     public virtual void Update()
     {
         if (!this.isAngry && this.leaper.monster.health < this.leaper.monster.maxHealth) this.BecomeAngry();
-        this.transform.localRotation = Quaternion.Lerp(this.qA, this.qB, Mathf.SmoothStep((float)0, 1f, this.ssh.GetPercentage()));
+        this.transform.localRotation = Quaternion.Lerp(this.qA, this.qB, Mathf.SmoothStep(0f, 1f, this.ssh.GetPercentage()));
         if (this.ssh.IsDone()) this.SwitchQuaternions();
     }
 

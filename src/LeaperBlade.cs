@@ -46,7 +46,7 @@ public class LeaperBlade : MonoBehaviour
                     FloatingText.CreateFloatingText(textPosition, FloatingText.FormatDamageForText(damage), Color.white, FloatingText.HeroTookDamageFontSize, hero);
                     hero.ui.prefabMaster.CreateBloodSplat(raycastHit2D.point);
                     hero.ui.EmitBloodSplashAtPosition(raycastHit2D.point);
-                    hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color=", Leaper.fontColor), ">Leaper's Blades</color> lashed you for "), (object)damage), " damage.")), hero.ui.combatLog.leaperTexture, null, null);
+                    hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color=", Leaper.fontColor), ">Leaper's Blades</color> lashed you for "), damage), " damage.")), hero.ui.combatLog.leaperTexture, null, null);
                 }
                 else
                 {

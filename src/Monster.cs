@@ -98,13 +98,11 @@ public class Monster : Creature
 						monster.maxHealth = monster.maxHealth * 10;
 						monster.health = monster.maxHealth;
 						monster.eliteHealthBar.gameObject.SetActive(true);
-						var newPosY = monster.redArrowPosition.transform.localPosition.y + 0.43f;
 						Vector3 redArrowLocalPosition = monster.redArrowPosition.transform.localPosition;
-						redArrowLocalPosition.y = newPosY;
+						redArrowLocalPosition.y = monster.redArrowPosition.transform.localPosition.y + 0.43f;
 						monster.redArrowPosition.transform.localPosition = redArrowLocalPosition;
-						var floatTextPosY = monster.floatingTextSpawnPoint.transform.localPosition.y + 0.43f;
 						Vector3 floatTextLocalPosition = monster.floatingTextSpawnPoint.transform.localPosition;
-						floatTextLocalPosition.y = floatTextPosY;
+						floatTextLocalPosition.y = monster.floatingTextSpawnPoint.transform.localPosition.y + 0.43f;
 						monster.floatingTextSpawnPoint.transform.localPosition = floatTextLocalPosition;
 					}
 				}
@@ -138,9 +136,8 @@ public class Monster : Creature
 			isAlive = true;
 		}
 
-		var randomFlipValue = UnityEngine.Random.Range(0, 2) != 0 ? -1 : 1;
 		Vector3 localScale = transform.localScale;
-		localScale.x = randomFlipValue;
+		localScale.x = UnityEngine.Random.Range(0, 2) != 0 ? -1 : 1;
 		transform.localScale = localScale;
 		hero = newHero;
 		if (!gameObject.activeSelf)
@@ -169,8 +166,8 @@ public class Monster : Creature
 			return;
 		}
 
-		Vector3 trans = redArrowPosition.transform.position + new Vector3(0, 0.2f, 0);
-		GameObject exclamationPoint = (GameObject)Instantiate(hero.ui.prefabMaster.monsterExclamation, trans, Quaternion.identity);
+		Vector3 exclamationPosition = redArrowPosition.transform.position + new Vector3(0, 0.2f, 0);
+		GameObject exclamationPoint = (GameObject)Instantiate(hero.ui.prefabMaster.monsterExclamation, exclamationPosition, Quaternion.identity);
 		hero.levelCreator.AddToCurrentLevel(exclamationPoint);
 		var monsterExclamationPoint = (MonsterExclamation)exclamationPoint.GetComponent(typeof(MonsterExclamation));
 		monsterExclamationPoint.monster = (Monster)gameObject.GetComponent(typeof(Monster));
@@ -284,17 +281,15 @@ public class Monster : Creature
 
 		if (transform.localScale.x >= 0)
 		{
-			Vector3 localScale5 = transform.localScale;
-			var localScaleX5 = 1;
-			localScale5.x = localScaleX5;
-			transform.localScale = localScale5;
+			Vector3 localScale = transform.localScale;
+			localScale.x = 1;
+			transform.localScale = localScale;
 		}
 		else
 		{
-			Vector3 localScale6 = transform.localScale;
-			var localScaleX6 = -1;
-			localScale6.x = localScaleX6;
-			transform.localScale = localScale6;
+			Vector3 localScale = transform.localScale;
+			localScale.x = -1;
+			transform.localScale = localScale;
 		}
 
 		Hero currentHero = null;
@@ -305,15 +300,15 @@ public class Monster : Creature
 			hero.ui.combatLog.skullTexture);
 		hero.ui.bloodSplash.transform.position = transform.position;
 		hero.ui.bloodSplash.Emit(UnityEngine.Random.Range(45, 56));
-		var enumerator01 = UnityRuntimeServices.GetEnumerator(hero.ui.gameInfo.heroes);
-		while (enumerator01.MoveNext())
+		var vibrationEnumerator = UnityRuntimeServices.GetEnumerator(hero.ui.gameInfo.heroes);
+		while (vibrationEnumerator.MoveNext())
 		{
-			var item = enumerator01.Current;
+			var item = vibrationEnumerator.Current;
 			if (!(item is Hero))
 				item = (Hero)RuntimeServices.Coerce(item, typeof(Hero));
 			currentHero = (Hero)(item);
 			currentHero.vibrator.AddVibration(0.4f, 0.15f);
-			UnityRuntimeServices.Update(enumerator01, currentHero);
+			UnityRuntimeServices.Update(vibrationEnumerator, currentHero);
 		}
 
 		if (!hero.ui.punisher.finalPunishments.NoCoinsFromSlainEnemies())
@@ -341,15 +336,15 @@ public class Monster : Creature
 		}
 
 		float extraHeartsPercentage = 0;
-		var enumerator02 = UnityRuntimeServices.GetEnumerator(hero.ui.gameInfo.heroes);
-		while (enumerator02.MoveNext())
+		var dropChanceEnumerator = UnityRuntimeServices.GetEnumerator(hero.ui.gameInfo.heroes);
+		while (dropChanceEnumerator.MoveNext())
 		{
-			var item = enumerator02.Current;
+			var item = dropChanceEnumerator.Current;
 			if (!(item is Hero))
 				item = (Hero)RuntimeServices.Coerce(item, typeof(Hero));
 			currentHero = (Hero)(item);
 			extraHeartsPercentage = extraHeartsPercentage + currentHero.passives.GetExtraHealthDropChance();
-			UnityRuntimeServices.Update(enumerator02, currentHero);
+			UnityRuntimeServices.Update(dropChanceEnumerator, currentHero);
 		}
 
 		if (ChallengeManager.Get().currentChallenge.type != ChallengeType.OneHundredHealthChallenge)
@@ -386,27 +381,27 @@ public class Monster : Creature
 
 		if (loots.Count > 0)
 		{
-			var enumerator03 = UnityRuntimeServices.GetEnumerator(loots);
-			while (enumerator03.MoveNext())
+			var lootEnumerator = UnityRuntimeServices.GetEnumerator(loots);
+			while (lootEnumerator.MoveNext())
 			{
-				var item = enumerator03.Current;
+				var item = lootEnumerator.Current;
 				if (!(item is GameObject))
 					item = (GameObject)RuntimeServices.Coerce(item, typeof(GameObject));
 				var lootObject = (GameObject)(item);
 				if (lootObject)
 				{
 					hero.levelCreator.AddToCurrentLevel(lootObject);
-					UnityRuntimeServices.Update(enumerator03, lootObject);
+					UnityRuntimeServices.Update(lootEnumerator, lootObject);
 					if (lootObject.tag == "SmallKey")
 					{
 						((SmallKey)lootObject.GetComponent(typeof(SmallKey))).Init(hero);
-						UnityRuntimeServices.Update(enumerator03, lootObject);
+						UnityRuntimeServices.Update(lootEnumerator, lootObject);
 					}
 
 					lootObject.SetActive(true);
-					UnityRuntimeServices.Update(enumerator03, lootObject);
+					UnityRuntimeServices.Update(lootEnumerator, lootObject);
 					MakeLootFly(lootObject);
-					UnityRuntimeServices.Update(enumerator03, lootObject);
+					UnityRuntimeServices.Update(lootEnumerator, lootObject);
 				}
 			}
 		}
@@ -442,31 +437,31 @@ public class Monster : Creature
 				ball.gameObject.AddComponent(typeof(DestroyWhenInvisible));
 				MakeLootFly(ball.gameObject);
 				MakeLootFly(ball.gameObject);
-				var enumerator04 = UnityRuntimeServices.GetEnumerator(ball.flailKnight.spinner.links);
-				while (enumerator04.MoveNext())
+				var linkEnumerator = UnityRuntimeServices.GetEnumerator(ball.flailKnight.spinner.links);
+				while (linkEnumerator.MoveNext())
 				{
-					var item = enumerator04.Current;
+					var item = linkEnumerator.Current;
 					if (!(item is GameObject))
 						item = (GameObject)RuntimeServices.Coerce(item, typeof(GameObject));
 					GameObject link = (GameObject)(item);
 					link.transform.localScale = new Vector3(2, 2, 1);
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					hero.levelCreator.AddToCurrentLevel(link);
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					link.gameObject.layer = 22;
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					link.AddComponent(typeof(Rigidbody2D));
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					link.GetComponent<Rigidbody2D>().angularDrag = 1.6f;
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					link.GetComponent<Rigidbody2D>().mass = 0.6f;
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					link.AddComponent(typeof(DestroyWhenInvisible));
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					MakeLootFly(link);
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 					MakeLootFly(link);
-					UnityRuntimeServices.Update(enumerator04, link);
+					UnityRuntimeServices.Update(linkEnumerator, link);
 				}
 
 				break;
@@ -477,25 +472,23 @@ public class Monster : Creature
 		{
 			var gibContainer = (GibContainer)spawnedGibContainer.GetComponent(typeof(GibContainer));
 			gibContainer.transform.parent = transform.parent;
-			var absLocalScaleX = Mathf.Abs(gibContainer.transform.localScale.x);
 			Vector3 localScale = gibContainer.transform.localScale;
-			localScale.x = absLocalScaleX;
+			localScale.x = Mathf.Abs(gibContainer.transform.localScale.x);
 			gibContainer.transform.localScale = localScale;
 			Transform child = null;
 			if (transform.localScale.x < 0)
 			{
-				var enumerator05 = UnityRuntimeServices.GetEnumerator(gibContainer.transform);
-				while (enumerator05.MoveNext())
+				var flippedGibEnumerator = UnityRuntimeServices.GetEnumerator(gibContainer.transform);
+				while (flippedGibEnumerator.MoveNext())
 				{
-					var item = enumerator05.Current;
+					var item = flippedGibEnumerator.Current;
 					if (!(item is Transform))
 						item = (Transform)RuntimeServices.Coerce(item, typeof(Transform));
 					child = (Transform)(item);
-					Vector3 localScale7 = child.localScale;
-					var localScaleX7 = -1;
-					localScale7.x = localScaleX7;
-					child.localScale = localScale7;
-					UnityRuntimeServices.Update(enumerator05, child);
+					Vector3 childLocalScale = child.localScale;
+					childLocalScale.x = -1;
+					child.localScale = childLocalScale;
+					UnityRuntimeServices.Update(flippedGibEnumerator, child);
 				}
 			}
 
@@ -506,47 +499,47 @@ public class Monster : Creature
 			}
 
 			gibContainer.gameObject.SetActive(true);
-			var enumerator06 = UnityRuntimeServices.GetEnumerator(gibContainer.transform);
-			while (enumerator06.MoveNext())
+			var gibEnumerator = UnityRuntimeServices.GetEnumerator(gibContainer.transform);
+			while (gibEnumerator.MoveNext())
 			{
-				var item = enumerator06.Current;
+				var item = gibEnumerator.Current;
 				if (!(item is Transform))
 					item = (Transform)RuntimeServices.Coerce(item, typeof(Transform));
 				child = (Transform)(item);
 				child.GetComponent<Rigidbody2D>().velocity = GetComponent<Rigidbody2D>().velocity;
-				UnityRuntimeServices.Update(enumerator06, child);
+				UnityRuntimeServices.Update(gibEnumerator, child);
 				if (impactType == DamageImpactType.Explosion)
 				{
 					MakeLootFly(child.gameObject);
-					UnityRuntimeServices.Update(enumerator06, child);
+					UnityRuntimeServices.Update(gibEnumerator, child);
 				}
 				else
 				{
 					var randomForce = UnityEngine.Random.Range(-80f, 80f);
 					child.GetComponent<Rigidbody2D>().AddForce(new Vector2(randomForce, UnityEngine.Random.Range(80f, 90f)));
-					UnityRuntimeServices.Update(enumerator06, child);
+					UnityRuntimeServices.Update(gibEnumerator, child);
 					child.GetComponent<Rigidbody2D>().AddTorque(randomForce);
-					UnityRuntimeServices.Update(enumerator06, child);
+					UnityRuntimeServices.Update(gibEnumerator, child);
 				}
 
 				if (onFire)
 				{
 					Transform onFireChild = child.transform.Find("OnFire");
-					UnityRuntimeServices.Update(enumerator06, child);
+					UnityRuntimeServices.Update(gibEnumerator, child);
 					if (onFireChild)
 					{
 						((GibOnFire)onFireChild.GetComponent(typeof(GibOnFire))).Engulf();
 						((SpriteRenderer)child.GetComponent(typeof(SpriteRenderer))).color = GibOnFire.charredColor;
-						UnityRuntimeServices.Update(enumerator06, child);
+						UnityRuntimeServices.Update(gibEnumerator, child);
 					}
 				}
 			}
 		}
 
-		var enumerator07 = UnityRuntimeServices.GetEnumerator(hero.ui.gameInfo.heroes);
-		while (enumerator07.MoveNext())
+		var soulEnumerator = UnityRuntimeServices.GetEnumerator(hero.ui.gameInfo.heroes);
+		while (soulEnumerator.MoveNext())
 		{
-			var item = enumerator07.Current;
+			var item = soulEnumerator.Current;
 			if (!(item is Hero))
 				item = (Hero)RuntimeServices.Coerce(item, typeof(Hero));
 			currentHero = (Hero)(item);
@@ -557,12 +550,12 @@ public class Monster : Creature
 				if (soulIndex == 0)
 				{
 					currentHero.ui.poolManager.PutSoulAtPosition(transform.position, currentHero);
-					UnityRuntimeServices.Update(enumerator07, currentHero);
+					UnityRuntimeServices.Update(soulEnumerator, currentHero);
 				}
 				else
 				{
 					currentHero.ui.poolManager.PutSoulAtPosition(transform.position + (Vector3)new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)), currentHero);
-					UnityRuntimeServices.Update(enumerator07, currentHero);
+					UnityRuntimeServices.Update(soulEnumerator, currentHero);
 				}
 			}
 		}

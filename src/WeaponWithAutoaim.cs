@@ -19,9 +19,9 @@ public class WeaponWithAutoaim : Weapon2 {
             return null;
         }
 
-        Vector3 topLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
-        Vector3 bottomRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
-        Collider2D[] hitMonsters = Physics2D.OverlapAreaAll(new Vector2(topLeft.x, topLeft.y), new Vector2(bottomRight.x, bottomRight.y), 1 << 8);
+        Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
+        Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        Collider2D[] hitMonsters = Physics2D.OverlapAreaAll(new Vector2(bottomLeft.x, bottomLeft.y), new Vector2(topRight.x, topRight.y), 1 << 8);
         float closestDistance = 0;
         Monster closestMonster = null;
         bool closestMonsterIsInLineOfSight = false;
@@ -58,9 +58,9 @@ public class WeaponWithAutoaim : Weapon2 {
             return null;
         }
 
-        Vector3 topLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
-        Vector3 bottomRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
-        Collider2D[] hitBodies = Physics2D.OverlapAreaAll(new Vector2(topLeft.x, topLeft.y), new Vector2(bottomRight.x, bottomRight.y), 1 << 30);
+        Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
+        Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        Collider2D[] hitBodies = Physics2D.OverlapAreaAll(new Vector2(bottomLeft.x, bottomLeft.y), new Vector2(topRight.x, topRight.y), 1 << 30);
         float closestDistance = 0;
         BossBody closestBody = null;
         bool closestBodyIsInLineOfSight = false;

@@ -33,40 +33,40 @@ public class IceWandBolt : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector = ((targetCreature != null) ? ((Component)targetCreature).transform.position : ((Component)targetBossBody).transform.position);
-			((Component)this).transform.position = Vector3.MoveTowards(((Component)this).transform.position, vector, movementSpeed * Time.deltaTime);
-			if (!(Vector3.Distance(((Component)this).transform.position, vector) > distanceThreshold))
+			Vector3 targetPosition = ((targetCreature != null) ? targetCreature.transform.position : targetBossBody.transform.position);
+			transform.position = Vector3.MoveTowards(transform.position, targetPosition, movementSpeed * Time.deltaTime);
+			if (!(Vector3.Distance(transform.position, targetPosition) > distanceThreshold))
 			{
-				string text = null;
+				string victimName = null;
 				if (targetCreature)
 				{
-					Monster monster = (Monster)((Component)targetCreature).GetComponent(typeof(Monster));
+					Monster monster = (Monster)targetCreature.GetComponent(typeof(Monster));
 					if (monster.health > 0)
 					{
-						Vector3 position = ((!monster.floatingTextSpawnPoint) ? ((Component)monster).transform.position : monster.floatingTextSpawnPoint.transform.position);
+						Vector3 position = ((!monster.floatingTextSpawnPoint) ? monster.transform.position : monster.floatingTextSpawnPoint.transform.position);
 						FloatingText.CreateFloatingText(position, FloatingText.FormatDamageForText(damage), Color.white, (int)((!damageIsCrit) ? FloatingText.DamageDealtFontSize : (FloatingText.DamageDealtFontSize * 1.25f)), hero);
 					}
-					((Component)monster).GetComponent<Rigidbody2D>().mass = 1.5f;
-					if ((Zaerie)((Component)monster).GetComponent(typeof(Zaerie)))
+					monster.GetComponent<Rigidbody2D>().mass = 1.5f;
+					if ((Zaerie)monster.GetComponent(typeof(Zaerie)))
 					{
-						((Component)monster).GetComponent<Rigidbody2D>().gravityScale = 0.02f;
+						monster.GetComponent<Rigidbody2D>().gravityScale = 0.02f;
 					}
 					hero.stats.damageDealt = hero.stats.damageDealt + damage;
-					monster.DealDamage(damage, DamageImpactType.Melee, ((Component)this).gameObject, damageIsCrit, hero);
+					monster.DealDamage(damage, DamageImpactType.Melee, gameObject, damageIsCrit, hero);
 					hero.passives.GiveHealthOnHit();
-					((Component)monster).GetComponent<Rigidbody2D>().AddForce(new Vector2((float)0, UnityEngine.Random.Range(115f, 115f)));
-					((Creature)monster).ActivateIcicles();
-					text = CombatLog.FormatStringWithColorTag(((Component)monster).gameObject.name);
-					hero.ui.combatLog.AddEntryWithTextures("Your <color=" + IceWand.fontColor + ">Ice Wand</color> chilled " + text + " for " + damage + " damage.", hero.ui.combatLog.iceWandTexture, null, null);
+					monster.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, UnityEngine.Random.Range(115f, 115f)));
+					monster.ActivateIcicles();
+					victimName = CombatLog.FormatStringWithColorTag(monster.gameObject.name);
+					hero.ui.combatLog.AddEntryWithTextures("Your <color=" + IceWand.fontColor + ">Ice Wand</color> chilled " + victimName + " for " + damage + " damage.", hero.ui.combatLog.iceWandTexture, null, null);
 					Explode();
 				}
 				else if (targetBossBody)
 				{
 					hero.stats.damageDealt = hero.stats.damageDealt + damage;
-					targetBossBody.DealDamageAndStuff(damage, ((Component)this).transform.position, true, damageIsCrit);
+					targetBossBody.DealDamageAndStuff(damage, transform.position, true, damageIsCrit);
 					hero.passives.GiveHealthOnHit();
-					text = CombatLog.FormatStringWithColorTag(((Component)targetBossBody.boss).gameObject.name);
-					hero.ui.combatLog.AddEntryWithTextures("Your <color=" + IceWand.fontColor + ">Ice Wand</color> chilled " + text + " for " + damage + " damage.", hero.ui.combatLog.iceWandTexture, null, null);
+					victimName = CombatLog.FormatStringWithColorTag(targetBossBody.boss.gameObject.name);
+					hero.ui.combatLog.AddEntryWithTextures("Your <color=" + IceWand.fontColor + ">Ice Wand</color> chilled " + victimName + " for " + damage + " damage.", hero.ui.combatLog.iceWandTexture, null, null);
 					Explode();
 				}
 			}
@@ -75,14 +75,14 @@ public class IceWandBolt : MonoBehaviour
 
 	public virtual void Explode()
 	{
-		((Component)hero.ui.iceWandBoltExplosion.transform).transform.position = ((Component)this).transform.position;
+		hero.ui.iceWandBoltExplosion.transform.position = transform.position;
 		hero.ui.iceWandBoltExplosion.Emit(45);
-		AudioSource.PlayClipAtPoint(explosionClip, ((Component)this).transform.position, hero.ui.vm.sfxLevel * 0.1f);
-		hero.levelCreator.AddToCurrentLevel(((Component)particleTrail).gameObject);
+		AudioSource.PlayClipAtPoint(explosionClip, transform.position, hero.ui.vm.sfxLevel * 0.1f);
+		hero.levelCreator.AddToCurrentLevel(particleTrail.gameObject);
 		particleTrail.enableEmission = false;
-		e selfDestructor = (e)((Component)particleTrail).gameObject.AddComponent(typeof(e));
+		SelfDestructor selfDestructor = (SelfDestructor)particleTrail.gameObject.AddComponent(typeof(SelfDestructor));
 		selfDestructor.Invoke("SelfDestruct", 0.75f);
-		UnityEngine.Object.Destroy(((Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	public virtual void Main()

@@ -67,13 +67,13 @@ public class Zaerie : MonoBehaviour
 	public virtual void OnBecameVisible()
 	{
 		GetComponent<Rigidbody2D>().isKinematic = false;
-		((Zaerie)(object)GetComponent(typeof(Zaerie))).enabled = true;
+		((Zaerie)GetComponent(typeof(Zaerie))).enabled = true;
 	}
 	
 	public virtual void OnBecameInvisible()
 	{
 		GetComponent<Rigidbody2D>().isKinematic = true;
-		((Zaerie)(object)GetComponent(typeof(Zaerie))).enabled = false;
+		((Zaerie)GetComponent(typeof(Zaerie))).enabled = false;
 	}
 	
 	public virtual void Update()
@@ -81,7 +81,7 @@ public class Zaerie : MonoBehaviour
 		handSaw.transform.Rotate(new Vector3(0f, 0f, handSawSpinSpeed * Time.deltaTime));
 		if (monster.isAlive)
 		{
-			transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.identity, (float)(200 * Time.deltaTime));
+			transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.identity, 200 * Time.deltaTime);
 			if (hero.ui.gameInfo.heroes.Count > 1)
 			{
 				Hero closestHero = null;
@@ -107,7 +107,7 @@ public class Zaerie : MonoBehaviour
 						}
 					}
 				}
-				if ((bool)closestHero && (UnityEngine.Object)hero != (UnityEngine.Object)closestHero)
+				if (closestHero && hero != closestHero)
 				{
 					hero = closestHero;
 					monster.hero = hero;
@@ -128,7 +128,7 @@ public class Zaerie : MonoBehaviour
 				}
 			}
 			float force = forceSpeed;
-			if (((Creature)(object)GetComponent(typeof(Creature))).iciclesAreActive)
+			if (((Creature)GetComponent(typeof(Creature))).iciclesAreActive)
 			{
 				force *= 0.5f;
 			}
@@ -158,7 +158,7 @@ public class Zaerie : MonoBehaviour
 	{
 		if (monster.isAlive)
 		{
-			if (((SpriteRenderer)(object)bodyContainer.GetComponent(typeof(SpriteRenderer))).isVisible)
+			if (((SpriteRenderer)bodyContainer.GetComponent(typeof(SpriteRenderer))).isVisible)
 			{
 				if (!hero)
 				{

@@ -24,7 +24,7 @@ public class ZaerieExplosion : MonoBehaviour
 		hero.ui.vm.PlaySoundEffect(GetComponent<AudioSource>());
 		orangeExplosion.Emit(80);
 		smoke.Emit(40);
-		((ZaerieExplosion)(object)GetComponent(typeof(ZaerieExplosion))).enabled = true;
+		((ZaerieExplosion)GetComponent(typeof(ZaerieExplosion))).enabled = true;
 	}
 	
 	public virtual void Update()
@@ -32,15 +32,13 @@ public class ZaerieExplosion : MonoBehaviour
 		float percentage = ssh.GetPercentage();
 		float alpha = Mathf.SmoothStep(0.5f, 0f, percentage);
 		Color color = gradient.color;
-		float newAlpha;
-		color.a = newAlpha = alpha;
-		Color newColor;
-		gradient.color = newColor = color;
+		color.a = alpha;
+		gradient.color = color;
 	}
 	
 	public virtual void DestroyThis()
 	{
-		((PooledObject)(object)GetComponent(typeof(PooledObject))).AddToPool();
+		((PooledObject)GetComponent(typeof(PooledObject))).AddToPool();
 	}
 	
 	public virtual void Main()

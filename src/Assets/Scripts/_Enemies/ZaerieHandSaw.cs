@@ -25,7 +25,7 @@ public class ZaerieHandSaw : MonoBehaviour
 		if (!zaerie.enabled)
 		{
 			zaerie.enabled = true;
-			((MonsterAlwaysFacesHero)(object)zaerie.GetComponent(typeof(MonsterAlwaysFacesHero))).enabled = true;
+			((MonsterAlwaysFacesHero)zaerie.GetComponent(typeof(MonsterAlwaysFacesHero))).enabled = true;
 		}
 	}
 	
@@ -37,7 +37,7 @@ public class ZaerieHandSaw : MonoBehaviour
 		{
 			if (hero.CanTakeDamage() && !(Time.time < zaerie.lastTimeHitHero + 0.85f) && !hero.CanBlockExplosion(transform.position))
 			{
-				int baseDamage = ((Monster)(object)zaerie.GetComponent(typeof(Monster))).baseDamage;
+				int baseDamage = ((Monster)zaerie.GetComponent(typeof(Monster))).baseDamage;
 				int damageDealt = hero.DealDamage(baseDamage, ElementType.Physical);
 				hero.ui.prefabMaster.CreateBloodSplat(point);
 				hero.ui.EmitBloodSplashAtPosition(point);
@@ -60,7 +60,7 @@ public class ZaerieHandSaw : MonoBehaviour
 				hero.ui.combatLog.AddEntryWithTextures(text, hero.ui.combatLog.shieldTexture, null, null);
 			}
 		}
-		if (((SpriteRenderer)(object)GetComponent(typeof(SpriteRenderer))).isVisible)
+		if (((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).isVisible)
 		{
 			sparks.Emit(Mathf.RoundToInt(150 * Time.deltaTime));
 			if (!(Time.time < timeSoundLastPlayed + 0.1f))

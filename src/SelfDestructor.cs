@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class e : MonoBehaviour {
+public class SelfDestructor : MonoBehaviour {
 
     public virtual void SelfDestruct() {
         UnityEngine.Object.Destroy(gameObject);
