@@ -11,10 +11,8 @@ public class HeroIsFlinching : MonoBehaviour {
 	public virtual void Flinch(){
 		hero.isFlinching = true;
 		((HeroIsFlinching)GetComponent(typeof(HeroIsFlinching))).enabled = false;
-		float neckAngle = 16.4f;
 		Vector3 neckLocalEuler = neck.transform.localEulerAngles;
-		float setNeckLocalEulerZ1 = neckAngle;
-		neckLocalEuler.z = setNeckLocalEulerZ1;
+		neckLocalEuler.z = 16.4f;
 		neck.transform.localEulerAngles = neckLocalEuler;
 		CancelInvoke();
 		Invoke("StopFlinching", hero.passives.GetReducedStunDuration(0.3f));
@@ -32,14 +30,11 @@ public class HeroIsFlinching : MonoBehaviour {
 		float percentage = (Time.time - healthyStartTime) / 0.3f;
 		float neckAngle = Mathf.SmoothStep(16.4f, 0, percentage);
 		Vector3 neckLocalEuler = neck.transform.localEulerAngles;
-		float setNeckLocalEulerZ1 = neckAngle;
-		neckLocalEuler.z = setNeckLocalEulerZ1;
+		neckLocalEuler.z = neckAngle;
 		neck.transform.localEulerAngles = neckLocalEuler;
 		if(Time.time >= healthyEndTime){
-			int setNeckLocalEulerZ = 0;
 			Vector3 neckLocalEuler2 = neck.transform.localEulerAngles;
-			float setNeckLocalEulerZ2 = setNeckLocalEulerZ;
-			neckLocalEuler2.z = setNeckLocalEulerZ2;
+			neckLocalEuler2.z = 0;
 			neck.transform.localEulerAngles = neckLocalEuler2;
 			((HeroIsFlinching)GetComponent(typeof(HeroIsFlinching))).enabled = false;
 		}

@@ -32,8 +32,7 @@ public class HeroIsStealthed : MonoBehaviour {
 		hero.isStealthed = true;
 		otherSpriteRenderers.Clear();
 		otherSpriteRendererColors.Clear();
-		Component[] components = hero.gameObject.GetComponentsInChildren(typeof(SpriteRenderer));
-		foreach(Component component in components){
+		foreach(Component component in hero.gameObject.GetComponentsInChildren(typeof(SpriteRenderer))){
 			SpriteRenderer spriteRenderer = (SpriteRenderer)component.gameObject.GetComponent(typeof(SpriteRenderer));
 			EmeraldDagger emeraldDaggerScript = (EmeraldDagger)spriteRenderer.gameObject.GetComponent(typeof(EmeraldDagger));
 			if(emeraldDaggerScript){
@@ -47,18 +46,14 @@ public class HeroIsStealthed : MonoBehaviour {
 		ssh = SmoothStepHelper.CreateWithDuration(0.75f);
 		
 		hero.eyesWhite.color = emeraldEyeColor;
-		int setColorA = 0;
 		Color eyesWhiteColor = hero.eyesWhite.color;
-		float setColorA2 = setColorA;
-		eyesWhiteColor.a = setColorA2;
+		eyesWhiteColor.a = 0;
 		hero.eyesWhite.color = eyesWhiteColor;
 		hero.eyesWhite.gameObject.SetActive(true);
 		hero.emeraldStealthSmoke.enableEmission = true;
 		hero.emeraldStealthSmoke2.Emit(24);
-		int setEmeraldGlowColorA = 0;
 		Color emeraldDaggerGlowColor = hero.emeraldDaggerGlow.color;
-		float setEmeraldGlowColorA2 = setEmeraldGlowColorA;
-		emeraldDaggerGlowColor.a = setEmeraldGlowColorA2;
+		emeraldDaggerGlowColor.a = 0;
 		hero.emeraldDaggerGlow.color = emeraldDaggerGlowColor;
 		hero.emeraldDaggerGlow.gameObject.SetActive(true);
 		
@@ -74,15 +69,12 @@ public class HeroIsStealthed : MonoBehaviour {
 				hero.ui.cameraContainer.stealthKillZoom.Zoom(false);
 			}
 			hero.eyesWhite.gameObject.SetActive(false);
-			SpriteRenderer spriteRenderer = null;
 			foreach(SpriteRenderer skinSpriteRenderer in skinSpriteRenderers){
-				spriteRenderer = skinSpriteRenderer;
-				spriteRenderer.color = hero.skinColor;
+				skinSpriteRenderer.color = hero.skinColor;
 			}
 			foreach(SpriteRenderer otherSpriteRenderer in otherSpriteRenderers){
-				spriteRenderer = otherSpriteRenderer;
-				if(spriteRenderer){
-					spriteRenderer.color = otherSpriteRendererColors[otherSpriteRenderers.IndexOf(spriteRenderer)];
+				if(otherSpriteRenderer){
+					otherSpriteRenderer.color = otherSpriteRendererColors[otherSpriteRenderers.IndexOf(otherSpriteRenderer)];
 				}
 			}
 			if(hero.isStealthed){
@@ -94,17 +86,13 @@ public class HeroIsStealthed : MonoBehaviour {
 				}
 			}
 			if(emeraldDagger){
-				int setDaggerColorA = 1;
 				Color emeraldDaggerColor = emeraldDagger.color;
-				float setDaggerColorA2 = setDaggerColorA;
-				emeraldDaggerColor.a = setDaggerColorA2;
+				emeraldDaggerColor.a = 1;
 				emeraldDagger.color = emeraldDaggerColor;
 				emeraldDagger = null;
 			}
-			int setEmeraldGlowColorA = 0;
 			Color emeraldDaggerGlowColor = hero.emeraldDaggerGlow.color;
-			float setEmeraldGlowColorA2 = setEmeraldGlowColorA;
-			emeraldDaggerGlowColor.a = setEmeraldGlowColorA2;
+			emeraldDaggerGlowColor.a = 0;
 			hero.emeraldDaggerGlow.color = emeraldDaggerGlowColor;
 			hero.emeraldDaggerGlow.gameObject.SetActive(false);
 			hero.emeraldStealthSmoke.enableEmission = false;
@@ -115,32 +103,26 @@ public class HeroIsStealthed : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		SpriteRenderer spriteRenderer = null;
 		foreach(SpriteRenderer skinSpriteRenderer in skinSpriteRenderers){
-			spriteRenderer = skinSpriteRenderer;
-			spriteRenderer.color = Color.Lerp(hero.skinColor, blackSkinColor, Mathf.SmoothStep(0, 1, ssh.GetPercentage()));
+			skinSpriteRenderer.color = Color.Lerp(hero.skinColor, blackSkinColor, Mathf.SmoothStep(0, 1, ssh.GetPercentage()));
 		}
 		foreach(SpriteRenderer otherSpriteRenderer in otherSpriteRenderers){
-			spriteRenderer = otherSpriteRenderer;
-			if(spriteRenderer){
-				float newA = Mathf.SmoothStep(otherSpriteRendererColors[otherSpriteRenderers.IndexOf(spriteRenderer)].a, 0, ssh.GetPercentage());
-				Color spriteRendererColor = spriteRenderer.color;
-				float setSpriteRendererColorA = newA;
-				spriteRendererColor.a = setSpriteRendererColorA;
-				spriteRenderer.color = spriteRendererColor;
+			if(otherSpriteRenderer){
+				float newA = Mathf.SmoothStep(otherSpriteRendererColors[otherSpriteRenderers.IndexOf(otherSpriteRenderer)].a, 0, ssh.GetPercentage());
+				Color spriteRendererColor = otherSpriteRenderer.color;
+				spriteRendererColor.a = newA;
+				otherSpriteRenderer.color = spriteRendererColor;
 			}
 		}
 		float eyesWhiteA = Mathf.SmoothStep(0, 1, ssh.GetPercentage());
 		Color eyesWhiteColor = hero.eyesWhite.color;
-		float setEyesWhiteColorA = eyesWhiteA;
-		eyesWhiteColor.a = setEyesWhiteColorA;
+		eyesWhiteColor.a = eyesWhiteA;
 		hero.eyesWhite.color = eyesWhiteColor;
 		hero.emeraldDaggerGlow.color = Color.Lerp(new Color(0, 0, 0, 0), normalHeroEmeraldDaggerGlow, Mathf.SmoothStep(0, 1, ssh.GetPercentage()));
 		if(emeraldDagger){
 			float daggerAlpha = Mathf.SmoothStep(1, 0.5f, ssh.GetPercentage());
 			Color emeraldDaggerColor = emeraldDagger.color;
-			float setEmeraldDaggerColorA = daggerAlpha;
-			emeraldDaggerColor.a = setEmeraldDaggerColorA;
+			emeraldDaggerColor.a = daggerAlpha;
 			emeraldDagger.color = emeraldDaggerColor;
 		}
 		if(ssh.IsDone()){

@@ -14,8 +14,7 @@ public class HeroIsStunned : MonoBehaviour {
 		}
 		duration = hero.passives.GetReducedStunDuration(duration);
 		if(!((HeroIsStunned)GetComponent(typeof(HeroIsStunned))).enabled && hero.CanTakeDamage()){
-			MyUI ui = hero.ui;
-				if(!ui.bigBlackScreenOverlay.gameObject.activeSelf){
+				if(!hero.ui.bigBlackScreenOverlay.gameObject.activeSelf){
 					FlagBanner flag = (FlagBanner)hero.inventory.equippedItem.GetComponent(typeof(FlagBanner));
 				if(flag){
 						if(hero.inventoryItemHeldBeforePickingUpFlag && hero.inventoryItemHeldBeforePickingUpFlag.gameObject){
@@ -34,10 +33,8 @@ public class HeroIsStunned : MonoBehaviour {
 			hero.ogreStunParticles.enableEmission = true;
 			hero.ogreStunParticles.Play();
 			ssh = SmoothStepHelper.CreateWithDuration(duration);
-			float overlayA = 0.1608f;
 			Color overlayColor = overlay.color;
-			float setOverlayColorA = overlayA;
-			overlayColor.a = setOverlayColorA;
+			overlayColor.a = 0.1608f;
 			overlay.color = overlayColor;
 			overlay.gameObject.SetActive(true);
 			hero.ui.combatLog.AddEntry("You became stunned!");
@@ -48,10 +45,8 @@ public class HeroIsStunned : MonoBehaviour {
 		Hero hero = (Hero)GetComponent(typeof(Hero));
 		hero.isStunned = false;
 		((HeroIsStunned)GetComponent(typeof(HeroIsStunned))).enabled = false;
-		int setNeckZ = 0;
 		Vector3 neckLocalEuler = hero.neck.transform.localEulerAngles;
-		float setNeckZ2 = setNeckZ;
-		neckLocalEuler.z = setNeckZ2;
+		neckLocalEuler.z = 0;
 		hero.neck.transform.localEulerAngles = neckLocalEuler;
 		hero.ogreStunParticles.enableEmission = false;
 		overlay.gameObject.SetActive(false);
@@ -61,31 +56,22 @@ public class HeroIsStunned : MonoBehaviour {
 	
 	public virtual void LateUpdate(){
 		Hero hero = (Hero)GetComponent(typeof(Hero));
-		float neckAngle = -22.29f;
-		Vector3 neckLocalEuler3 = hero.neck.transform.localEulerAngles;
-		float setNeckZ2 = neckAngle;
-		neckLocalEuler3.z = setNeckZ2;
-		hero.neck.transform.localEulerAngles = neckLocalEuler3;
+		Vector3 neckLocalEuler = hero.neck.transform.localEulerAngles;
+		neckLocalEuler.z = -22.29f;
+		hero.neck.transform.localEulerAngles = neckLocalEuler;
 		// Arms
-		float leftArmRotZ = 355.67f;
 		Vector3 rightArmLocalEuler = hero.rightArm.transform.localEulerAngles;
-		float setRightZ = leftArmRotZ;
-		rightArmLocalEuler.z = setRightZ;
+		rightArmLocalEuler.z = 355.67f;
 		hero.rightArm.transform.localEulerAngles = rightArmLocalEuler;
-		float rightArmRotZ = -355.67f;
-		Vector3 leftArmLocalEuler3 = hero.leftArm.transform.localEulerAngles;
-		float setLeftZ2 = rightArmRotZ;
-		leftArmLocalEuler3.z = setLeftZ2;
-		hero.leftArm.transform.localEulerAngles = leftArmLocalEuler3;
-		int setLeftscaleY = 1;
+		Vector3 leftArmLocalEuler = hero.leftArm.transform.localEulerAngles;
+		leftArmLocalEuler.z = -355.67f;
+		hero.leftArm.transform.localEulerAngles = leftArmLocalEuler;
 		Vector3 leftArmLocalScale = hero.leftArm.transform.localScale;
-		float setLeftscaleY2 = setLeftscaleY;
-		leftArmLocalScale.y = setLeftscaleY2;
+		leftArmLocalScale.y = 1;
 		hero.leftArm.transform.localScale = leftArmLocalScale;
 		float overlayA = Mathf.SmoothStep(0.1608f, 0, ssh.GetPercentage());
-		Color overlayTransformLocalEuler = overlay.color;
-		float setOverlayTransformLocalEulerZ1 = overlayA;
-		overlayTransformLocalEuler.a = setOverlayTransformLocalEulerZ1;
-		overlay.color = overlayTransformLocalEuler;
+		Color overlayColor = overlay.color;
+		overlayColor.a = overlayA;
+		overlay.color = overlayColor;
 	}
 }

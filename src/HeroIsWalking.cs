@@ -18,10 +18,8 @@ public class HeroIsWalking : MonoBehaviour {
 	
 	public virtual void OnDisable(){
 		CancelInvoke();
-		int setZ = 0;
 		Vector3 transformLocalEuler = transform.localEulerAngles;
-		float setZ2 = setZ;
-		transformLocalEuler.z = setZ2;
+		transformLocalEuler.z = 0;
 		transform.localEulerAngles = transformLocalEuler;
 		hero.feetDust.enableEmission = false;
 	}
@@ -53,17 +51,13 @@ public class HeroIsWalking : MonoBehaviour {
 	    }
 		if(isStandingOnFloor){
 			if(transform.localEulerAngles.z > 340){
-				float setZ = 1.4f;
 				Vector3 transformLocalEuler = transform.localEulerAngles;
-				float setZ2 = setZ;
-				transformLocalEuler.z = setZ2;
+				transformLocalEuler.z = 1.4f;
 				transform.localEulerAngles = transformLocalEuler;
 			}
 			else{
-				float setZ3 = 358.6f;
 				Vector3 transformLocalEuler2 = transform.localEulerAngles;
-				float setZ4 = setZ3;
-				transformLocalEuler2.z = setZ4;
+				transformLocalEuler2.z = 358.6f;
 				transform.localEulerAngles = transformLocalEuler2;
 				if(onElevator){
 					hero.elevatorFootstepSound.pitch = Random.Range(0.9f, 1.1f);
@@ -78,10 +72,8 @@ public class HeroIsWalking : MonoBehaviour {
 			}
 		}
 		else{
-			int setZ5 = 0;
 			Vector3 transformLocalEuler3 = transform.localEulerAngles;
-			float setZ6 = setZ5;
-			transformLocalEuler3.z = setZ6;
+			transformLocalEuler3.z = 0;
 			transform.localEulerAngles = transformLocalEuler3;
 		}
 	    Invoke("Tilt", !hero.shield.IsRaised() && !hero.isUsingFlamethrower ? 0.1f : 0.15f);

@@ -18,7 +18,7 @@ public class GiveLaxativeToBiggunsCC : CutsceneController {
 		RhinoCat mrBigguns = (RhinoCat)GetComponent(typeof(RhinoCat));
 		GameObject key = (GameObject)Instantiate(hero.ui.prefabMaster.smallKey, transform.position, Quaternion.identity);
 		((SmallKey)key.GetComponent(typeof(SmallKey))).Init(hero);
-		key.GetComponent<Rigidbody2D>().velocity = (Vector2)BaseballGrenade.GetDesiredVelocity(transform.position, hero.transform.position, 0.75f);
+		key.GetComponent<Rigidbody2D>().velocity = BaseballGrenade.GetDesiredVelocity(transform.position, hero.transform.position, 0.75f);
 		mrBigguns.PrepareConversation(false);
 		(mrBigguns.conversation.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D).enabled = true;
 		base.EndScene();

@@ -254,11 +254,11 @@ public class Hero : Creature{
         
 		if (GameObject.FindWithTag("KEYBOARD_COOP") && ui.gameInfo.heroes.Count>1) {
 			int n=ui.gameInfo.heroes.IndexOf(thisHero)+1;
-			MassiveGuiPanelItem i=ui.massiveGui.leftPanel.CreateItem("Edit Controls for Player "+n+"...","#ffffff","Edit the keyboard mappings for Player "+n+".",null,ui.massiveGui.keyboardCoopControls_ChoosePlayerCat,null);
-			i.actionText="Edit controls for Player "+n;
-			i.mobileActionText="Edit Controls";
-			i.action=MassiveGuiPanelItemAction.EditControlsForKeyboardCoopPlayer;
-			i.keyboardCoopHero=thisHero;
+			MassiveGuiPanelItem editControlsItem=ui.massiveGui.leftPanel.CreateItem("Edit Controls for Player "+n+"...","#ffffff","Edit the keyboard mappings for Player "+n+".",null,ui.massiveGui.keyboardCoopControls_ChoosePlayerCat,null);
+			editControlsItem.actionText="Edit controls for Player "+n;
+			editControlsItem.mobileActionText="Edit Controls";
+			editControlsItem.action=MassiveGuiPanelItemAction.EditControlsForKeyboardCoopPlayer;
+			editControlsItem.keyboardCoopHero=thisHero;
 		}
 		
 		string welcome=("Welcome to Tallowmere version "+levelCreator.versionChecker.thisVersion+levelCreator.versionChecker.subPoint+".  Please enjoy your stay.");
@@ -273,16 +273,16 @@ public class Hero : Creature{
 		coins=0;
 		jumpSparksOrigForward=jumpSparks.transform.forward;
 		PrefabMaster p=PrefabMaster.GetPrefabMaster();
-		Hair d=(Hair)(UnityEngine.Object.Instantiate(p.defaultHair) as GameObject).GetComponent(typeof(Hair));
-		d.Equip(thisHero);
+		Hair defaultHair=(Hair)(UnityEngine.Object.Instantiate(p.defaultHair) as GameObject).GetComponent(typeof(Hair));
+		defaultHair.Equip(thisHero);
 		Outfit o=(Outfit)(UnityEngine.Object.Instantiate(p.treasureHunterOutfit) as GameObject).GetComponent(typeof(Outfit));
 		EquipmentAttributes ea=(EquipmentAttributes)o.gameObject.AddComponent(typeof(EquipmentAttributes));
 		ea.AssignRandomAttributes(1,thisHero);
 		o.Equip(thisHero);
 		Shield s=(Shield)(UnityEngine.Object.Instantiate(p.defaultShield) as GameObject).GetComponent(typeof(Shield));
-		EquipmentAttributes f=(EquipmentAttributes)s.gameObject.AddComponent(typeof(EquipmentAttributes));
-		f.panelIconTexture=ui.massiveGui.defaultShieldTexture;
-		f.AssignRandomAttributes(1,thisHero);
+		EquipmentAttributes shieldAttributes=(EquipmentAttributes)s.gameObject.AddComponent(typeof(EquipmentAttributes));
+		shieldAttributes.panelIconTexture=ui.massiveGui.defaultShieldTexture;
+		shieldAttributes.AssignRandomAttributes(1,thisHero);
 		s.Equip(thisHero);
 		ui.massiveGui.UpdateWeaponItems();
 		ui.massiveGui.UpdateOutfitItems();
@@ -291,9 +291,9 @@ public class Hero : Creature{
 		ui.massiveGui.UpdateHeadgearItems();
 		inventory.playAcquiredSpeech=false;
 		Axe a=(Axe)(UnityEngine.Object.Instantiate(p.axe) as GameObject).GetComponent(typeof(Axe));
-		EquipmentAttributes e=(EquipmentAttributes)a.gameObject.AddComponent(typeof(EquipmentAttributes));
-		e.panelIconTexture=ui.massiveGui.axeTexture;
-		e.AssignRandomAttributes(1,thisHero);
+		EquipmentAttributes axeAttributes=(EquipmentAttributes)a.gameObject.AddComponent(typeof(EquipmentAttributes));
+		axeAttributes.panelIconTexture=ui.massiveGui.axeTexture;
+		axeAttributes.AssignRandomAttributes(1,thisHero);
 		inventory.AddItemToInventory(a);
 		
 		if (ChallengeManager.Get().currentChallenge.type!=ChallengeType.OneHundredHealthChallenge) {
@@ -396,7 +396,7 @@ public class Hero : Creature{
                 GameObject g=null;
                 if ((transform.localScale.x>=0 && A) || (transform.localScale.x<0 && D)) g=futureWallBackCheck;
                 else g=futureWallCheck;
-                Collider2D col=Physics2D.OverlapPoint((Vector2)g.transform.position,1);
+                Collider2D col=Physics2D.OverlapPoint(g.transform.position,1);
                 if (col && col.gameObject.tag=="Block" && col.gameObject.name!="TheCage") {
                     blockMoveKeyPress=true;
 					transform.position=previousPosition;
@@ -437,7 +437,7 @@ public class Hero : Creature{
 			Collider2D[] colliders=new Collider2D[1];
 			int n=Physics2D.OverlapPointNonAlloc(new Vector2(transform.position.x,transform.position.y),colliders,8388608);
 			if ((ui.weaponWheel.wheelObjectRectTransform.gameObject.activeSelf && !ui.weaponWheel.hiding && inventory.equippedItem.gameObject.tag!="FlagBanner" || n>0) && !(Time.time-thisHero.timeFinishedWaypointing<0.5f)) {
-					TreasureChest loot=null;
+					TreasureChest chest=null;
 					if (HeroInput.GetActionDown(MimAction.Interact,thisHero)) {
 						if (ui.weaponWheel.wheelObjectRectTransform.gameObject.activeSelf && !ui.weaponWheel.hiding && inventory.equippedItem.gameObject.tag!="FlagBanner") {
 							if (ui.weaponWheel.mode==WeaponWheelMode.Normal) ui.weaponWheel.ActivateEditMode();
@@ -604,29 +604,29 @@ public class Hero : Creature{
 							}
 							
 							else if (tag=="TreasureChest") {
-								loot=((TreasureChest)colliders[0].gameObject.GetComponent(typeof(TreasureChest)));
-								if (loot.state==TreasureChestState.Closed) {
+								chest=((TreasureChest)colliders[0].gameObject.GetComponent(typeof(TreasureChest)));
+								if (chest.state==TreasureChestState.Closed) {
 									vibrator.AddVibration(0.4f,0.1f);
-									if (loot.lockedByBoss || loot.lockedByElite) {
+									if (chest.lockedByBoss || chest.lockedByElite) {
 										ui.vm.PlaySoundEffect(keyRequiredSound);
 										ShakeScreen();
 									} else {
 										stealthComponent.Unstealth();
-										loot.Open();
+										chest.Open();
 									}
-								} else if (loot.state==TreasureChestState.Open) {
+								} else if (chest.state==TreasureChestState.Open) {
 									vibrator.AddVibration(0.4f,0.1f);
 									stealthComponent.Unstealth();
-									if (loot.loot) {
+									if (chest.loot) {
 										bool shouldEquip=ui.treasureChestPopUp.lootIsAnUpgrade;
-										if (loot.loot.GetComponent(typeof(Consumable)) || (shouldEquip && loot.loot.GetComponent(typeof(Weapon2)) && loot.loot.tag!=inventory.equippedItem.gameObject.tag || !AutoEquipBetterLoot())) shouldEquip=false;
-										TreasureChest.InitLootForHero(loot,loot.loot,thisHero,shouldEquip);
-										loot.loot=null;
+										if (chest.loot.GetComponent(typeof(Consumable)) || (shouldEquip && chest.loot.GetComponent(typeof(Weapon2)) && chest.loot.tag!=inventory.equippedItem.gameObject.tag || !AutoEquipBetterLoot())) shouldEquip=false;
+										TreasureChest.InitLootForHero(chest,chest.loot,thisHero,shouldEquip);
+										chest.loot=null;
 
-										if (loot.unbossedGlow.gameObject.activeSelf) ((FadeOutSpriteRenderer)loot.unbossedGlow.gameObject.AddComponent(typeof(FadeOutSpriteRenderer))).duration=1.5f;
+										if (chest.unbossedGlow.gameObject.activeSelf) ((FadeOutSpriteRenderer)chest.unbossedGlow.gameObject.AddComponent(typeof(FadeOutSpriteRenderer))).duration=1.5f;
 										stats.itemsGainedFromChests++;
-										loot.Close();
-									} else loot.Close();
+										chest.Close();
+									} else chest.Close();
 								}
 							}
 							else if (tag=="Waypoint") {
@@ -901,13 +901,13 @@ public class Hero : Creature{
 						}
 						
 						else if (tag=="TreasureChest") {
-							loot=((TreasureChest)colliders[0].gameObject.GetComponent(typeof(TreasureChest)));
-							if (loot.state==TreasureChestState.Closed) {
-								if (loot.lockedByBoss) {
+							chest=((TreasureChest)colliders[0].gameObject.GetComponent(typeof(TreasureChest)));
+							if (chest.state==TreasureChestState.Closed) {
+								if (chest.lockedByBoss) {
 									interactionText.gameObject.GetComponent<GUIText>().text=s+"(Defeat boss to open)";
 									interactionText.canvasText.text="(Defeat Boss to Open)";
 								}
-								else if (loot.lockedByElite) {
+								else if (chest.lockedByElite) {
 									interactionText.gameObject.GetComponent<GUIText>().text=s+"(Defeat elite to open)";
 									interactionText.canvasText.text="(Defeat Elite to Open)";
 								} else {
@@ -919,23 +919,23 @@ public class Hero : Creature{
 									ui.newCanvas.singleplayerInteractionText.text=interactionText.gameObject.GetComponent<GUIText>().text;
 									ui.newCanvas.singleplayerInteractionBox.SetActive(true);
 								}
-							} else if (loot.state==TreasureChestState.Open) {
-								if (loot.loot) {
-									ui.treasureChestPopUp.chest=loot;
-									string ss=null;
-									EquipmentAttributes ia=(EquipmentAttributes)loot.loot.GetComponent(typeof(EquipmentAttributes));
+							} else if (chest.state==TreasureChestState.Open) {
+								if (chest.loot) {
+									ui.treasureChestPopUp.chest=chest;
+									string lootName=null;
+									EquipmentAttributes ia=(EquipmentAttributes)chest.loot.GetComponent(typeof(EquipmentAttributes));
 									bool shouldEquip=false;
 									if (ia) {
 										shouldEquip=ui.treasureChestPopUp.SetText(ia.equipmentName,ia.GetRarityColorColor(),ia.rarity,ia.condensedDescription,ia.gameObject,thisHero);
 										
-										ss=ia.equipmentName;
+										lootName=ia.equipmentName;
 									}
 									else {
-										Consumable c=(Consumable)loot.loot.GetComponent(typeof(Consumable));
-										shouldEquip=ui.treasureChestPopUp.SetText(loot.loot.name,Color.white,0,((c)?c.description:null),loot.loot,thisHero);
-										ss=loot.loot.name;
+										Consumable c=(Consumable)chest.loot.GetComponent(typeof(Consumable));
+										shouldEquip=ui.treasureChestPopUp.SetText(chest.loot.name,Color.white,0,((c)?c.description:null),chest.loot,thisHero);
+										lootName=chest.loot.name;
 									}
-									interactionText.gameObject.GetComponent<GUIText>().text=s+((shouldEquip && AutoEquipBetterLoot())?"Equip ":"Take ")+ss;
+									interactionText.gameObject.GetComponent<GUIText>().text=s+((shouldEquip && AutoEquipBetterLoot())?"Equip ":"Take ")+lootName;
 									interactionText.canvasText.text=(shouldEquip && AutoEquipBetterLoot())?"Equip Loot":"Take Loot";
 								} else {
 									interactionText.gameObject.GetComponent<GUIText>().text=s+"Close";
@@ -1056,7 +1056,6 @@ public class Hero : Creature{
 			return 0;
 		}
 		if (ui.punisher.finalPunishments.EnemiesDealDoubleDamage()) amount*=2;
-		int v=amount;
 		if (elementType!=ElementType.SacrificialKittens) {
 			if (!ui.punisher.finalPunishments.ResistancesAreNulled()) {
 				int resValue=0;
