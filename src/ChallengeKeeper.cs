@@ -13,7 +13,7 @@ public class ChallengeKeeper : NPC
 			hero = Hero.GetHero ();
 		conversation.sentences.Clear ();
 		Challenge challenge = ChallengeManager.Get ().currentChallenge;
-		if (challenge != null && challenge.type != 0) {
+		if (challenge != null && challenge.type != ChallengeType.None) {
 			conversation.sentences.Add (CreateSentence (5, "So, you have accepted the <color=" + challenge.titleHexColor + ">" + challenge.title + "</color>."));
 			conversation.sentences.Add (CreateSentence (4, "Care to choose another?"));
 		} else {

@@ -118,10 +118,10 @@ public class GameSaver : MonoBehaviour {
 			sh.savedShields.Add(ss);
 		}
 		foreach (Hat h in hero.em.hats) {
-			SavedHat sh2 = new SavedHat();
-			FillSavedGear(sh2, h.gameObject, hero.hat == h);
-			sh2.textID = GetPrefabName(h.gameObject);
-			sh.savedHats.Add(sh2);
+			SavedHat savedHat = new SavedHat();
+			FillSavedGear(savedHat, h.gameObject, hero.hat == h);
+			savedHat.textID = GetPrefabName(h.gameObject);
+			sh.savedHats.Add(savedHat);
 		}
 		foreach (Outfit o in hero.em.outfits) {
 			SavedOutfit so = new SavedOutfit();

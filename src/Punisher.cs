@@ -47,21 +47,21 @@ public class Punisher : NPC {
 
 	public virtual void UpdateConversation() {
 		conversation.sentences.Clear();
-		int enabled = EnabledCount();
-		if (enabled == 0) {
+		int enabledCount = EnabledCount();
+		if (enabledCount == 0) {
 			conversation.sentences.Add(CreateSentence(5, "Seek a greater challenge?  Choose your punishments."));
 		}
 		else {
-			conversation.sentences.Add(CreateSentence(5, "You bear " + enabled + " of " + punishments.Count + " punishments."));
+			conversation.sentences.Add(CreateSentence(5, "You bear " + enabledCount + " of " + punishments.Count + " punishments."));
 			conversation.sentences.Add(CreateSentence(3, "Care to change them?"));
 		}
 	}
 
 	int EnabledCount() {
-		int enabled = 0;
+		int enabledCount = 0;
 		foreach (Punishment punishment in punishments) {
-			if (punishment.isEnabled) enabled++;
+			if (punishment.isEnabled) enabledCount++;
 		}
-		return enabled;
+		return enabledCount;
 	}
 }

@@ -22,7 +22,7 @@ public class SmallKey : MonoBehaviour {
 
     public new virtual void OnCollisionEnter2D(Collision2D coll) {
         if ( Time.time >= timeLastPlayed + 0.1f ) {
-			if ( !VelocityIsWithinThreshold(GetComponent<Rigidbody2D>().velocity.x) && !VelocityIsWithinThreshold(GetComponent<Rigidbody2D>().velocity.y) ) {
+			if ( !VelocityIsBeyondThreshold(GetComponent<Rigidbody2D>().velocity.x) && !VelocityIsBeyondThreshold(GetComponent<Rigidbody2D>().velocity.y) ) {
 				return;
 			}
 			hero.ui.vm.PlaySoundEffect(hitSound);
@@ -30,7 +30,7 @@ public class SmallKey : MonoBehaviour {
         }
     }
 
-    public virtual bool VelocityIsWithinThreshold(float number) {
+    public virtual bool VelocityIsBeyondThreshold(float number) {
         float threshold = 0.5f;
 		return number >= threshold || number <= -threshold;
     }

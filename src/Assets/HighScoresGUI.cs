@@ -58,9 +58,9 @@ public class HighScoresGUI : MonoBehaviour {
 				bottomRow.SetActive(false);
 				
 				// Move text for confirm/cancel buttons up
-				foreach (GUIText texttt in mobileButtonGUITexts) {
-					texttt.pixelOffset = new Vector2(texttt.pixelOffset.x,
-																					 texttt.pixelOffset.y - 50);
+				foreach (GUIText buttonText in mobileButtonGUITexts) {
+					buttonText.pixelOffset = new Vector2(buttonText.pixelOffset.x,
+																					 buttonText.pixelOffset.y - 50);
 				}
 				foreach (GUITexture tex in mobileButtonGUITextures) {
 					tex.pixelInset = new Rect(tex.pixelInset.x,

@@ -8,7 +8,7 @@ public class HeroEquipmentTextFadeOut : MonoBehaviour {
 	public float[] startAlphas;
 
 	public virtual void FadeOut() {
-		texts = (GUIText[])Array.ConvertAll(GetComponentsInChildren(typeof(GUIText)), c => (GUIText)c);
+		texts = Array.ConvertAll(GetComponentsInChildren(typeof(GUIText)), c => (GUIText)c);
 		startAlphas = new float[texts.Length];
 		for (int i = 0; i < texts.Length; i++) startAlphas[i] = texts[i].color.a;
 		ssh = SmoothStepHelper.CreateWithDuration(1.5f);

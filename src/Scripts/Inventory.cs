@@ -220,7 +220,7 @@ public class Inventory : MonoBehaviour {
 	#endregion
 	
 	#region Add Combat Log Entry for Game Object
-	public void AddCombatLogEntryForGameObject (GameObject go, string newName, Texture t3) {
+	public void AddCombatLogEntryForGameObject (GameObject go, string newName, Texture sideTexture) {
 		string type = "obtained a";
 		Weapon2 weaponComponent = go.GetComponent(typeof(Weapon2)) as Weapon2;
 		if (weaponComponent != null) {
@@ -230,7 +230,7 @@ public class Inventory : MonoBehaviour {
 				type = "obtained an"; //obtained an <anti-stun>
 			}
 		}
-		hero.ui.combatLog.AddEntryWithTextures("You " + type + " <color=" + CombatLog.GetHexColorFromString(newName) + ">" + newName + "</color>.", t3, null, null);
+		hero.ui.combatLog.AddEntryWithTextures("You " + type + " <color=" + CombatLog.GetHexColorFromString(newName) + ">" + newName + "</color>.", sideTexture, null, null);
 	}
 	#endregion
 	
@@ -428,8 +428,8 @@ public class Inventory : MonoBehaviour {
 									}
 								}
 								if (desiredIndex >= 0) {
-									InventoryItem boundWeaponWheelSlot = weaponWheelSlotItems[desiredIndex];
-									newPos = items.IndexOf(boundWeaponWheelSlot);
+									InventoryItem boundItem = weaponWheelSlotItems[desiredIndex];
+									newPos = items.IndexOf(boundItem);
 								}
 
 								if (cycleWeaponUp == true || cycleWeaponDown == true) {

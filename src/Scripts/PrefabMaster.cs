@@ -120,7 +120,7 @@ public class PrefabMaster : MonoBehaviour {
 			Rigidbody2D body = hit.gameObject.GetComponent(typeof(Rigidbody2D)) as Rigidbody2D;
 			if (body && !pushed.Contains(body) && !body.isKinematic) {
 				pushed.Add(body);
-				Vector2 direction = (Vector2)(hit.transform.position - source.transform.position);
+				Vector2 direction = hit.transform.position - source.transform.position;
 				if (direction == Vector2.zero) direction = new Vector2(0, 1);
 				body.velocity += direction.normalized * 10;
 			}

@@ -20,9 +20,9 @@ public class CoinTriggerHandler : MonoBehaviour {
 						FloatingText.CreateFloatingText( transform.position, "+"+coin.value+" "+(coin.value != 1 ? "Coins":"Coin"), FloatingText.CoinColor, coin.value != 1 ? 17 : FloatingText.CoinFontSize, hero );
 						// COMBAT LOG - START
 						CombatLog combatLog = hero.ui.combatLog;
-						bool lastEntry = combatLog.GetLastEntry() == "You picked up <color="+Coin.fontColor+">"+coin.value+" "+(coin.value != 1 ? "Coins" : "Coin")+"</color>.";
-						bool lastEntryHasCoin = combatLog.GetLastEntry() == "You picked up <color="+Coin.fontColor+">"+combatLog.coinsObtained+" Coins</color>.";
-						if( lastEntry || lastEntryHasCoin ){
+						bool lastEntryIsThisPickup = combatLog.GetLastEntry() == "You picked up <color="+Coin.fontColor+">"+coin.value+" "+(coin.value != 1 ? "Coins" : "Coin")+"</color>.";
+						bool lastEntryIsCoinsTotal = combatLog.GetLastEntry() == "You picked up <color="+Coin.fontColor+">"+combatLog.coinsObtained+" Coins</color>.";
+						if( lastEntryIsThisPickup || lastEntryIsCoinsTotal ){
 							combatLog.coinsObtained += coin.value;
 							combatLog.EditLastEntry("You picked up <color="+Coin.fontColor+">"+combatLog.coinsObtained+" Coins</color>.");
 						}else{
