@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 [System.Serializable]
@@ -76,7 +75,7 @@ public class Conversation : MonoBehaviour
 		}
 
 		var dead = true;
-		foreach (Hero h in (IEnumerable)hero.ui.gameInfo.heroes) {
+		foreach (Hero h in hero.ui.gameInfo.heroes) {
 			if (h.isAlive) {
 				dead = false;
 				break;
@@ -99,7 +98,7 @@ public class Conversation : MonoBehaviour
 			}
 
 			currentSentence = sentences [nextSentence];
-			currentSpeechBubble = (SpeechBubble)((GameObject)((GameObject)GameObject.Instantiate (speechBubblePrefab, Vector3.zero, Quaternion.identity))).GetComponent (typeof(SpeechBubble));
+			currentSpeechBubble = (SpeechBubble)((GameObject)GameObject.Instantiate (speechBubblePrefab, Vector3.zero, Quaternion.identity)).GetComponent (typeof(SpeechBubble));
 			currentSpeechBubble.words = currentSentence.words;
 
 			currentSpeechBubble.spawnPoint.transform.parent = currentSentence.talkingPoint.transform;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Linq;
-using System.Collections;
 using System.Collections.Generic;
 
 [System.Serializable]
@@ -32,7 +31,7 @@ public class AwardSouls : ConversationEvent
 	public override void ExecuteEvent (Hero commandingHero)
 	{
 		hero = commandingHero;
-		var banner = (FlagBanner)((FlagBanner)((Component)hero.inventory.equippedItem).GetComponent (typeof(FlagBanner)));
+		var banner = (FlagBanner)hero.inventory.equippedItem.GetComponent (typeof(FlagBanner));
 
 		banner.hasBeenTurnedIn = true;
 
@@ -61,9 +60,9 @@ public class AwardSouls : ConversationEvent
 				spriteRenderer.sortingOrder = spriteRenderer.sortingOrder + (hero.flagsTurnedIn * 5);
 			}
 		}
-		int i2;
-		for (i2 = 0; i2 < soulsToAward; i2++) {
-			Invoke ("AwardSoul", i2 * 0.1f);
+		int soulIndex;
+		for (soulIndex = 0; soulIndex < soulsToAward; soulIndex++) {
+			Invoke ("AwardSoul", soulIndex * 0.1f);
 		}
 
 		Invoke ("Finish", 0.1f * soulsToAward + 1);
@@ -71,7 +70,7 @@ public class AwardSouls : ConversationEvent
 
 	public virtual void AwardSoul ()
 	{
-		foreach (Hero h in (IEnumerable)hero.ui.gameInfo.heroes) {
+		foreach (Hero h in hero.ui.gameInfo.heroes) {
 			
 			hero.ui.poolManager.PutSoulAtPosition (transform.position, h);
 		}
@@ -82,7 +81,7 @@ public class AwardSouls : ConversationEvent
 	{
 		hero.eventsCompleted++;
 
-		GameObject foundSmallKey = (GameObject)((GameObject)GameObject.Instantiate (hero.ui.prefabMaster.smallKey, transform.position, Quaternion.identity));
+		GameObject foundSmallKey = (GameObject)GameObject.Instantiate (hero.ui.prefabMaster.smallKey, transform.position, Quaternion.identity);
 		((SmallKey)foundSmallKey.GetComponent (typeof(SmallKey))).Init (hero);
 		foundSmallKey.GetComponent<Rigidbody2D>().velocity = (Vector2)BaseballGrenade.GetDesiredVelocity (transform.position, hero.transform.position, 0.75f);
 

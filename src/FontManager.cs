@@ -52,7 +52,7 @@ public class FontManager : MonoBehaviour
 		{
 			if (h.GetPlayerInputType() == LocalCoopSetupInputType.Xbox)
 			{
-				Material m = (Material) mat;
+				Material m = mat;
 				
 				if (m == ps3UpMaterial)
 					mat = xboxUpMaterial;

@@ -56,7 +56,7 @@ public class Tutorial : MonoBehaviour
 		string nextItemName = hero.input.nextItem.GetDisplayName(hero);
 		string showInventoryName = hero.input.showInventory.GetDisplayName(hero);
 		string showWeaponWheelName = hero.input.showWeaponWheel.GetDisplayName(hero);
-		if ((bool)hero.mobileButtonArea)
+		if (hero.mobileButtonArea)
 		{
 			instructions.Add("Welcome to Tallowmere.  To move, <color=#" + blueColor + ">roll your left thumb side to side</color>.");
 			instructions.Add("To jump, <color=#" + blueColor + ">tap Jump</color>.  You can jump repeatedly in mid-air.");
@@ -66,7 +66,7 @@ public class Tutorial : MonoBehaviour
 			instructions.Add("Welcome to Tallowmere.  To move, press <color=#" + blueColor + ">" + moveLeftName + "</color> and <color=#" + blueColor + ">" + moveRightName + "</color>.");
 			instructions.Add("To jump, press <color=#" + blueColor + ">" + jumpName + "</color>.  You can jump repeatedly in mid-air.");
 		}
-		if ((bool)hero.mobileButtonArea)
+		if (hero.mobileButtonArea)
 		{
 			if (Screen.height <= 480)
 			{
@@ -117,14 +117,12 @@ public class Tutorial : MonoBehaviour
 
 	public virtual void ResetAlphas()
 	{
-		int num = 1;
 		Color color = instructionText.color;
-		color.a = num;
+		color.a = 1;
 		instructionText.color = color;
-		float num3 = 0.3922f;
-		Color color3 = instructionBackground.color;
-		color3.a = num3;
-		instructionBackground.color = color3;
+		Color backgroundColor = instructionBackground.color;
+		backgroundColor.a = 0.3922f;
+		instructionBackground.color = backgroundColor;
 	}
 
 	public virtual void Start()
@@ -151,10 +149,9 @@ public class Tutorial : MonoBehaviour
 		Rect pixelInset = instructionBackground.pixelInset;
 		pixelInset.width = width;
 		instructionBackground.pixelInset = pixelInset;
-		float num2 = -(instructionBackground.pixelInset.width * 0.5f);
-		Rect pixelInset3 = instructionBackground.pixelInset;
-		pixelInset3.x = num2;
-		instructionBackground.pixelInset = pixelInset3;
+		Rect centeredInset = instructionBackground.pixelInset;
+		centeredInset.x = -(instructionBackground.pixelInset.width * 0.5f);
+		instructionBackground.pixelInset = centeredInset;
 	}
 
 	public virtual void LateUpdate()
@@ -162,11 +159,10 @@ public class Tutorial : MonoBehaviour
 		Hero hero = ui.hero;
 		if (hero.CanDoStuff())
 		{
-			int num = position;
-			switch (num)
+			switch (position)
 			{
 			case 0:
-				if ((bool)hero.mobileButtonArea)
+				if (hero.mobileButtonArea)
 				{
 					if (hero.mobileMovementArea.movingLeft)
 					{
@@ -204,7 +200,7 @@ public class Tutorial : MonoBehaviour
 				}
 				break;
 			case 2:
-				if ((bool)hero.mobileButtonArea)
+				if (hero.mobileButtonArea)
 				{
 					if (HeroInput.GetActionUp(MimAction.ShieldBlock, hero))
 					{
@@ -217,21 +213,21 @@ public class Tutorial : MonoBehaviour
 				}
 				else
 				{
-					float num2 = 0f;
+					float currentHoldTime = 0f;
 					if (HeroInput.GetActionDown(MimAction.ShieldBlock, hero))
 					{
 						rightClickStartTime = Time.time;
 					}
 					if (HeroInput.GetAction(MimAction.ShieldBlock, hero))
 					{
-						num2 = Time.time - rightClickStartTime;
+						currentHoldTime = Time.time - rightClickStartTime;
 					}
 					if (HeroInput.GetActionUp(MimAction.ShieldBlock, hero))
 					{
 						rightClickEndTime = Time.time;
 						rightClickTotalTime += rightClickEndTime - rightClickStartTime;
 					}
-					if (!(rightClickTotalTime + num2 < 1))
+					if (!(rightClickTotalTime + currentHoldTime < 1))
 					{
 						Advance();
 					}
@@ -244,7 +240,7 @@ public class Tutorial : MonoBehaviour
 					if (leftClicks >= 4)
 					{
 						Advance();
-						if ((bool)hero.mobileButtonArea)
+						if (hero.mobileButtonArea)
 						{
 							Invoke("BeginFadingOut", 2.5f);
 						}
@@ -252,7 +248,7 @@ public class Tutorial : MonoBehaviour
 				}
 				break;
 			case 4:
-				if (!(bool)hero.mobileButtonArea && (UserInput.CycleWeaponUp(hero) || UserInput.CycleWeaponDown(hero)))
+				if (!hero.mobileButtonArea && (UserInput.CycleWeaponUp(hero) || UserInput.CycleWeaponDown(hero)))
 				{
 					upDownPresses++;
 					if (upDownPresses >= 4)
@@ -262,17 +258,17 @@ public class Tutorial : MonoBehaviour
 				}
 				break;
 			case 5:
-				if (!(bool)hero.mobileButtonArea && (HeroInput.GetActionDown(MimAction.ShowInventory, hero) || ((bool)hero.mobileButtonArea && hero.mobileButtonArea.showInventoryDown) || (inventoryHasBeenShown && hero.ui.massiveGui.slidingDown)))
+				if (!hero.mobileButtonArea && (HeroInput.GetActionDown(MimAction.ShowInventory, hero) || (hero.mobileButtonArea && hero.mobileButtonArea.showInventoryDown) || (inventoryHasBeenShown && hero.ui.massiveGui.slidingDown)))
 				{
 					Advance();
-					if (hero.ui.gameInfo.heroes.Count > 1 || (bool)hero.mobileButtonArea)
+					if (hero.ui.gameInfo.heroes.Count > 1 || hero.mobileButtonArea)
 					{
 						Invoke("BeginFadingOut", 2.5f);
 					}
 				}
 				break;
 			case 6:
-				if (!(bool)hero.mobileButtonArea && hero.ui.weaponWheel.hiding)
+				if (!hero.mobileButtonArea && hero.ui.weaponWheel.hiding)
 				{
 					Advance();
 					Invoke("BeginFadingOut", 2.5f);
@@ -281,14 +277,12 @@ public class Tutorial : MonoBehaviour
 			}
 			if (fadingOut)
 			{
-				float num3 = Mathf.SmoothStep(1f, 0f, ssh.GetPercentage());
 				Color color = instructionText.color;
-				color.a = num3;
+				color.a = Mathf.SmoothStep(1f, 0f, ssh.GetPercentage());
 				instructionText.color = color;
-				float num5 = Mathf.SmoothStep(0.3922f, 0f, ssh.GetPercentage());
-				Color color3 = instructionBackground.color;
-				color3.a = num5;
-				instructionBackground.color = color3;
+				Color backgroundColor = instructionBackground.color;
+				backgroundColor.a = Mathf.SmoothStep(0.3922f, 0f, ssh.GetPercentage());
+				instructionBackground.color = backgroundColor;
 				if (ssh.IsDone())
 				{
 					PlayerPrefs.SetInt("FinishedTutorial", 1);

@@ -63,7 +63,7 @@ public class YouHaveDied : MonoBehaviour
 		{
 			interactKey = hero.input.interact.GetDisplayName(hero);
 		}
-		if ((bool)hero.mobileButtonArea)
+		if (hero.mobileButtonArea)
 		{
 			hero.ui.highScoresGUI.mobileQuickRestart.SetActive(true);
 		}
@@ -77,7 +77,7 @@ public class YouHaveDied : MonoBehaviour
 		{
 			GameSaver.DeleteSavedGameFile(hero.ui.gameInfo.heroes.Count);
 		}
-		if (ChallengeManager.Get().currentChallenge.type != 0)
+		if (ChallengeManager.Get().currentChallenge.type != ChallengeType.None)
 		{
 			ChallengeManager.Get().SaveToDisk(hero);
 		}
@@ -86,15 +86,13 @@ public class YouHaveDied : MonoBehaviour
 		hero.ui.prefabMaster.enabled = false;
 		int startAlpha = 0;
 		Color color = blackBackground.color;
-		float alpha;
-		color.a = alpha = startAlpha;
-		Color newColor;
-		blackBackground.color = newColor = color;
+		color.a = startAlpha;
+		blackBackground.color = color;
 		gameObject.SetActive(true);
 		score = new HighScore();
 		score.dateTime = DateTime.Now;
 		PlayerPrefs.Save();
-		((YouHaveDied)(object)GetComponent(typeof(YouHaveDied))).enabled = true;
+		((YouHaveDied)GetComponent(typeof(YouHaveDied))).enabled = true;
 		Invoke("SetPhaseToNegative1", 2f);
 	}
 	
@@ -172,10 +170,8 @@ public class YouHaveDied : MonoBehaviour
 			{
 				alpha = Mathf.SmoothStep(0f, 0.38431373f, ssh.GetPercentage());
 				color = blackBackground.color;
-				float newAlpha;
-				color.a = newAlpha = alpha;
-				Color newColor;
-				blackBackground.color = newColor = color;
+				color.a = alpha;
+				blackBackground.color = color;
 			}
 			else if (currentPhase == 1)
 			{
@@ -189,15 +185,12 @@ public class YouHaveDied : MonoBehaviour
 					}
 					loweredY = hero.ui.highScoresGUI.transform.position.y + -1;
 					guiPosition = hero.ui.highScoresGUI.transform.position;
-					float newY;
-					guiPosition.y = newY = loweredY;
-					Vector3 newPosition;
-					hero.ui.highScoresGUI.transform.position = newPosition = guiPosition;
+					guiPosition.y = loweredY;
+					hero.ui.highScoresGUI.transform.position = guiPosition;
 					hero.ui.highScoresGUI.ClearCache();
 					hero.ui.highScoresGUI.ShowHighScores(hero.kittensSacrificed);
-					GameObject[] foundHealthBars = GameObject.FindGameObjectsWithTag("EliteHealthBar");
 					i = 0;
-					healthBars = foundHealthBars;
+					healthBars = GameObject.FindGameObjectsWithTag("EliteHealthBar");
 					for (healthBarCount = healthBars.Length; i < healthBarCount; i++)
 					{
 						healthBars[i].SetActive(false);
@@ -210,16 +203,12 @@ public class YouHaveDied : MonoBehaviour
 			{
 				deathTextY = Mathf.SmoothStep(youHaveDiedOrigY, youHaveDiedOrigY + 1, ssh.GetPercentage());
 				deathTextPosition = transform.position;
-				float newDeathTextY;
-				deathTextPosition.y = newDeathTextY = deathTextY;
-				Vector3 newDeathTextPosition;
-				transform.position = newDeathTextPosition = deathTextPosition;
+				deathTextPosition.y = deathTextY;
+				transform.position = deathTextPosition;
 				guiY = Mathf.SmoothStep(highScoresGuiOrigY - 1, highScoresGuiOrigY, ssh.GetPercentage());
 				risingGuiPosition = hero.ui.highScoresGUI.transform.position;
-				float newGuiY;
-				risingGuiPosition.y = newGuiY = guiY;
-				Vector3 newGuiPosition;
-				hero.ui.highScoresGUI.transform.position = newGuiPosition = risingGuiPosition;
+				risingGuiPosition.y = guiY;
+				hero.ui.highScoresGUI.transform.position = risingGuiPosition;
 				if (ssh.IsDone())
 				{
 					phase = 3;
@@ -227,22 +216,22 @@ public class YouHaveDied : MonoBehaviour
 			}
 			else if (currentPhase == 3 && PlayerPressedStart())
 			{
-				if ((bool)hero.mobileButtonArea && !mobileDoReturnHome && !mobileDoQuickRestart)
+				if (hero.mobileButtonArea && !mobileDoReturnHome && !mobileDoQuickRestart)
 				{
 					return;
 				}
-				if ((!hero.mobileButtonArea && HeroInput.GetActionDown(MimAction.Interact, hero)) || (bool)hero.mobileButtonArea && mobileDoQuickRestart)
+				if ((!hero.mobileButtonArea && HeroInput.GetActionDown(MimAction.Interact, hero)) || hero.mobileButtonArea && mobileDoQuickRestart)
 				{
 					restartObject = new GameObject();
 					restartObject.name = "QUICK_RESTART";
 					restartObject.tag = "QUICK_RESTART";
 					Object.DontDestroyOnLoad(restartObject);
 					restartObject.AddComponent(typeof(QuickRestart));
-					quickRestart = (QuickRestart)(object)restartObject.GetComponent(typeof(QuickRestart));
+					quickRestart = (QuickRestart)restartObject.GetComponent(typeof(QuickRestart));
 					quickRestart.kittensToKill = hero.kittensSacrificed;
 					hero.ui.vm.PlaySoundEffect(quickRestartSound);
 				}
-				((YouHaveDied)(object)GetComponent(typeof(YouHaveDied))).enabled = false;
+				((YouHaveDied)GetComponent(typeof(YouHaveDied))).enabled = false;
 				CreateNewGame();
 			}
 		}
@@ -259,14 +248,13 @@ public class YouHaveDied : MonoBehaviour
 			AudioListener.pause = false;
 			Object.Destroy(GameObject.FindGameObjectWithTag("LevelModifier"));
 			levelCreator.state = LevelCreatorState.CreatingLevel;
-			MyUI myUI = hero.ui;
-			myUI.bigBlackScreenOverlay.ShowOverlay();
+			hero.ui.bigBlackScreenOverlay.ShowOverlay();
 			PlayerPrefs.Save();
-			if (hero.kittensSacrificed == 0 && ((bool)hero.mobileButtonArea || (bool)hero.ui.steamManager) && !hero.ui.devConsole.cheatLines.gameObject.activeSelf && hero.levelCreator.roomsCreated.Count + hero.levelCreator.roomsClearedInPreviousGame - 2 > 0)
+			if (hero.kittensSacrificed == 0 && (hero.mobileButtonArea || hero.ui.steamManager) && !hero.ui.devConsole.cheatLines.gameObject.activeSelf && hero.levelCreator.roomsCreated.Count + hero.levelCreator.roomsClearedInPreviousGame - 2 > 0)
 			{
-				HighScoreSubmitter highScoreSubmitter = (HighScoreSubmitter)(object)new GameObject().AddComponent(typeof(HighScoreSubmitter));
-				((UnityEngine.Object)((Component)highScoreSubmitter).gameObject).name = "HighScoreSubmitter";
-				Object.DontDestroyOnLoad(((Component)highScoreSubmitter).gameObject);
+				HighScoreSubmitter highScoreSubmitter = (HighScoreSubmitter)new GameObject().AddComponent(typeof(HighScoreSubmitter));
+				highScoreSubmitter.gameObject.name = "HighScoreSubmitter";
+				Object.DontDestroyOnLoad(highScoreSubmitter.gameObject);
 				Debug.Log("Telling submitter to submit");
 				highScoreSubmitter.SubmitScore(hero);
 			}
@@ -277,7 +265,7 @@ public class YouHaveDied : MonoBehaviour
 	public virtual void ShowRoomsCleared()
 	{
 		ssh = SmoothStepHelper.CreateWithDuration(1.2f);
-		((YouHaveDied)(object)GetComponent(typeof(YouHaveDied))).enabled = true;
+		((YouHaveDied)GetComponent(typeof(YouHaveDied))).enabled = true;
 		int clearedCount = hero.levelCreator.roomsClearedInPreviousGame + hero.levelCreator.roomsCreated.Count - 2;
 		if (clearedCount < 0)
 		{
@@ -322,7 +310,7 @@ public class YouHaveDied : MonoBehaviour
 		int secondsPlayed = Mathf.FloorToInt(hero.timeDied - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
 		Debug.Log(RuntimeServices.op_Addition("Seconds played: ", secondsPlayed));
 		score.secondsPlayed = secondsPlayed;
-		int minutes = Mathf.FloorToInt((float)secondsPlayed / 60f);
+		int minutes = Mathf.FloorToInt(secondsPlayed / 60f);
 		string minutesText = null;
 		if (minutes > 0)
 		{

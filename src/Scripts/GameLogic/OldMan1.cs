@@ -50,11 +50,9 @@ public class OldMan1 : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
-		Hero hero;
-		if (!(hero = this.hero))
+		if (!hero)
 		{
 			hero = Hero.GetHero();
-			this.hero = hero;
 		}
 		PrepareConversation(false);
 		List<LevelUpVial> vialsToRemove = new List<LevelUpVial>();
@@ -65,16 +63,16 @@ public class OldMan1 : MonoBehaviour
 			object current = enumerator.Current;
 			LevelUpVial newVial;
 			LevelUpVial oldVial = ((current is LevelUpVial) ? (((LevelUpVial)current)) : ((LevelUpVial)Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(LevelUpVial))));
-			if ((bool)oldVial)
+			if (oldVial)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.hero.ui.prefabMaster.levelUpVial, oldVial.transform.position, Quaternion.identity);
-				newVial = (LevelUpVial)gameObject.GetComponent(typeof(LevelUpVial));
+				GameObject newVialObject = (GameObject)UnityEngine.Object.Instantiate(this.hero.ui.prefabMaster.levelUpVial, oldVial.transform.position, Quaternion.identity);
+				newVial = (LevelUpVial)newVialObject.GetComponent(typeof(LevelUpVial));
 				UnityRuntimeServices.Update(enumerator, oldVial);
-				((UnityEngine.Component)newVial).transform.parent = oldVial.transform.parent;
+				newVial.transform.parent = oldVial.transform.parent;
 				UnityRuntimeServices.Update(enumerator, oldVial);
 				newVial.SetVialType(oldVial.vialType);
 				UnityRuntimeServices.Update(enumerator, oldVial);
-				newVial.oldMan = (OldMan1)((UnityEngine.Component)this).GetComponent(typeof(OldMan1));
+				newVial.oldMan = (OldMan1)GetComponent(typeof(OldMan1));
 				replacementVials.Add(newVial);
 				vialsToRemove.Add(oldVial);
 				UnityRuntimeServices.Update(enumerator, oldVial);
@@ -85,7 +83,7 @@ public class OldMan1 : MonoBehaviour
 			LevelUpVial vialToRemove = vialsToRemove[0];
 			vialsSpawned.Remove(vialToRemove);
 			vialsToRemove.Remove(vialToRemove);
-			UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)vialToRemove).gameObject);
+			UnityEngine.Object.Destroy(vialToRemove.gameObject);
 		}
 		vialsSpawned.Clear();
 		IEnumerator replacementEnumerator = UnityRuntimeServices.GetEnumerator(replacementVials);
@@ -98,11 +96,11 @@ public class OldMan1 : MonoBehaviour
 		}
 		replacementVials.Clear();
 		LockedBlockTrigger door = this.door;
-		if ((bool)door && door.phase != 0)
+		if (door && door.phase != 0)
 		{
 			door.phase = 0;
 			keyholeSoul.SetActive(true);
-			((UnityEngine.Component)door).transform.parent.position = door.origPosition;
+			door.transform.parent.position = door.origPosition;
 		}
 	}
 
@@ -112,7 +110,7 @@ public class OldMan1 : MonoBehaviour
 		conversation.isImportant = false;
 		conversation.sentences.Add(CreateSentence(6, message));
 		hero.currentConversation = conversation;
-		((Behaviour)conversation).enabled = true;
+		conversation.enabled = true;
 		conversation.Advance();
 	}
 
@@ -120,10 +118,10 @@ public class OldMan1 : MonoBehaviour
 	{
 		conversation.sentences.Clear();
 		conversation.isImportant = false;
-		int num = newAmount - previousAmount;
-		conversation.sentences.Add(CreateSentence(5, "Your attack power increased by " + num + " " + ((num == 1) ? "point" : "points") + "!"));
+		int increase = newAmount - previousAmount;
+		conversation.sentences.Add(CreateSentence(5, "Your attack power increased by " + increase + " " + ((increase == 1) ? "point" : "points") + "!"));
 		hero.currentConversation = conversation;
-		((Behaviour)conversation).enabled = true;
+		conversation.enabled = true;
 		conversation.Advance();
 	}
 
@@ -131,22 +129,22 @@ public class OldMan1 : MonoBehaviour
 	{
 		conversation.sentences.Clear();
 		conversation.isImportant = false;
-		int num = newAmount - previousAmount;
-		conversation.sentences.Add(CreateSentence(5, "Your maximum health increased by " + num + " " + ((num == 1) ? "point" : "points") + "!"));
+		int increase = newAmount - previousAmount;
+		conversation.sentences.Add(CreateSentence(5, "Your maximum health increased by " + increase + " " + ((increase == 1) ? "point" : "points") + "!"));
 		hero.currentConversation = conversation;
-		((Behaviour)conversation).enabled = true;
+		conversation.enabled = true;
 		conversation.Advance();
 	}
 
 	public virtual void Jump()
 	{
-		((Component)this).GetComponent<Rigidbody2D>().AddForce(new Vector2(0f, 200f));
+		GetComponent<Rigidbody2D>().AddForce(new Vector2(0f, 200f));
 	}
 
 	public virtual void SayWellDone()
 	{
 		sayWellDone = true;
-		((Behaviour)((CircleCollider2D)((Component)conversation).GetComponent(typeof(CircleCollider2D)))).enabled = false;
+		((CircleCollider2D)conversation.GetComponent(typeof(CircleCollider2D))).enabled = false;
 		PrepareConversation(false);
 	}
 
@@ -171,9 +169,9 @@ public class OldMan1 : MonoBehaviour
 				conversation.isImportant = true;
 				if (heroIsTalkingToOldMan)
 				{
-					if (((Component)hero.ui.heroCollectablesInstructions).gameObject.activeSelf)
+					if (hero.ui.heroCollectablesInstructions.gameObject.activeSelf)
 					{
-						FadeOutTextAndBackground.ApplyToGameObject(((Component)hero.ui.collectablesText.instructionsText).gameObject, this.gameObject);
+						FadeOutTextAndBackground.ApplyToGameObject(hero.ui.collectablesText.instructionsText.gameObject, this.gameObject);
 					}
 				}
 				conversation.sentences.Add(CreateSentence(3, "...  Mr Bigguns needs a laxative?"));
@@ -181,7 +179,7 @@ public class OldMan1 : MonoBehaviour
 				conversation.sentences.Add(CreateSentence(4, "What's he eaten this time?"));
 				conversation.sentences.Add(CreateSentence(3, "...  Oh bother, nevermind."));
 				conversation.sentences.Add(CreateSentence(6, "Give this elixir to him; usually does the trick."));
-				((ConversationSentence)conversation.sentences[4]).@event = (GiveLaxativeToHero)((Component)conversation).GetComponent(typeof(GiveLaxativeToHero));
+				conversation.sentences[4].@event = (GiveLaxativeToHero)conversation.GetComponent(typeof(GiveLaxativeToHero));
 			}
 		}
 		else
@@ -210,13 +208,13 @@ public class OldMan1 : MonoBehaviour
 	public virtual void OnDisable()
 	{
 		sayWellDone = false;
-		if ((bool)conversation.currentSpeechBubble)
+		if (conversation.currentSpeechBubble)
 		{
 			conversation.EndImmediately();
 			conversation.sentences.Clear();
-			((Behaviour)((CircleCollider2D)((Component)conversation).GetComponent(typeof(CircleCollider2D)))).enabled = true;
+			((CircleCollider2D)conversation.GetComponent(typeof(CircleCollider2D))).enabled = true;
 		}
-		if (hero.ui.homeTownManager.biggunsNeedsLaxative && !hero.ui.homeTownManager.heroHasLaxativeForBigguns && !((Component)hero.ui.collectablesText.instructionsText).gameObject.activeSelf)
+		if (hero.ui.homeTownManager.biggunsNeedsLaxative && !hero.ui.homeTownManager.heroHasLaxativeForBigguns && !hero.ui.collectablesText.instructionsText.gameObject.activeSelf)
 		{
 			hero.ui.collectablesText.SetInstructionText("Return home and talk to Old Man Mazaar.");
 			hero.ui.heroCollectablesInstructions.ChangeBackgroundFromBlueToBlack();

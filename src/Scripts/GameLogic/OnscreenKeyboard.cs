@@ -88,13 +88,13 @@ public class OnscreenKeyboard : MonoBehaviour
 			{
 				nextKey = currentKey.keyRight;
 			}
-			if ((bool)nextKey)
+			if (nextKey)
 			{
 				ActivateKey(nextKey);
 			}
 			else if (!RuntimeServices.EqualityOperator(currentInputDevice.Action1, null) && currentInputDevice.Action1.WasPressed)
 			{
-				string keyName = ((UnityEngine.Object)((Component)currentKey).gameObject).name;
+				string keyName = currentKey.gameObject.name;
 				if (keyName == "KeyboardKey Space")
 				{
 					if (localCoopSetup.inputBoxInput.text.Length < 18)
@@ -146,9 +146,9 @@ public class OnscreenKeyboard : MonoBehaviour
 
 	public virtual void ActivateKey(OnscreenKeyboardKey keyToActivate)
 	{
-		((Graphic)((Image)((Component)currentKey).GetComponent(typeof(Image)))).color = InactiveKeyColor;
+		((Image)currentKey.GetComponent(typeof(Image))).color = InactiveKeyColor;
 		currentKey = keyToActivate;
-		((Graphic)((Image)((Component)currentKey).GetComponent(typeof(Image)))).color = ActiveKeyColor;
+		((Image)currentKey.GetComponent(typeof(Image))).color = ActiveKeyColor;
 		localCoopSetup.keyDownSound.Play();
 	}
 }

@@ -21,6 +21,6 @@ public class OnscreenKeyboardKey : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((Graphic)((Image)((Component)this).GetComponent(typeof(Image)))).color = OnscreenKeyboard.InactiveKeyColor;
+		((Image)GetComponent(typeof(Image))).color = OnscreenKeyboard.InactiveKeyColor;
 	}
 }

@@ -21,11 +21,11 @@ public class InteractionText : MonoBehaviour
 
 	public virtual void UpdateBackgroundWidth()
 	{
-		Rect rect = ((GUIElement)((Component)this).GetComponent<GUIText>()).GetScreenRect();
+		Rect rect = GetComponent<GUIText>().GetScreenRect();
 		float width = rect.width + 20;
-		Rect rect2 = background.pixelInset;
-		rect2.width = width;
-		background.pixelInset = rect2;
+		Rect inset = background.pixelInset;
+		inset.width = width;
+		background.pixelInset = inset;
 	}
 
 	public virtual void UpdateButtonMaterial(Hero hero)
