@@ -10,9 +10,8 @@ public class HeroInputRateLimiter : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		bool goThrough = true;
 		bool somethingRemoved = true;
-		while(somethingRemoved == goThrough){
+		while(somethingRemoved){
 			somethingRemoved = false;
 			HeroInputRateLimiterEntry entryToRemove = null;
 			foreach(HeroInputRateLimiterEntry entry in entries){

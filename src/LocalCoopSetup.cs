@@ -45,12 +45,12 @@ public class LocalCoopSetup : MonoBehaviour {
 	public void RepositionBlockContainers() {
 		float offsetTowardsScreenEdge = Camera.main.ScreenToWorldPoint(new Vector2(0, 0)).x;
 		Vector3 newPosition = this.leftBlockContainer.transform.position;
-		float num2 = newPosition.x = offsetTowardsScreenEdge;
+		newPosition.x = offsetTowardsScreenEdge;
 		this.leftBlockContainer.transform.position = newPosition;
 		offsetTowardsScreenEdge = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, 0)).x;
-		Vector3 vector8 = this.rightBlockContainer.transform.position;
-		float num = vector8.x = offsetTowardsScreenEdge;
-		this.rightBlockContainer.transform.position = vector8;
+		Vector3 rightBlockPosition = this.rightBlockContainer.transform.position;
+		rightBlockPosition.x = offsetTowardsScreenEdge;
+		this.rightBlockContainer.transform.position = rightBlockPosition;
 	}
 	public virtual void Start() {
 		if (GameObject.FindWithTag("KEYBOARD_COOP")) {
@@ -67,9 +67,9 @@ public class LocalCoopSetup : MonoBehaviour {
 			GameObject newLeftWallTile = (GameObject)Instantiate(leftWallTileContainer, leftWallTileContainer.transform.position, Quaternion.identity);
 			counter++;
 			newLeftWallTile.transform.parent = this.leftWallTileContainer.transform.parent;
-			Vector3 vector9 = newLeftWallTile.transform.position;
-			float num3 = vector9.x = newLeftWallTile.transform.position.x + (counter * 3);
-			newLeftWallTile.transform.position = vector9;
+			Vector3 tilePosition = newLeftWallTile.transform.position;
+			tilePosition.x = newLeftWallTile.transform.position.x + (counter * 3);
+			newLeftWallTile.transform.position = tilePosition;
 			if (Camera.main.WorldToScreenPoint(newLeftWallTile.transform.position).x >= (Screen.width * 2)) {
 				generate = false;
 			}
@@ -283,10 +283,8 @@ public class LocalCoopSetup : MonoBehaviour {
 				var gamepadNames = Input.GetJoystickNames();
 				if (gamepadNames.Length > 0) {
 					this.connectedGamepads.text += "\n\n\nGamepads detected:";
-					int counter = 1;
 					foreach(string joyName in gamepadNames) {
 						this.connectedGamepads.text += "\n" + joyName;
-						counter++;
 					}
 				}
 				else {
@@ -529,10 +527,10 @@ public class LocalCoopSetup : MonoBehaviour {
 		if (!GameObject.FindWithTag("KEYBOARD_COOP")) {
 			onscreenKeyboard.useAnyInputDevice = true;
 			Vector3 directivePos = directive.transform.localPosition;
-			float num = directivePos.y = 1.3f;
+			directivePos.y = 1.3f;
 			directive.transform.localPosition = directivePos;
 			Vector3 inputBoxPos = inputBox.transform.localPosition;
-			float num2 = inputBoxPos.y = 1.24f;
+			inputBoxPos.y = 1.24f;
 			inputBox.transform.localPosition = inputBoxPos;
 			onscreenKeyboard.gameObject.SetActive(true);
 		}
@@ -542,10 +540,10 @@ public class LocalCoopSetup : MonoBehaviour {
 		onscreenKeyboard.gameObject.SetActive(false);
 		ClearChoices();
 		Vector3 directivePos = directive.transform.localPosition;
-		float num = directivePos.y = 1.156498f;
+		directivePos.y = 1.156498f;
 		directive.transform.localPosition = directivePos;
 		Vector3 inputBoxPos = inputBox.transform.localPosition;
-		float num2 = inputBoxPos.y = 1.09f;
+		inputBoxPos.y = 1.09f;
 		inputBox.transform.localPosition = inputBoxPos;
 		buttonToPress.gameObject.SetActive(false);
 	}

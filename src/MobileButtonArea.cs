@@ -146,7 +146,6 @@ public class MobileButtonArea : MonoBehaviour
 		// we'll need to use them to determine if the player
 		// released the attack or shield button.
 		var oldAttackState = attack;
-		var oldShieldState = shield;
 		
 		// Toggle these two off because they only act as one-frame 'slaps,' and should
 		// not stay true for an indefinite number of frames.
@@ -242,9 +241,6 @@ public class MobileButtonArea : MonoBehaviour
 				if(trianglePanel.activeSelf)
 				{
 
-					// Get the position of the escape image.
-					var escapeImagePosition = (escapeImage.GetComponent(typeof(RectTransform)) as RectTransform).anchoredPosition;
-					
 					// Check the escape button.
 					if(fp.y <= Screen.height * 0.1f &&
 					   fp.x >= Screen.width*0.167f &&
@@ -324,9 +320,6 @@ public class MobileButtonArea : MonoBehaviour
 							}
 							else
 							{
-								// Get the position of the confirm image.
-								var confirmImagePosition = (confirmImage.GetComponent(typeof(RectTransform)) as RectTransform).anchoredPosition;
-								
 								// Check the confirm button.
 								if(fp.y <= Screen.height * 0.1f &&
 								   fp.x >= Screen.width*0.5f &&
@@ -417,10 +410,7 @@ public class MobileButtonArea : MonoBehaviour
 								if(UnityEngine.Input.touches[i].phase == UnityEngine.TouchPhase.Began ||
 								   UnityEngine.Input.touches[i].phase == UnityEngine.TouchPhase.Moved)
 								{
-									Vector2 touchPosition = Vector2.zero;
-									touchPosition = new Vector2(Mathf.Lerp(-(40), 40, Mathf.InverseLerp(0, Screen.width*1, fp.x)), Mathf.Lerp(-(40), 40, Mathf.InverseLerp(0, Screen.height*1, fp.y)));
-									
-									hero.ui.weaponWheel.mobileTouchPosition = touchPosition;
+									hero.ui.weaponWheel.mobileTouchPosition = new Vector2(Mathf.Lerp(-(40), 40, Mathf.InverseLerp(0, Screen.width*1, fp.x)), Mathf.Lerp(-(40), 40, Mathf.InverseLerp(0, Screen.height*1, fp.y)));
 								}
 							}
 							// Close the wheel when touching outside of it.
@@ -507,9 +497,7 @@ public class MobileButtonArea : MonoBehaviour
 					// Check right.
 					else if(fp.x > UnityEngine.Screen.width*0.5f)
 					{
-						var interactControllerRadius = UnityEngine.Screen.width*0.855f;
-						var interactControllerBufferArea = UnityEngine.Screen.height*(screenIsFourThree ? 0.29f : 0.32f);
-						var interactControllerBufferPosition = new UnityEngine.Vector3(interactControllerRadius, interactControllerBufferArea, 0);
+						var interactControllerBufferPosition = new UnityEngine.Vector3(UnityEngine.Screen.width*0.855f, UnityEngine.Screen.height*(screenIsFourThree ? 0.29f : 0.32f), 0);
 						
 						if(interactImage.gameObject.activeSelf)
 						{

@@ -36,30 +36,30 @@ public class UserInput : MonoBehaviour
 
 	public static bool CycleWeaponUp(Hero hero)
 	{
-		bool flag = HeroInput.GetActionDown(MimAction.PrevItem, hero);
-		if (!flag)
+		bool cycleUp = HeroInput.GetActionDown(MimAction.PrevItem, hero);
+		if (!cycleUp)
 		{
-			flag = hero.CanUseKeyboard();
-			if (flag)
+			cycleUp = hero.CanUseKeyboard();
+			if (cycleUp)
 			{
-				flag = Wheel() > 0;
+				cycleUp = Wheel() > 0;
 			}
 		}
-		return flag;
+		return cycleUp;
 	}
 
 	public static bool CycleWeaponDown(Hero hero)
 	{
-		bool flag = HeroInput.GetActionDown(MimAction.NextItem, hero);
-		if (!flag)
+		bool cycleDown = HeroInput.GetActionDown(MimAction.NextItem, hero);
+		if (!cycleDown)
 		{
-			flag = hero.CanUseKeyboard();
-			if (flag)
+			cycleDown = hero.CanUseKeyboard();
+			if (cycleDown)
 			{
-				flag = Wheel() < 0;
+				cycleDown = Wheel() < 0;
 			}
 		}
-		return flag;
+		return cycleDown;
 	}
 
 	public virtual void Main()

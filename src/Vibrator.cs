@@ -16,8 +16,8 @@ public class Vibrator : MonoBehaviour
 
 	public virtual void AddVibration(float intensity, float duration)
 	{
-		int num = hero.ui.gameInfo.heroes.IndexOf(hero);
-		if (hero.inputDevice != null && PlayerPrefs.GetInt("Hero" + num + "_AllowVibration") == 1)
+		int heroIndex = hero.ui.gameInfo.heroes.IndexOf(hero);
+		if (hero.inputDevice != null && PlayerPrefs.GetInt("Hero" + heroIndex + "_AllowVibration") == 1)
 		{
 			vibrations.Add(new Vector2(Mathf.Max(minIntensity, intensity), Time.time + duration));
 		}
@@ -33,26 +33,26 @@ public class Vibrator : MonoBehaviour
 			}
 			else
 			{
-				float num = 0;
-				int num2 = -10;
-				int num3 = 0;
-				foreach (Vector2 vector in vibrations)
+				float totalIntensity = 0;
+				int expiredIndex = -10;
+				int index = 0;
+				foreach (Vector2 vibration in vibrations)
 				{
-					if (!(vector.y > Time.time))
+					if (!(vibration.y > Time.time))
 					{
-						num2 = num3;
+						expiredIndex = index;
 					}
 					else
 					{
-						num += vector.x;
+						totalIntensity += vibration.x;
 					}
-					num3++;
+					index++;
 				}
-				if (num2 >= 0)
+				if (expiredIndex >= 0)
 				{
-					vibrations.RemoveAt(num2);
+					vibrations.RemoveAt(expiredIndex);
 				}
-				hero.inputDevice.Vibrate(num);
+				hero.inputDevice.Vibrate(totalIntensity);
 			}
 		}
 	}

@@ -48,14 +48,13 @@ public class MobileMovementArea : MonoBehaviour
 
 						case 1:
 						hasBeenTouched = true;
-						Touch t = touch;
 						// To decide how far the finger has to travel before it triggers
 						// a move.
-						if (t.phase == TouchPhase.Began){
+						if (touch.phase == TouchPhase.Began){
 							previousTouchPosition = pos;
 							moveable = true;					
 						}
-						else if (t.phase == TouchPhase.Moved){
+						else if (touch.phase == TouchPhase.Moved){
 							moveable = true;
 							if (!wasTouchingRight && !wasTouchingLeft){
 								if (pos.x > previousTouchPosition.x && pos.x - previousTouchPosition.x >= Screen.width * thumbRollThreshold * .5f){
@@ -100,13 +99,13 @@ public class MobileMovementArea : MonoBehaviour
 								}
 							}
 						}
-						else if (t.phase == TouchPhase.Stationary){
+						else if (touch.phase == TouchPhase.Stationary){
 							moveable = true;
 							movingRight = wasTouchingRight;
 							movingLeft = wasTouchingLeft;
 						}
 
-						if (t.phase == TouchPhase.Began)
+						if (touch.phase == TouchPhase.Began)
 							movementTriangles.anchoredPosition = previousTouchPosition;
 						else
 							movementTriangles.anchoredPosition = new Vector2(previousTouchPosition.x,movementTriangles.anchoredPosition.y);

@@ -13,27 +13,27 @@ public class InputDeviceReassigner : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num = hero.ui.gameInfo.heroes.IndexOf(hero);
+		int heroIndex = hero.ui.gameInfo.heroes.IndexOf(hero);
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			hero.ui.gameInfo.ResetInputForThisFrame();
 			TimeScaleHelper.SetTimeScale(1);
-			((Component)this).gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		else if (Input.GetKeyDown(KeyCode.Space))
 		{
 			hero.inputDevice = null;
-			hero.ui.gameInfo.playerInputTypes[num] = LocalCoopSetupInputType.Keyboard;
+			hero.ui.gameInfo.playerInputTypes[heroIndex] = LocalCoopSetupInputType.Keyboard;
 			hero.ui.gameInfo.ResetInputForThisFrame();
 			TimeScaleHelper.SetTimeScale(1);
-			((Component)this).gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		else if (InputManager.ActiveDevice != null && InputManager.ActiveDevice.AnyButton.WasPressed)
 		{
 			hero.inputDevice = InputManager.ActiveDevice;
-			if (hero.ui.gameInfo.playerInputTypes[num] == LocalCoopSetupInputType.Keyboard)
+			if (hero.ui.gameInfo.playerInputTypes[heroIndex] == LocalCoopSetupInputType.Keyboard)
 			{
-				hero.ui.gameInfo.playerInputTypes[num] = LocalCoopSetupInputType.Xbox;
+				hero.ui.gameInfo.playerInputTypes[heroIndex] = LocalCoopSetupInputType.Xbox;
 			}
 			hero.ui.gameInfo.ResetInputForThisFrame();
 			if (hero.inputDevice.LeftStickUp != null)
@@ -53,7 +53,7 @@ public class InputDeviceReassigner : MonoBehaviour
 				hero.inputDevice.LeftStickRight.StateThreshold = 0.5f;
 			}
 			TimeScaleHelper.SetTimeScale(1);
-			((Component)this).gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
