@@ -146,6 +146,7 @@ public class MobileButtonArea : MonoBehaviour
 		// we'll need to use them to determine if the player
 		// released the attack or shield button.
 		var oldAttackState = attack;
+		var oldShieldState = shield;
 		
 		// Toggle these two off because they only act as one-frame 'slaps,' and should
 		// not stay true for an indefinite number of frames.
